@@ -1,0 +1,7 @@
+namespace DalraVel.DalraVel_Proto.SEND_PAYLOAD
+{
+    internal class EmptyPayload
+    {
+    }
+
+}

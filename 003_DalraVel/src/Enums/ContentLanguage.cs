@@ -1,0 +1,9 @@
+namespace DalraVel.Enums
+{
+    public enum ContentLanguage
+    {
+        German,
+        English, 
+        XML,
+    }
+}

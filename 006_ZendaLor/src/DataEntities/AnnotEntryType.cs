@@ -1,0 +1,12 @@
+/*
+ * Annotation kinds with fixed integer values; zero means Disabled.
+ */
+namespace ZendaLor.DataEntities
+{
+    public enum AnnotEntryType
+    {
+        Disabled = 0,
+        SM_Motor = 1,
+        SM_DalraVel = 2
+    }
+}

@@ -1,0 +1,12 @@
+/*
+ * Watchdog reactions; Disabled is first, so it is the default value.
+ */
+namespace ZendaLor.DataEntities
+{
+    public enum WatchDogMode
+    {
+        Disabled,
+        Alarm,
+        StopLogger
+    }
+}

@@ -1,0 +1,13 @@
+using ZendaLor.Classes;
+using System.Windows.Forms;
+
+namespace ZendaLor.Forms
+{
+    public partial class MainForm : Form
+    {
+        #region Field
+        private static object tpdoDataLock = new object();
+        private static object temperatureDataLock = new object();
+        #endregion
+    }
+}

@@ -1,0 +1,567 @@
+using ZendaLor.DataEntities;
+using ZendaLor.Managers;
+using System;
+using System.Collections;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Windows.Forms.DataVisualization.Charting;
+
+namespace ZendaLor.Forms
+{
+    public partial class MainForm : Form
+    {
+        #region Process_Free_Block
+
+        void Process_Free_Block(object writeToFile)
+        {
+            // The file string
+            string retBuffer = new string(_block);
+
+            // Split it into an array of lines
+            string[] lines = retBuffer.Split('\n');
+
+            string extraDataFree = string.Empty;
+
+            #region Variables
+
+            double _x = double.NaN;
+
+            // Seriesaka Pos Free
+            double[] _y = new double[2];
+            double[] _y_avg = new double[2];
+            // Seriesaka Pos-D Free
+            double[] _y_dem_avg = new double[2];
+            // Seriesaka V-ist Free
+            double[] _z_avg = new double[2];
+            // Seriesaka V-soll Free
+            double[] _w_avg = new double[2];
+            // Seriesaka D-ist Free
+            double[] _d_ist_avg = new double[2];
+            // Seriesaka I Free
+            double[] _u_avg = new double[2];
+
+            int currAvg = int.Parse(this.tbCurrAvg.Text);
+
+            bool[] _ok_y = new bool[2];
+            bool[] _ok_y_dem = new bool[2];
+            bool[] _ok_u = new bool[2];
+            bool[] _ok_z = new bool[2];
+            bool[] _ok_w = new bool[2];
+            bool[] _ok_d_ist = new bool[2];
+
+            //Seriesaka 2D Pos Free
+            var _serAka2DPosIst_F = new SortedList<MotorNummer, Series>()
+            {
+                { MotorNummer.Motor1, new Series()
+                {
+                    ChartType = SeriesChartType.FastLine,
+                    Color = _settingsForm.Settings.M1SeriePosIstColor,
+                    Name = "M1:Position Aktuell",
+                    Tag = new SeriesTagContainer() { idx = 0, AxisName = "Pos, [mm]", X_AxisName = "Zeit, x25ms" }
+                } },
+                { MotorNummer.Motor2, new Series()
+                {
+                    ChartType = SeriesChartType.FastLine,
+                    Color = _settingsForm.Settings.M2SeriePosIstColor,
+                    Name = "M2:Position Aktuell",
+                    Tag = new SeriesTagContainer() { idx = 0, AxisName = "Pos, [mm]", X_AxisName = "Zeit, x25ms" }
+                } }
+            };
+            //Seriesaka 2D Pos-D Free
+            var _serAka2DPosDem_F = new SortedList<MotorNummer, Series>()
+            {
+                { MotorNummer.Motor1, new Series()
+                {
+                    ChartType = SeriesChartType.FastLine,
+                    Color = _settingsForm.Settings.M1SeriePosDemColor,
+                    Name = "M1:Position Demand",
+                    Tag = new SeriesTagContainer() { idx = 0, AxisName = "Pos-D, [mm]", X_AxisName = "Zeit, x25ms" }
+                } },
+                { MotorNummer.Motor2, new Series()
+                {
+                    ChartType = SeriesChartType.FastLine,
+                    Color = _settingsForm.Settings.M2SeriePosDemColor,
+                    Name = "M2:Position Demand",
+                    Tag = new SeriesTagContainer() { idx = 0, AxisName = "Pos-D, [mm]", X_AxisName = "Zeit, x25ms" }
+                } }
+            };
+            //Seriesaka 2D I Free
+            var _serAka2DCurrent_F = new SortedList<MotorNummer, Series>()
+            {
+                { MotorNummer.Motor1, new Series()
+                {
+                    ChartType = SeriesChartType.FastLine,
+                    Color = _settingsForm.Settings.M1SerieCurrentColor,
+                    Name = "M1:Strom",
+                    Tag = new SeriesTagContainer() { idx = 0, AxisName = "I, [mA]", X_AxisName = "Zeit, x25ms" }
+                } },
+                { MotorNummer.Motor2, new Series()
+                {
+                    ChartType = SeriesChartType.FastLine,
+                    Color = _settingsForm.Settings.M2SerieCurrentColor,
+                    Name = "M2:Strom",
+                    Tag = new SeriesTagContainer() { idx = 0, AxisName = "I, [mA]", X_AxisName = "Zeit, x25ms" }
+                } }
+            };
+            //Seriesaka 2D V-ist Free
+            var _serAka2DVist_F = new SortedList<MotorNummer, Series>()
+            {
+                { MotorNummer.Motor1, new Series()
+                {
+                    ChartType = SeriesChartType.FastLine,
+                    Color = _settingsForm.Settings.M1SerieVistColor,
+                    Name = "M1:Geschwindigkeit-Ist",
+                    Tag = new SeriesTagContainer() { idx = 0, AxisName = "V, [mm/s]", X_AxisName = "Zeit, x25ms" }
+                } },
+                { MotorNummer.Motor2, new Series()
+                {
+                    ChartType = SeriesChartType.FastLine,
+                    Color = _settingsForm.Settings.M2SerieVistColor,
+                    Name = "M2:Geschwindigkeit-Ist",
+                    Tag = new SeriesTagContainer() { idx = 0, AxisName = "V, [mm/s]", X_AxisName = "Zeit, x25ms" }
+                } }
+            };
+            //Seriesaka 2D V-soll Free
+            var _serAka2DVsoll_F = new SortedList<MotorNummer, Series>()
+            {
+                { MotorNummer.Motor1, new Series()
+                {
+                    ChartType = SeriesChartType.FastLine,
+                    Color = _settingsForm.Settings.M1SerieVsollColor,
+                    Name = "M1:Geschwindigkeit-Soll",
+                    Tag = new SeriesTagContainer() { idx = 0, AxisName = "V, [mm/s]", X_AxisName = "Zeit, x25ms" }
+                } },
+                { MotorNummer.Motor2, new Series()
+                {
+                    ChartType = SeriesChartType.FastLine,
+                    Color = _settingsForm.Settings.M2SerieVsollColor,
+                    Name = "M2:Geschwindigkeit-Soll",
+                    Tag = new SeriesTagContainer() { idx = 0, AxisName = "V, [mm/s]", X_AxisName = "Zeit, x25ms" }
+                } }
+            };
+            //Seriesaka 2D D-ist Free
+            var _serAka2DDist_F = new SortedList<MotorNummer, Series>()
+            {
+                { MotorNummer.Motor1, new Series()
+                {
+                    ChartType = SeriesChartType.FastLine,
+                    Color = _settingsForm.Settings.M1SerieDistColor,
+                    Name = "M1:Drehmoment-Ist",
+                    Tag = new SeriesTagContainer() { idx = 0, AxisName = "D-ist, [??]", X_AxisName = "Zeit, x25ms" }
+                } },
+                { MotorNummer.Motor2, new Series()
+                {
+                    ChartType = SeriesChartType.FastLine,
+                    Color = _settingsForm.Settings.M2SerieDistColor,
+                    Name = "M2:Drehmoment-Ist",
+                    Tag = new SeriesTagContainer() { idx = 0, AxisName = "D-ist, [??]", X_AxisName = "Zeit, x25ms" }
+                } }
+            };
+
+            //Seriesaka 2D Pos
+            var _serAka2DPosIst = new SortedList<MotorNummer, Series>()
+            {
+                { MotorNummer.Motor1, new Series()
+                {
+                    ChartType = SeriesChartType.FastLine,
+                    Color = _settingsForm.Settings.M1SeriePosIstColor,
+                    Name = "M1:Position Aktuell",
+                    Tag = new SeriesTagContainer() { idx = 0, AxisName = "Pos, [mm]", X_AxisName = "Position, [mm]" }
+                } },
+                { MotorNummer.Motor2, new Series()
+                {
+                    ChartType = SeriesChartType.FastLine,
+                    Color = _settingsForm.Settings.M2SeriePosIstColor,
+                    Name = "M2:Position Aktuell",
+                    Tag = new SeriesTagContainer() { idx = 0, AxisName = "Pos, [mm]", X_AxisName = "Position, [mm]" }
+                } }
+            };
+            //Seriesaka 2D Pos-D
+            var _serAka2DPosDem = new SortedList<MotorNummer, Series>()
+            {
+                { MotorNummer.Motor1, new Series()
+                {
+                    ChartType = SeriesChartType.FastLine,
+                    Color = _settingsForm.Settings.M1SeriePosDemColor,
+                    Name = "M1:Position Demand",
+                    Tag = new SeriesTagContainer() { idx = 0, AxisName = "Pos-D, [mm]", X_AxisName = "Position, [mm]" }
+                } },
+                { MotorNummer.Motor2, new Series()
+                {
+                    ChartType = SeriesChartType.FastLine,
+                    Color = _settingsForm.Settings.M2SeriePosDemColor,
+                    Name = "M2:Position Demand",
+                    Tag = new SeriesTagContainer() { idx = 0, AxisName = "Pos-D, [mm]", X_AxisName = "Position, [mm]" }
+                } }
+            };
+            //Seriesaka 2D I Pos
+            var _serAka2DCurrent = new SortedList<MotorNummer, Series>()
+            {
+                { MotorNummer.Motor1, new Series()
+                {
+                    ChartType = SeriesChartType.FastLine,
+                    Color = _settingsForm.Settings.M1SerieCurrentColor,
+                    Name = "M1:Strom",
+                    Tag = new SeriesTagContainer() { idx = 0, AxisName = "I, [mA]", X_AxisName = "Position, [mm]" }
+                } },
+                { MotorNummer.Motor2, new Series()
+                {
+                    ChartType = SeriesChartType.FastLine,
+                    Color = _settingsForm.Settings.M2SerieCurrentColor,
+                    Name = "M2:Strom",
+                    Tag = new SeriesTagContainer() { idx = 0, AxisName = "I, [mA]", X_AxisName = "Position, [mm]" }
+                } }
+            };
+            //Seriesaka 2D V-ist
+            var _serAka2DVist = new SortedList<MotorNummer, Series>()
+            {
+                { MotorNummer.Motor1, new Series()
+                {
+                    ChartType = SeriesChartType.FastLine,
+                    Color = _settingsForm.Settings.M1SerieVistColor,
+                    Name = "M1:Geschwindigkeit",
+                    Tag = new SeriesTagContainer() { idx = 0, AxisName = "V-ist, [mm/s]", X_AxisName = "Position, [mm]" }
+                } },
+                { MotorNummer.Motor2, new Series()
+                {
+                    ChartType = SeriesChartType.FastLine,
+                    Color = _settingsForm.Settings.M2SerieVistColor,
+                    Name = "M2:Geschwindigkeit",
+                    Tag = new SeriesTagContainer() { idx = 0, AxisName = "V-ist, [mm/s]", X_AxisName = "Position, [mm]" }
+                } }
+            };
+            //Seriesaka 2D V-soll
+            var _serAka2DVsoll = new SortedList<MotorNummer, Series>()
+            {
+                { MotorNummer.Motor1, new Series()
+                {
+                    ChartType = SeriesChartType.FastLine,
+                    Color = _settingsForm.Settings.M1SerieVsollColor,
+                    Name = "M1:Geschwindigkeit",
+                    Tag = new SeriesTagContainer() { idx = 0, AxisName = "V-soll, [mm/s]", X_AxisName = "Position, [mm]" }
+                } },
+                { MotorNummer.Motor2, new Series()
+                {
+                    ChartType = SeriesChartType.FastLine,
+                    Color = _settingsForm.Settings.M2SerieVsollColor,
+                    Name = "M2:Geschwindigkeit",
+                    Tag = new SeriesTagContainer() { idx = 0, AxisName = "V-soll, [mm/s]", X_AxisName = "Position, [mm]" }
+                } }
+            };
+            //Seriesaka 2D D-ist
+            var _serAka2DDist = new SortedList<MotorNummer, Series>()
+            {
+                { MotorNummer.Motor1, new Series()
+                {
+                    ChartType = SeriesChartType.FastLine,
+                    Color = _settingsForm.Settings.M1SerieDistColor,
+                    Name = "M1:Drehmoment-Ist",
+                    Tag = new SeriesTagContainer() { idx = 0, AxisName = "D-ist, [??]", X_AxisName = "Position, [mm]" }
+                } },
+                { MotorNummer.Motor2, new Series()
+                {
+                    ChartType = SeriesChartType.FastLine,
+                    Color = _settingsForm.Settings.M2SerieDistColor,
+                    Name = "M2:Drehmoment-Ist",
+                    Tag = new SeriesTagContainer() { idx = 0, AxisName = "D-ist, [??]", X_AxisName = "Position, [mm]" }
+                } }
+            };
+
+            #endregion
+
+            try
+            {
+                slistStateMachineFree = new SortedList<MotorNummer, Hashtable>() {
+                                                       {MotorNummer.Motor1, new Hashtable() },
+                                                       {MotorNummer.Motor2, new Hashtable() }
+                                                    };
+                int[] _state_file_lineret = new int[2];
+
+                foreach (string line in lines)
+                {
+                    #region Startposition
+
+                    if (line.Contains(":EndZu,"))
+                    {
+                        string[] split = line.Split(',');
+
+                        if (split.Length != 2)
+                        {
+                            throw new Exception("EndPos Zu Daten Format ist falsch: " + line);
+                        }
+
+                        _startpos = double.Parse(split[1]);
+
+                        _crosshair_pos_ena = true;
+                    }
+
+                    #endregion
+
+                    #region Statemachine
+
+                    // AB State Motor
+                    if (line.Contains("M1:AB_STATE") || line.StartsWith("AB_STATE"))
+                    {
+                        var act = new AnnotEntry() { Type = AnnotEntryType.SM_Motor, Data = line };
+
+                        if (slistStateMachineFree[MotorNummer.Motor1].ContainsKey(_state_file_lineret[0]))
+                        {
+                            (slistStateMachineFree[MotorNummer.Motor1][_state_file_lineret[0]] as List<AnnotEntry>).Add(act);
+                        }
+                        else
+                        {
+                            slistStateMachineFree[MotorNummer.Motor1].Add(_state_file_lineret[0], new List<AnnotEntry>() { act });
+                        }
+                    }
+                    if (line.Contains("M2:AB_STATE"))
+                    {
+                        var act = new AnnotEntry() { Type = AnnotEntryType.SM_Motor, Data = line };
+
+                        if (slistStateMachineFree[MotorNummer.Motor2].ContainsKey(_state_file_lineret[1]))
+                        {
+                            (slistStateMachineFree[MotorNummer.Motor2][_state_file_lineret[1]] as List<AnnotEntry>).Add(act);
+                        }
+                        else
+                        {
+                            slistStateMachineFree[MotorNummer.Motor2].Add(_state_file_lineret[1], new List<AnnotEntry>() { act });
+                        }
+                    }
+                    // AB State DALRAVEL
+                    if (
+                        line.StartsWith("DI:") || line.StartsWith("IO:") || line.StartsWith("APP:") ||
+                        line.StartsWith("PC:") || line.StartsWith("VT:") || line.StartsWith("TF:") ||
+                        line.StartsWith("CAN:") || line.StartsWith("MV:") || line.StartsWith("IR:")
+                        )
+                    {
+                        var act = new AnnotEntry() { Type = AnnotEntryType.SM_DalraVel, Data = line };
+
+                        if (slistStateMachineFree[MotorNummer.Motor1].ContainsKey(_state_file_lineret[0]))
+                        {
+                            (slistStateMachineFree[MotorNummer.Motor1][_state_file_lineret[0]] as List<AnnotEntry>).Add(act);
+                        }
+                        else
+                        {
+                            slistStateMachineFree[MotorNummer.Motor1].Add(_state_file_lineret[0], new List<AnnotEntry>() { act });
+                        }
+
+                        if (slistStateMachineFree[MotorNummer.Motor2].ContainsKey(_state_file_lineret[1]))
+                        {
+                            (slistStateMachineFree[MotorNummer.Motor2][_state_file_lineret[1]] as List<AnnotEntry>).Add(act);
+                        }
+                        else
+                        {
+                            slistStateMachineFree[MotorNummer.Motor2].Add(_state_file_lineret[1], new List<AnnotEntry>() { act });
+                        }
+                    }
+
+                    #endregion
+
+                    for (int j = 0; j < 2; j++)
+                    {
+                        #region 2D Pos Daten
+
+                        if (_ok_y[j] && _ok_z[j] && _ok_w[j] && _ok_u[j] && _ok_y_dem[j] && _ok_d_ist[j])
+                        {
+
+                            //X-axis
+                            _serAka2DPosIst_F[(MotorNummer)j].Points.AddXY(_y[j], _y_avg[j]);
+                            _serAka2DPosDem_F[(MotorNummer)j].Points.AddXY(_y[j], _y_dem_avg[j]);
+                            _serAka2DVist_F[(MotorNummer)j].Points.AddXY(_y[j], _z_avg[j]);
+                            _serAka2DVsoll_F[(MotorNummer)j].Points.AddXY(_y[j], _w_avg[j]);
+                            _serAka2DCurrent_F[(MotorNummer)j].Points.AddXY(_y[j], _u_avg[j]);
+                            _serAka2DDist_F[(MotorNummer)j].Points.AddXY(_y[j], _d_ist_avg[j]);
+
+                            _y[j]++;
+
+                            //X-axis
+                            _serAka2DPosIst[(MotorNummer)j].Points.AddXY(_y_avg[j], _y_avg[j]);
+                            _serAka2DPosDem[(MotorNummer)j].Points.AddXY(_y_avg[j], _y_dem_avg[j]);
+                            _serAka2DVist[(MotorNummer)j].Points.AddXY(_y_avg[j], _z_avg[j]);
+                            _serAka2DVsoll[(MotorNummer)j].Points.AddXY(_y_avg[j], _w_avg[j]);
+                            _serAka2DCurrent[(MotorNummer)j].Points.AddXY(_y_avg[j], _u_avg[j]);
+                            _serAka2DDist[(MotorNummer)j].Points.AddXY(_y_avg[j], _d_ist_avg[j]);
+
+                            _state_file_lineret[j]++;
+
+                            _ok_y[j] = _ok_z[j] = _ok_w[j] = _ok_u[j] = _ok_y_dem[j] = _ok_d_ist[j] = false;
+                        }
+
+                        if (line.Contains("M" + (j + 1) + ":Pos-ist,"))
+                        {
+                            string[] split = line.Split(',');
+
+                            if (split.Length == 2)
+                            {
+                                if (double.IsNaN(_x))
+                                {
+                                    _x = double.Parse(split[1]);
+                                }
+                                if (!double.IsNaN(_x))
+                                {
+                                    _y_avg[j] = double.Parse(split[1]);
+                                    _ok_y[j] = true;
+                                }
+                            }
+                        }
+
+                        if (!double.IsNaN(_x))
+                        {
+                            if (line.Contains("M" + (j + 1) + ":Pos-dem,"))
+                            {
+                                string[] split = line.Split(',');
+
+                                if (split.Length != 2)
+                                {
+                                    throw new Exception("Pos-D Daten Format ist falsch: " + line);
+                                }
+
+                                _y_dem_avg[j] = double.Parse(split[1]) - _startpos;
+                                _ok_y_dem[j] = true;
+                            }
+
+                            else if (line.Contains("M" + (j + 1) + ":IEnd-mA,"))
+                            {
+                                string[] split = line.Split(',');
+
+                                if (split.Length != 2)
+                                {
+                                    throw new Exception("IEnd-mA Daten Format ist falsch: " + line);
+                                }
+
+                                _u_avg[j] = double.Parse(split[1]);
+                                _ok_u[j] = true;
+                            }
+
+                            else if (line.Contains("M" + (j + 1) + ":V-ist,"))
+                            {
+                                string[] split = line.Split(',');
+
+                                if (split.Length != 2)
+                                {
+                                    throw new Exception("V-ist Daten Format ist falsch: " + line);
+                                }
+
+                                _z_avg[j] = double.Parse(split[1]);
+                                _ok_z[j] = true;
+                            }
+
+                            else if (line.Contains("M" + (j + 1) + ":V-soll,"))
+                            {
+                                string[] split = line.Split(',');
+
+                                if (split.Length != 2)
+                                {
+                                    throw new Exception("V-soll Daten Format ist falsch: " + line);
+                                }
+
+                                _w_avg[j] = double.Parse(split[1]);
+                                _ok_w[j] = true;
+                            }
+                            else if (line.Contains("M" + (j + 1) + ":D-ist,"))
+                            {
+                                string[] split = line.Split(',');
+
+                                if (split.Length != 2)
+                                {
+                                    throw new Exception("D-ist Daten Format ist falsch: " + line);
+                                }
+
+                                _d_ist_avg[j] = double.Parse(split[1]);
+                                _ok_d_ist[j] = true;
+                            }
+                        }
+
+                        #endregion
+                    }
+
+                    //M1ctrl Variables
+                    if (line.Contains(":#"))
+                    {
+                        string[] split = line.Split('#');
+
+                        extraDataFree += (split[1] + Environment.NewLine);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Ein Fehler ist aufgetretten:" + Environment.NewLine + Environment.NewLine + "\"" + ex.Message + "\"", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+
+
+            htSeriesFree = new Hashtable();
+            htSeriesFree.Add(new Point(0, 0), _serAka2DPosIst_F); htSeriesFree.Add(new Point(0, 1), _serAka2DPosDem_F); htSeriesFree.Add(new Point(0, 2), _serAka2DCurrent_F);
+            htSeriesFree.Add(new Point(0, 3), _serAka2DVist_F); htSeriesFree.Add(new Point(0, 4), _serAka2DVsoll_F); htSeriesFree.Add(new Point(0, 5), _serAka2DDist_F);
+
+            htSeriesFree.Add(new Point(1, 0), _serAka2DPosIst); htSeriesFree.Add(new Point(1, 1), _serAka2DPosDem); htSeriesFree.Add(new Point(1, 2), _serAka2DCurrent);
+            htSeriesFree.Add(new Point(1, 3), _serAka2DVist); htSeriesFree.Add(new Point(1, 4), _serAka2DVsoll); htSeriesFree.Add(new Point(1, 5), _serAka2DDist);
+
+
+            tbVarsFree.Invoke(new MethodInvoker(delegate
+            {
+                tbVarsFree.Text = extraDataFree;
+                clear2DPlotFree();
+                if (chkMotor1.Checked)
+                {
+                    draw2DPlotFree(MotorNummer.Motor1, cbFree_X.SelectedIndex, cbFree_Y1.SelectedIndex, cbFree_Y2.SelectedIndex);
+                }
+                if (chkMotor2.Checked)
+                {
+                    draw2DPlotFree(MotorNummer.Motor2, cbFree_X.SelectedIndex, cbFree_Y1.SelectedIndex, cbFree_Y2.SelectedIndex);
+                }
+                draw2DAnnotFree();
+            }));
+
+            if (chkEnableLogging.Checked && (bool)writeToFile)
+            {
+                filenum++;
+
+                string idline = string.Empty;
+                if (_comMode == ComMode.VirtualCOM)
+                {
+                    idline = "_" + ((SerialPortManager)_dataLogger).LastPortName;
+                }
+
+                string filepath = string.Format("{0}\\{1}\\DalraVel_LOG{2}_{3}_{4}.txt",
+                        DateTime.Now.ToString("yyyyMMdd"),
+                        DateTime.Now.ToString("HH"),
+                        idline,
+                        DateTime.Now.ToString("mmss"),
+                        filenum.ToString().PadLeft(4, '0'));
+
+                string path = Path.Combine(_settingsForm.Settings.DatalogsOutputDir, filepath);
+
+                FileInfo fi = new FileInfo(path);
+
+                try
+                {
+                    fi.Directory.Create();
+
+                    tbStatus.Invoke(new MethodInvoker(delegate
+                    {
+                        tbStatus.AppendText(filepath + Environment.NewLine);
+                    }));
+
+                    File.AppendAllText(path, retBuffer);
+                }
+                catch (IOException)
+                {
+                    tbStatus.Invoke(new MethodInvoker(delegate
+                    {
+                        tbStatus.AppendText("* Der Zugriff auf die Datei wird abgelehnt" + Environment.NewLine);
+                    }));
+                }
+                catch
+                {
+                }
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,10 @@
+/*
+ * Exposes one read-only string, LastPortName.
+ */
+namespace ZendaLor.Managers
+{
+    public interface ISerialPort
+    {
+        string LastPortName { get; }
+    }
+}

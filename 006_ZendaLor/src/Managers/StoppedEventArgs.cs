@@ -1,0 +1,14 @@
+using ZendaLor.DataEntities;
+using System;
+
+namespace ZendaLor.Managers
+{
+    public class StoppedEventArgs : EventArgs
+    {
+        public CallerMethod Caller
+        {
+            get;
+            set;
+        }
+    }
+}

@@ -1,0 +1,31 @@
+/*
+ * Loads one icon from a resource file through the Windows ExtractIconEx call and wraps either the
+ * large or the small handle in an Icon. Null is returned if FromHandle throws.
+ */
+using System;
+using System.Runtime.InteropServices;
+
+namespace DalraVel_FirmwareUpdater
+{
+    public class IconExtractor
+    {
+        [DllImport("Shell32.dll", EntryPoint = "ExtractIconExW", CharSet = CharSet.Unicode, ExactSpelling = true, CallingConvention = CallingConvention.StdCall)]
+        private static extern int ExtractIconEx(string sFile, int iIndex, out IntPtr piLargeVersion, out IntPtr piSmallVersion, int amountIcons);
+
+        public static System.Drawing.Icon Extract(string file, int number, bool largeIcon)
+        {
+            IntPtr large;
+            IntPtr small;
+            // Requests exactly one icon, the one at the given index.
+            ExtractIconEx(file, number, out large, out small, 1);
+            try
+            {
+                return System.Drawing.Icon.FromHandle(largeIcon ? large : small);
+            }
+            catch
+            {
+                return null;
+            }
+        }
+    }
+}

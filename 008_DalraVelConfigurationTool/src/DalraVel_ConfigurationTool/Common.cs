@@ -1,0 +1,13 @@
+using System.IO.Ports;
+using System.Windows.Forms;
+using System.Resources;
+
+namespace DalraVel_ConfigurationTool
+{
+    /// <summary>
+    /// Usage language enumerator
+    /// </summary>
+    public enum UageLang { Enlglish, German }
+
+    public enum StatusMsgType { INFO, WARNING, ERROR }
+}
