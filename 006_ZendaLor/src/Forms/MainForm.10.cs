@@ -1,4 +1,3 @@
-using ZendaLor.Classes;
 using System.Windows.Forms;
 
 namespace ZendaLor.Forms

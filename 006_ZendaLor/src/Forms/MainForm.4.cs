@@ -5,7 +5,6 @@ using System.Collections;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Windows.Forms;
 using System.Resources;
-using ZendaLor.Resources;
 using System.IO;
 using System.Xml.Serialization;
 using System.Security.Cryptography;

@@ -18,35 +18,6 @@ namespace ZendaLor.Forms
 {
     public partial class MainForm : Form
     {
-        private SettingsForm _settingsForm;
-        private char[] _blockts;
-        private char[] _block;    
-        private IDataLogger _dataLogger;
-        private DateTime _startTemperLoggerTime;
-        private ComMode _comMode;        
-
-        private double _startpos;
-        private double _deltapos_syririx;
-
-        private Hashtable htSeriesAufZu;
-        private Hashtable htSeriesFree;
-        private Hashtable htStateMachineAufZu;
-
-        private CheckBox chkAufZu_SM;
-
-        private TextBox tbStatus;
-
-        private ComboBox cbAufZu_Y2;
-        private ComboBox cbAufZu_Y1;
-        private TextBox tbVarsAufZu;
-        private Chart chartAufZu;
-
-        private TextBox tbCurrAvg;
-        private CheckBox chkEnableLogging;
-        private Chart chartFreeMode;        
-        private Chart chartTemperature;
-        private SerialPortManager SerialPortManager;
-        private static object temperatureDataLock = new object();
 
 
         private void Process_AufZu_Block_Expert()

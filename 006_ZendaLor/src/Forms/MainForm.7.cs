@@ -13,10 +13,7 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using ZendaLor.DataEntities;
-using ZendaLor.Locales;
 using ZendaLor.Managers;
-using ZendaLor.Miscellaneous;
-using ZendaLor.Open_Close;
 
 namespace ZendaLor.Forms
 {

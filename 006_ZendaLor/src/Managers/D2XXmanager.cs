@@ -352,7 +352,7 @@ namespace ZendaLor.Managers
                 for (uint i = 0; i < numFtDevices; i++)
                 {
                     // if ftdi devices is data logger interface then add to list
-                    if (ftdiDeviceList[i].Description.Contains(ZendaLor.Managers.Constants.FTDI_PROGRAMMER_USBDESCTIPTION_FLTR))
+                    if (ftdiDeviceList[i].Description.Contains(Constants.FTDI_PROGRAMMER_USBDESCTIPTION_FLTR))
                     {
                         filteredFtdiDescriptions.Add(ftdiDeviceList[i].Description);
                     }
@@ -519,7 +519,7 @@ namespace ZendaLor.Managers
                         }
                         
                         // start watchdog timer
-                        if (!_tmrDataTimeout.Enabled && WDMode != WatchDogMode.None)
+                        if (!_tmrDataTimeout.Enabled && WDMode != WatchDogMode.Disabled)
                         {
                             _tmrDataTimeout.Start();
                             OnStatusUpdated(_translation.mWatchdogStarted);

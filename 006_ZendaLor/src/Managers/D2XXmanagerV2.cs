@@ -353,7 +353,7 @@ namespace ZendaLor.Managers
                             break;
                         }
 
-                        if ((!_tmrDataTimeout.Enabled) && (WDMode != WatchDogMode.Off))
+                        if ((!_tmrDataTimeout.Enabled) && (WDMode != WatchDogMode.Disabled))
                         {
                             _tmrDataTimeout.Start();
                             OnStatusUpdated(_translation.mWatchdogStarted);

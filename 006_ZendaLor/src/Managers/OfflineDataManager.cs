@@ -132,7 +132,7 @@ namespace ZendaLor.Managers
                         e.Cancel = true;
                         return;
                     }
-                    if ((_tmrDataTimeout.Enabled == false) && WDMode != WatchDogMode.Off)
+                    if ((_tmrDataTimeout.Enabled == false) && WDMode != WatchDogMode.Disabled)
                     {
                         _tmrDataTimeout.Start();
                         OnStatusUpdated(_translation.mWatchdogStarted);
