@@ -116,7 +116,7 @@ namespace DalraVel_FirmwareUpdater
             ftStatus = 0;
             detail = String.Empty;
             // The description is read from the FTDI object itself, whatever the device count was.
-            ftStatus = _ftdi.GetDescription(ref detail);
+            ftStatus = _ftdi.GetDescription(out detail);
             if (ftStatus == FTD2XX_NET.FTDI.FT_STATUS.FT_OK)
             {
                 Console.WriteLine("GetDescription " + detail);

@@ -399,7 +399,7 @@ namespace ZendaLor.Managers
             {
                 // get com port number
                 string comPort = string.Empty;
-                if (_ftdie.GetCOMPort(ref comPort) != FTDI.FT_STATUS.FT_OK || comPort == string.Empty)
+                if (_ftdie.GetCOMPort(out comPort) != FTDI.FT_STATUS.FT_OK || comPort == string.Empty)
                 {
                     OnStatusUpdated(_translation.mErrFTDIDriverWizz);
                     _ftdie.Close();
@@ -419,7 +419,7 @@ namespace ZendaLor.Managers
         {
             // get ftdi description
             string targetDevDesc = string.Empty;
-            if (_ftdie.GetDescription(ref targetDevDesc) != FTDI.FT_STATUS.FT_OK)
+            if (_ftdie.GetDescription(out targetDevDesc) != FTDI.FT_STATUS.FT_OK)
             {
                 // if cannot read description -> clear target device
                 if (this.InvokeRequired)
