@@ -316,6 +316,17 @@ namespace ZendaLor.Forms
 
         private void Form1_Load(object sender, EventArgs e)
         {
+            if (_cmdlogfile != null)
+            {
+                if (File.Exists(_cmdlogfile))
+                {
+                    loadOfflineDataFilesOntoPlot(new string[] { _cmdlogfile });
+                }
+                else
+                {
+                    MessageBox.Show(this, _translation.mCmdLogFileInvalid, "ZendaLor", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                }
+            }
         }
 
         private void btnAnnottest_Click(object sender, EventArgs e)
@@ -542,7 +553,7 @@ namespace ZendaLor.Forms
                 if (files.Count() > 0)
                 {
                     //Check if the files are numerically consecutive
-                    int[] numbersInFilename = files.Select(x => x.Split('.', '_').Reverse().ToArray()[1])
+                    int[] numbersInFilename = files.Select(x => Enumerable.Reverse(x.Split('.', '_')).ToArray()[1])
                                       .Select(x => int.Parse(x)).ToArray();
 
                     for (int i = 0; i < numbersInFilename.Length; i++)

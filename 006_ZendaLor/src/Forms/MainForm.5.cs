@@ -502,7 +502,7 @@ namespace ZendaLor.Forms
             htSeriesFree.Add(new Point(1, 3), _serAka2DVist); htSeriesFree.Add(new Point(1, 4), _serAka2DVsoll); htSeriesFree.Add(new Point(1, 5), _serAka2DDist);
 
 
-            tbVarsFree.Invoke(new MethodInvoker(delegate
+            this.Invoke(new MethodInvoker(delegate
             {
                 tbVarsFree.Text = extraDataFree;
                 clear2DPlotFree();

@@ -38,6 +38,7 @@ namespace ZendaLor.Forms
         private int filenum;
         private DateTime _startTemperLoggerTime;
         private DateTime _startLogTimestamp;
+        private string _cmdlogfile;
         private ComMode _comMode;
         private bool _expertMode;
         private bool _tmode;
@@ -373,17 +374,7 @@ namespace ZendaLor.Forms
             {
                 return;
             }
-            if (cmdlogfile != null)
-            {
-                if (File.Exists(cmdlogfile))
-                {
-                    loadOfflineDataFilesOntoPlot(new string[] { cmdlogfile });
-                }
-                else
-                {
-                    MessageBox.Show(this, _translation.mCmdLogFileInvalid, "ZendaLor", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                }
-            }
+            _cmdlogfile = cmdlogfile;
         }
 
         private void TemperatureLogger_WDTimedout(object sender, EventArgs e)
