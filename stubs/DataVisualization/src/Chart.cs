@@ -122,8 +122,8 @@ namespace System.Windows.Forms.DataVisualization.Charting
             axis.TitleBox = RectangleF.Empty;
             if (!axis.Shows(used))
                 return;
-            var format = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center };
-            string lo = axis.Lo.ToString("G5"), hi = axis.Hi.ToString("G5");
+            var format = new StringFormat(StringFormatFlags.NoWrap) { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center };
+            string lo = axis.Lo.ToString("G4"), hi = axis.Hi.ToString("G4");
             RectangleF title;
             if (axis.AxisName == AxisName.X)
             {
