@@ -58,17 +58,24 @@ namespace System.Windows.Forms.DataVisualization.Charting
                 foreach (var axis in ChartAreas.SelectMany(a => a.Axes))
                     if (axis.TitleBox.Contains(x, y))
                         return new HitTestResult { ChartElementType = ChartElementType.AxisTitle, Axis = axis };
+            var result = new HitTestResult();
             var area = ChartAreas.FirstOrDefault();
-            if (area != null && area.Plot.Contains(x, y) && (requested == null || requested == ChartElementType.DataPoint))
-                foreach (var series in Series)
+            if (area == null || !area.Plot.Contains(x, y) || requested != null && requested != ChartElementType.DataPoint)
+                return result;
+            double nearest = HitRadius * HitRadius;
+            foreach (var series in Series)
+            {
+                var axisY = series.YAxisType == AxisType.Secondary ? area.AxisY2 : area.AxisY;
+                for (int i = 0; i < series.Points.Count; i++)
                 {
-                    var axisY = series.YAxisType == AxisType.Secondary ? area.AxisY2 : area.AxisY;
-                    for (int i = 0; i < series.Points.Count; i++)
-                        if (Math.Abs(area.AxisX.ToPixel(series.Points[i].XValue) - x) <= HitRadius
-                            && Math.Abs(axisY.ToPixel(series.Points[i].YValues[0]) - y) <= HitRadius)
-                            return new HitTestResult { ChartElementType = ChartElementType.DataPoint, Axis = axisY, Series = series, PointIndex = i };
+                    double dx = area.AxisX.ToPixel(series.Points[i].XValue) - x, dy = axisY.ToPixel(series.Points[i].YValues[0]) - y;
+                    if (dx * dx + dy * dy > nearest)
+                        continue;
+                    nearest = dx * dx + dy * dy;
+                    result = new HitTestResult { ChartElementType = ChartElementType.DataPoint, Axis = axisY, Series = series, PointIndex = i };
                 }
-            return new HitTestResult();
+            }
+            return result;
         }
 
         protected override void OnPaint(PaintEventArgs e)
