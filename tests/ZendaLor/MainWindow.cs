@@ -1,0 +1,96 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+using ZendaLor.DataEntities;
+using ZendaLor.Forms;
+
+namespace Tests.ZendaLor
+{
+    /// <summary>Runs a ZendaLor main window on its own UI thread and reaches into its members.</summary>
+    sealed class MainWindow : IDisposable
+    {
+        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+        public MainForm Form;
+        public readonly string OutputDir = Path.Combine(Path.GetTempPath(), "zendalor-test-" + Guid.NewGuid().ToString("N"));
+        readonly Thread thread;
+
+        static MainWindow()
+        {
+            // settings, logs and crash dumps of the program go to a temporary folder, not to the machine's folders
+            var dir = Path.Combine(Path.GetTempPath(), "zendalor-test-settings");
+            Directory.CreateDirectory(dir);
+            SetStatic("DataloggerSettingDir", dir);
+            SetStatic("DataloggerSettingsFile", Path.Combine(dir, "settings.xml"));
+            SetStatic("DataloggerLogsDir", dir);
+            SetStatic("DataloggerCrashDumpFile", Path.Combine(dir, "crashdump.txt"));
+        }
+
+        public static void SetStatic(string field, object value) =>
+            typeof(MainForm).Assembly.GetType("ZendaLor.Constants").GetField(field, Any).SetValue(null, value);
+
+        /// <summary>Starts the program's Main with these switches; Form is the window it opened.</summary>
+        public static MainWindow StartProgram(params string[] args) => new MainWindow(() =>
+            typeof(MainForm).Assembly.GetType("ZendaLor.Program").GetMethod("Main", Any).Invoke(null, new object[] { args }));
+
+        public MainWindow(bool expert = false, ComMode mode = ComMode.Simulation, bool tmode = false, string logfile = null)
+            : this(() => Application.Run(new MainForm(expert, mode, tmode, logfile))) { }
+
+        MainWindow(Action run)
+        {
+            Directory.CreateDirectory(OutputDir);
+            thread = new Thread(() => run()) { IsBackground = true };
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Form = Wait(() => Application.OpenForms.OfType<MainForm>().FirstOrDefault(f => f.IsHandleCreated && f.Visible));
+            Ui(() => Get<SettingsForm>("_settingsForm").Settings.DatalogsOutputDir = OutputDir);
+        }
+
+        public T Get<T>(string field) => (T)Form.GetType().GetField(field, Any).GetValue(Form);
+        public static T Get<T>(object o, string field) => (T)o.GetType().GetField(field, Any).GetValue(o);
+
+        /// <summary>Calls a method of the window (or of target) on the UI thread.</summary>
+        public object Call(string method, params object[] args) => Call(Form, method, args);
+        public object Call(object target, string method, params object[] args)
+        {
+            object result = null;
+            Ui(() => result = target.GetType().GetMethods(Any).First(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(target, args));
+            return result;
+        }
+
+        public void Ui(Action a) => Form.Invoke(a);
+
+        /// <summary>Polls until value gives something other than null or false, for at most a few seconds.</summary>
+        public static T Wait<T>(Func<T> value, int ms = 8000)
+        {
+            var until = DateTime.Now.AddMilliseconds(ms);
+            while (true)
+            {
+                T v = default(T);
+                try { v = value(); } catch (Exception) { }
+                if (v != null && !v.Equals(false)) return v;
+                Assert.True(DateTime.Now < until, "timed out waiting");
+                Thread.Sleep(50);
+            }
+        }
+
+        /// <summary>Answers the next modal window of the given type (a message box, a dialog) on its thread and returns its text.</summary>
+        public static System.Threading.Tasks.Task<string> Answer(string typeName, Action<Form> answer) => System.Threading.Tasks.Task.Run(() =>
+        {
+            var f = Wait(() => Application.OpenForms.Cast<Form>().ToArray().FirstOrDefault(x => x.GetType().Name == typeName && x.Visible));
+            string text = null;
+            f.Invoke(new Action(() => { text = f.GetType().GetField("msgbox_text", Any)?.GetValue(f) as string ?? f.Text; answer(f); }));
+            return text;
+        });
+
+        public void Dispose()
+        {
+            try { Ui(() => Form.Close()); } catch (Exception) { }
+            thread.Join(5000);
+            try { Directory.Delete(OutputDir, true); } catch (Exception) { }
+        }
+    }
+}
