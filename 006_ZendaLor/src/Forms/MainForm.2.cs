@@ -288,7 +288,6 @@ namespace ZendaLor.Forms
 
             _bwTPDOProcess.CancelAsync();
 
-            tpdoDataLock = null;
             _dataLogger.Close();
         }
 

@@ -216,7 +216,7 @@ namespace ZendaLor.Forms
                 string gp = string.Empty;
                 //if aktive port is a virtual COM port, add this info to file name to identify easier the source. 
                 if (_comMode == ComMode.VirtualCOM) gp = "_" + ((SerialPortManager)_dataLogger).LastPortName;
-                filepath = string.Format("{0}\\{1}\\DalraVel_LOG_LF_EP{2}_{3}_{4}.txt", DateTime.Now.ToString("yyyyMMdd"), DateTime.Now.ToString("HH"), gp, DateTime.Now.ToString("mmss"), filenum.ToString().PadLeft(4, '0'));
+                filepath = Path.Combine(DateTime.Now.ToString("yyyyMMdd"), DateTime.Now.ToString("HH"), string.Format("DalraVel_LOG_LF_EP{0}_{1}_{2}.txt", gp, DateTime.Now.ToString("mmss"), filenum.ToString().PadLeft(4, '0')));
                 string path = Path.Combine(_settingsForm.Settings.DatalogsOutputDir, filepath);
                 FileInfo file = new FileInfo(path);
                 try
@@ -516,7 +516,7 @@ namespace ZendaLor.Forms
                 if (_comMode == ComMode.VirtualCOM) gp = "_" + ((SerialPortManager)_dataLogger).LastPortName;
                 /* LOGFILE */
                 // filename after : DalraVel_LOG_DATUM_COMPORT_SEKUNDE_LNR.txt 
-                string filepath = string.Format("{0}\\{1}\\DalraVel_LOG{2}_{3}_{4}.txt", DateTime.Now.ToString("yyyyMMdd"), DateTime.Now.ToString("HH"), gp, DateTime.Now.ToString("mmss"), filenum.ToString().PadLeft(4, '0'));
+                string filepath = Path.Combine(DateTime.Now.ToString("yyyyMMdd"), DateTime.Now.ToString("HH"), string.Format("DalraVel_LOG{0}_{1}_{2}.txt", gp, DateTime.Now.ToString("mmss"), filenum.ToString().PadLeft(4, '0')));
                 string path = Path.Combine(_settingsForm.Settings.DatalogsOutputDir, filepath);
 
                 FileInfo file = new FileInfo(path);
@@ -618,7 +618,7 @@ namespace ZendaLor.Forms
             filenum++;
             string gp = string.Empty;
             if (_comMode == ComMode.VirtualCOM) gp = "_" + ((SerialPortManager)_dataLogger).LastPortName;
-            string filepath = string.Format("{0}\\{1}\\DalraVel_UNKNOWN_LOG{2}_{3}_{4}.txt", DateTime.Now.ToString("yyyyMMdd"),DateTime.Now.ToString("HH"),gp,DateTime.Now.ToString("mmss"), filenum.ToString().PadLeft(4, '0'));
+            string filepath = Path.Combine(DateTime.Now.ToString("yyyyMMdd"),DateTime.Now.ToString("HH"), string.Format("DalraVel_UNKNOWN_LOG{0}_{1}_{2}.txt", gp,DateTime.Now.ToString("mmss"), filenum.ToString().PadLeft(4, '0')));
             string path = Path.Combine(_settingsForm.Settings.DatalogsOutputDir, filepath);
 
             FileInfo file = new FileInfo(path);

@@ -173,7 +173,7 @@ namespace ZendaLor.Forms
                 {
                     comstr = "_" + ((SerialPortManager)_dataLogger).LastPortName;
                 }
-                filepath = String.Format("{0}\\{1}\\DalraVel_LOG_LF_DM{2}_{3}_{4}.txt", DateTime.Now.ToString("yyyyMMdd"), DateTime.Now.ToString("HH"), comstr, DateTime.Now.ToString("mmss"), filenum.ToString().PadLeft(4, '0'));
+                filepath = Path.Combine(DateTime.Now.ToString("yyyyMMdd"), DateTime.Now.ToString("HH"), String.Format("DalraVel_LOG_LF_DM{0}_{1}_{2}.txt", comstr, DateTime.Now.ToString("mmss"), filenum.ToString().PadLeft(4, '0')));
                 string path = Path.Combine(this._settingsForm.Settings.DatalogsOutputDir, filepath);
                 FileInfo fi = new FileInfo(path);
                 try

@@ -527,12 +527,12 @@ namespace ZendaLor.Forms
                     idline = "_" + ((SerialPortManager)_dataLogger).LastPortName;
                 }
 
-                string filepath = string.Format("{0}\\{1}\\DalraVel_LOG{2}_{3}_{4}.txt",
+                string filepath = Path.Combine(
                         DateTime.Now.ToString("yyyyMMdd"),
-                        DateTime.Now.ToString("HH"),
+                        DateTime.Now.ToString("HH"), string.Format("DalraVel_LOG{0}_{1}_{2}.txt",
                         idline,
                         DateTime.Now.ToString("mmss"),
-                        filenum.ToString().PadLeft(4, '0'));
+                        filenum.ToString().PadLeft(4, '0')));
 
                 string path = Path.Combine(_settingsForm.Settings.DatalogsOutputDir, filepath);
 

@@ -275,8 +275,8 @@ namespace ZendaLor.Forms
                 String temp_dev = String.Empty;
                 if(_comMode == ComMode.VirtualCOM)
                     temp_dev = "_" + ((SerialPortManager)_dataLogger).LastPortName;
-                String filepath = String.Format("{0}\\DalraVel_TEMPERATURELOG{1}_{2}.txt",        
-                    DateTime.Now.ToString("yyyyMMdd"), temp_dev, _startTemperLoggerTime.ToString("HHmmss"));
+                String filepath = Path.Combine(
+                    DateTime.Now.ToString("yyyyMMdd"), String.Format("DalraVel_TEMPERATURELOG{0}_{1}.txt", temp_dev, _startTemperLoggerTime.ToString("HHmmss")));
                 var filename = Path.Combine(_settingsForm.Settings.DatalogsOutputDir, filepath);
                 FileInfo file = new FileInfo(filename);
                 try

@@ -1,0 +1,69 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Windows.Forms.DataVisualization.Charting;
+using Tests.Helpers;
+using Xunit;
+using ZendaLor.DataEntities;
+using ZendaLor.Managers;
+
+namespace Tests.ZendaLor
+{
+    public class D2xxLoggingTests
+    {
+        public static string LogFile(int n) => Directory.GetFiles(Path.Combine("Data", "ZendaLor", "logs", "20261218", "10"))
+            .OrderBy(f => f).ElementAt(n - 1);
+
+        /// <summary>Opens a window in d2xx mode and connects the drive played by drive, as DalraVel > Connect does.</summary>
+        internal static MainWindow Connected(LoopbackPeer peer, bool expert = false)
+        {
+            Environment.SetEnvironmentVariable("FTD2XX_DEVICES", "DV0001,DalraVel USB," + peer.Endpoint);
+            var w = new MainWindow(expert, ComMode.DirectD2XX);
+            var connect = w.Get<ToolStripMenuItem>("tsmiConnect");
+            w.Call("tsmiConnect_DropDownOpening", connect, EventArgs.Empty);
+            ToolStripItem item = null;
+            w.Ui(() => item = connect.DropDownItems[0]);
+            Assert.Equal("0 - DalraVel USB (DV0001)", item.Text);
+            w.Call("tsmiConnect_DropDownItemClicked", connect, new ToolStripItemClickedEventArgs(item));
+            return w;
+        }
+
+        internal static void StartStop(MainWindow w)
+        {
+            var logger = w.Get<IDataLogger>("_dataLogger");
+            w.Call(logger, "btnLoggerStartStop_Click", MainWindow.Get<Button>(logger, "btnLoggerStartStop"), EventArgs.Empty);
+        }
+
+        [Fact]
+        public void Logging_over_usb_fills_actual_values_charts_and_log_files()
+        {
+            var drive = new Drive(File.ReadAllText(LogFile(1)) + "AufA,2\n");
+            using (var peer = new LoopbackPeer(drive.Serve))
+            using (var w = Connected(peer))
+            {
+                StartStop(w);
+                Assert.True(drive.Got(0xF5));
+                Assert.Contains("Datenlogger starten.. fertig", w.Get<TextBox>("tbStatus").Text);
+
+                MainWindow.Wait(() => w.Get<TextBox>("tbActualPos").Text == "200.00");
+                Assert.Equal("250", w.Get<TextBox>("tbActualCurrent").Text);
+                var auf = w.Get<Chart>("chartAuf");
+                MainWindow.Wait(() => auf.Series.Count == 2);
+                Assert.Equal(8, auf.Series[0].Points.Count);
+                Assert.Equal(8, w.Get<Chart>("chartZu").Series[0].Points.Count);
+
+                string hourDir = Path.Combine(w.OutputDir, DateTime.Now.ToString("yyyyMMdd"), DateTime.Now.ToString("HH"));
+                var log = MainWindow.Wait(() => Directory.GetFiles(hourDir, "DalraVel_LOG_*.txt").FirstOrDefault(f => File.ReadAllText(f).StartsWith("AufA,1")));
+                Assert.Equal(File.ReadAllText(LogFile(1)), File.ReadAllText(log));
+
+                var unsaved = MainWindow.Answer("MessageBoxForm", f => f.DialogResult = DialogResult.Yes);
+                StartStop(w);
+                Assert.Contains("Daten", unsaved.Result);
+                Assert.True(drive.Got(0xF6));
+                Assert.Single(Directory.GetFiles(hourDir, "DalraVel_UNKNOWN_LOG_*.txt"));
+                Assert.Contains("Datenlogger stoppen.. fertig", w.Get<TextBox>("tbStatus").Text);
+            }
+        }
+    }
+}
