@@ -61,7 +61,25 @@ namespace Tests.ZendaLor
             return result;
         }
 
-        public void Ui(Action a) => Form.Invoke(a);
+        /// <summary>Runs a on the UI thread and waits for it a few seconds at most (a dialog that nobody answers fails the test).</summary>
+        public void Ui(Action a)
+        {
+            Exception error = null;
+            var done = Form.BeginInvoke(new Action(() => { try { a(); } catch (Exception e) { error = e; } }));
+            Assert.True(done.AsyncWaitHandle.WaitOne(15000), "the UI thread did not come back");
+            if (error != null) throw error;
+        }
+
+        /// <summary>Types a file name into a file dialog and presses its Open or Save button.</summary>
+        public static void ChooseFile(Form dialog, string path)
+        {
+            var all = new System.Collections.Generic.List<Control>();
+            Action<Control> walk = null;
+            walk = c => { foreach (Control x in c.Controls) { all.Add(x); walk(x); } };
+            walk(dialog);
+            all.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+            all.OfType<Button>().First(b => b.Text == "&Open" || b.Text == "&Save").PerformClick();
+        }
 
         /// <summary>Polls until value gives something other than null or false, for at most a few seconds.</summary>
         public static T Wait<T>(Func<T> value, int ms = 8000)
@@ -80,7 +98,7 @@ namespace Tests.ZendaLor
         /// <summary>Answers the next modal window of the given type (a message box, a dialog) on its thread and returns its text.</summary>
         public static System.Threading.Tasks.Task<string> Answer(string typeName, Action<Form> answer) => System.Threading.Tasks.Task.Run(() =>
         {
-            var f = Wait(() => Application.OpenForms.Cast<Form>().ToArray().FirstOrDefault(x => x.GetType().Name == typeName && x.Visible));
+            var f = Wait(() => Application.OpenForms.Cast<Form>().ToArray().FirstOrDefault(x => x.GetType().Name == typeName && x.Visible), 12000);
             string text = null;
             f.Invoke(new Action(() => { text = f.GetType().GetField("msgbox_text", Any)?.GetValue(f) as string ?? f.Text; answer(f); }));
             return text;

@@ -117,6 +117,7 @@ namespace ZendaLor.Managers
             Thread.Sleep(2000);
             DirectoryInfo d = new DirectoryInfo(_datasourcedir);
             FileInfo[] Files = d.GetFiles();
+            Array.Sort(Files, (a, b) => string.CompareOrdinal(a.Name, b.Name)); // in name order, as Windows lists them
             for (int j = 0; j < Files.Length; j++)
             {
                 var file = Files[j];
