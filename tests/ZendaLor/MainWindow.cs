@@ -66,7 +66,7 @@ namespace Tests.ZendaLor
         {
             Exception error = null;
             var done = Form.BeginInvoke(new Action(() => { try { a(); } catch (Exception e) { error = e; } }));
-            Assert.True(done.AsyncWaitHandle.WaitOne(15000), "the UI thread did not come back");
+            Assert.True(done.AsyncWaitHandle.WaitOne(15000), "the UI thread did not come back; open: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + " " + f.Text)));
             if (error != null) throw error;
         }
 
@@ -77,8 +77,8 @@ namespace Tests.ZendaLor
             Action<Control> walk = null;
             walk = c => { foreach (Control x in c.Controls) { all.Add(x); walk(x); } };
             walk(dialog);
-            all.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
-            all.OfType<Button>().First(b => b.Text == "&Open" || b.Text == "&Save").PerformClick();
+            all.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && !c.Text.Contains("(*.")).Text = path;
+            all.OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
         }
 
         /// <summary>Polls until value gives something other than null or false, for at most a few seconds.</summary>

@@ -79,7 +79,7 @@ namespace ZendaLor.Forms
             if (local)
             {
                 _sourceFolder = dataSource;
-                Task.Run(() =>
+                Load += (sender, e) => Task.Run(() =>
                 {
                     setDateTimePickerRange();
                     btnLoadDB_Click(null, EventArgs.Empty);
@@ -91,7 +91,7 @@ namespace ZendaLor.Forms
                 string extract_dir = Path.Combine(Path.GetTempPath(), "SyririxDalraVelDatalogs_Import", DateTime.Now.ToString("yyyyMMddHHmmss"));
 
                 _sourceFolder = extract_dir;
-                Task.Run(() =>
+                Load += (sender, e) => Task.Run(() =>
                 {
                     using (ZipFile hsp = new ZipFile(zipfile))
                     {

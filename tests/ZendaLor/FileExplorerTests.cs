@@ -1,0 +1,71 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+using ZendaLor.Forms;
+
+namespace Tests.ZendaLor
+{
+    public class FileExplorerTests
+    {
+        static string Place(string root, string day, string name, int log)
+        {
+            string dir = Path.Combine(root, day, "10");
+            Directory.CreateDirectory(dir);
+            File.Copy(D2xxLoggingTests.LogFile(log), Path.Combine(dir, name));
+            return Path.Combine(dir, name);
+        }
+
+        [Fact]
+        public void Explorer_filters_by_date_sorts_groups_loads_and_exports_a_zip_that_imports_again()
+        {
+            using (var w = new MainWindow())
+            {
+                string today = DateTime.Now.ToString("yyyyMMdd");
+                Place(w.OutputDir, today, "DalraVel_LOG_3015_0001.txt", 1);
+                Place(w.OutputDir, today, "DalraVel_LOG_3017_0002.txt", 2);
+                Place(w.OutputDir, "20200101", "DalraVel_LOG_0000_0001.txt", 1);
+
+                w.Call(w.Form, "localToolStripMenuItem_Click", null, EventArgs.Empty);
+                var ex = w.Get<FileExplorerForm>("_fileExplorer");
+                var list = MainWindow.Get<ListView>(ex, "lvFilebrowser");
+                MainWindow.Wait(() => list.Items.Count == 2 && MainWindow.Get<Label>(ex, "lblStatus").Text == "Ready");
+
+                w.Call(ex, "lvFilebrowser_ColumnClick", list, new ColumnClickEventArgs(1));
+                w.Call(ex, "lvFilebrowser_ColumnClick", list, new ColumnClickEventArgs(1));
+                Assert.Equal("DalraVel_LOG_3017_0002.txt", list.Items[0].SubItems[1].Text);
+
+                w.Ui(() => MainWindow.Get<CheckBox>(ex, "chkExtendView").Checked = true);
+                MainWindow.Wait(() => list.Items.Count == 3);
+                Assert.Equal(today.Insert(4, "/").Insert(7, "/") + "  10Uhr", list.Items[0].SubItems[2].Text);
+
+                w.Ui(() => { list.Items[1].Selected = true; list.Items[2].Selected = true; });
+                w.Call(ex, "btnFileLoad_Click", null, EventArgs.Empty);
+                MainWindow.Wait(() => (string)w.Call("get_Text") == "ZendaLor ((Merged XY data input))");
+
+                string zip = Path.Combine(w.OutputDir, "backup.mei");
+                var info = MainWindow.Answer("BackupInfoForm", f =>
+                {
+                    MainWindow.Get<TextBox>(f, "tbContractNum").Text = "4711";
+                    MainWindow.Get<TextBox>(f, "tbContractPos").Text = "2";
+                    MainWindow.Get<TextBox>(f, "tbDescription").Text = "door 3";
+                    f.DialogResult = DialogResult.OK;
+                });
+                var save = MainWindow.Answer("DialogForm", f => MainWindow.ChooseFile(f, zip));
+                var done = MainWindow.Answer("MessageBoxForm", f => f.DialogResult = DialogResult.OK);
+                w.Call(ex, "buttonZip_Click", null, EventArgs.Empty);
+                Assert.Contains("is done", done.Result);
+                w.Ui(ex.Close);
+
+                FileExplorerForm imported = null;
+                w.Ui(() => { imported = new FileExplorerForm(zip, false); imported.Show(); });
+                MainWindow.Wait(() => MainWindow.Get<Label>(imported, "lblContractNumVal").Text == "4711");
+                var importedList = MainWindow.Get<ListView>(imported, "lvFilebrowser");
+                Assert.Equal(new[] { "DalraVel_LOG_3015_0001.txt", "DalraVel_LOG_3017_0002.txt" }, importedList.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text).OrderBy(n => n));
+                Assert.Equal("door 3", MainWindow.Get<TextBox>(imported, "tbBckDescription").Text);
+                w.Ui(imported.Close);
+            }
+        }
+    }
+}
