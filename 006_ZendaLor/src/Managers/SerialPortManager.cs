@@ -82,7 +82,7 @@ namespace ZendaLor.Managers
 
         public void    Init(Language lang)
         {
-            Parent.KeyDown += SerialPortManager_KeyDown;
+            FindForm().KeyDown += SerialPortManager_KeyDown;
             pbLoggerStatus            .Image = Resources.port_off;                                     
             btnLoggerStartStop        .Tag   = new DataLoggerCtrl() { State   = DataLoggerState.Stopped };
            
