@@ -242,14 +242,14 @@ namespace ZendaLor.Forms
                 {
                     ChartType = SeriesChartType.FastLine,
                     Color = _settingsForm.Settings.M1SerieVsollColor,
-                    Name = "M1:Geschwindigkeit",
+                    Name = "M1:Geschwindigkeit-Soll",
                     Tag = new SeriesTagContainer() { idx = 0, AxisName = "V-soll, [mm/s]", X_AxisName = "Position, [mm]" }
                 } },
                 { MotorNummer.Motor2, new Series()
                 {
                     ChartType = SeriesChartType.FastLine,
                     Color = _settingsForm.Settings.M2SerieVsollColor,
-                    Name = "M2:Geschwindigkeit",
+                    Name = "M2:Geschwindigkeit-Soll",
                     Tag = new SeriesTagContainer() { idx = 0, AxisName = "V-soll, [mm/s]", X_AxisName = "Position, [mm]" }
                 } }
             };
