@@ -96,9 +96,9 @@ namespace Tests.ZendaLor
         }
 
         /// <summary>Answers the next modal window of the given type (a message box, a dialog) on its thread and returns its text.</summary>
-        public static System.Threading.Tasks.Task<string> Answer(string typeName, Action<Form> answer) => System.Threading.Tasks.Task.Run(() =>
+        public static System.Threading.Tasks.Task<string> Answer(string typeName, Action<Form> answer, int ms = 12000) => System.Threading.Tasks.Task.Run(() =>
         {
-            var f = Wait(() => Application.OpenForms.Cast<Form>().ToArray().FirstOrDefault(x => x.GetType().Name == typeName && x.Visible), 12000);
+            var f = Wait(() => Application.OpenForms.Cast<Form>().ToArray().FirstOrDefault(x => x.GetType().Name == typeName && x.Visible), ms);
             string text = null;
             f.Invoke(new Action(() => { text = f.GetType().GetField("msgbox_text", Any)?.GetValue(f) as string ?? f.Text; answer(f); }));
             return text;
