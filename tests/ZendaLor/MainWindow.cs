@@ -42,10 +42,11 @@ namespace Tests.ZendaLor
         MainWindow(Action run)
         {
             Directory.CreateDirectory(OutputDir);
+            var before = Application.OpenForms.OfType<MainForm>().ToArray();
             thread = new Thread(() => run()) { IsBackground = true };
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
-            Form = Wait(() => Application.OpenForms.OfType<MainForm>().FirstOrDefault(f => f.IsHandleCreated && f.Visible));
+            Form = Wait(() => Application.OpenForms.OfType<MainForm>().FirstOrDefault(f => f.IsHandleCreated && f.Visible && !before.Contains(f)));
             Ui(() => Get<SettingsForm>("_settingsForm").Settings.DatalogsOutputDir = OutputDir);
         }
 
@@ -107,7 +108,9 @@ namespace Tests.ZendaLor
         public void Dispose()
         {
             try { Ui(() => Form.Close()); } catch (Exception) { }
-            thread.Join(5000);
+            if (!thread.Join(3000))
+                try { Ui(Application.ExitThread); } catch (Exception) { } // Mono sometimes keeps a window open that was the owner of a dialog
+            thread.Join(3000);
             try { Directory.Delete(OutputDir, true); } catch (Exception) { }
         }
     }

@@ -40,6 +40,7 @@ namespace Tests.ZendaLor
                 w.Call(watch, "OnKeyDown", new KeyEventArgs(Keys.F11));
                 MainWindow.Wait(() => !watch.Visible);
                 MainWindow.Wait(() => w.Get<IDataLogger>("_dataLogger").WDMode == WatchDogMode.Alarm);
+                w.Ui(watch.Dispose);
             }
         }
     }
