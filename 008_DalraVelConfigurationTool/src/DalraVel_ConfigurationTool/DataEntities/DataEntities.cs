@@ -65,6 +65,16 @@ namespace DalraVel_ConfigurationTool.DataEntities
         public string RawValue { get; set; } = string.Empty;
     }
 
+    public class MonitoringItem
+    {
+        public bool Visible { get; set; }
+        public int Index { get; set; }
+        public string Text { get; set; }
+        public string Value { get; set; }
+        public string Unit { get; set; }
+        public Color Color { get; set; }
+    }
+
     internal class MonitoringValue
     {
         public Color Color { get; set; }
