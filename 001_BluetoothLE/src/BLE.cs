@@ -138,6 +138,24 @@ namespace BluetoothLE
         }
 
         /// <summary>
+        /// Stop connecting, unsubscribe from RX and let the device go.
+        /// </summary>
+        public void Disconnect()
+        {
+            _cancel = true;
+            if (_characteristicsRX is not null)
+                _characteristicsRX.ValueChanged -= Characteristic_ValueChanged;
+            _bluetoothLeDevice?.Dispose();
+            IsTargetConnected = false;
+            OnConnectionStatusChanged(new BLE_ConnectionStatusEventArgs
+            {
+                ConnectionState = BLE_ConnectionState.Disconnected,
+                DisconnectReason = BLE_DisconnectReason.User,
+                Message = "Disconnected by user",
+            });
+        }
+
+        /// <summary>
         /// Establish connection with available peripheral device (Asynchronously)
         /// </summary>
         async void connectBLE(object device_id)
