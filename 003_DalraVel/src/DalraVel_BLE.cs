@@ -29,7 +29,7 @@ namespace DalraVel
             };
             _ble.ConnectionStatusChanged += (s, e) =>
             {
-                if (e.ConnectionState == BLE_ConnectionState.CONNSTATE_DATATRANSFER)
+                if (e.ConnectionState == BLE_ConnectionState.Connected)
                     Start();
                 else
                     Stop();
@@ -57,7 +57,7 @@ namespace DalraVel
                 return MI_STATUS.Mi_ERR_NOTOPEN;
 
             var wr = _ble.Write(data);
-            if (wr == BLE_STATUS.BLE_STATUS_OK)
+            if (wr == BLE_STATUS.BLE_OK)
                 return MI_STATUS.Mi_OK;
             else
                 return MI_STATUS.Mi_ERR_WRITE;
@@ -69,7 +69,7 @@ namespace DalraVel
                 return MI_STATUS.Mi_ERR_NOTOPEN;
 
             var wr = _ble.Write(data);
-            if (wr == BLE_STATUS.BLE_STATUS_OK)
+            if (wr == BLE_STATUS.BLE_OK)
                 return MI_STATUS.Mi_OK;
             else
                 return MI_STATUS.Mi_ERR_WRITE;
@@ -80,7 +80,7 @@ namespace DalraVel
             if (!_ble.IsTargetConnected)
                 return MI_STATUS.Mi_ERR_NOTOPEN;
 
-            BLE_STATUS rd_s = BLE_STATUS.BLE_STATUS_OK;
+            BLE_STATUS rd_s = BLE_STATUS.BLE_OK;
             int to_rd = 0;
             int rd = 0;
 
@@ -93,7 +93,7 @@ namespace DalraVel
                 return MI_STATUS.Mi_OK;
 
             rd_s = _ble.Read(data, to_rd, ref rd);
-            if (rd_s != BLE_STATUS.BLE_STATUS_OK)
+            if (rd_s != BLE_STATUS.BLE_OK)
             {
                 return MI_STATUS.Mi_ERR_READ;
             }

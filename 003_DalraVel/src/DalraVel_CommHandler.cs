@@ -6,8 +6,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using static DalraVel.DalraVel_Proto.DalraVel_PacketProtoConst;
 using DalraVel.DalraVel_Proto;
-using static DalraVel.Enums;
-using static DalraVel.DataEntities;
+using DalraVel.Enums;
+using DalraVel.DataEntities;
 
 
 namespace DalraVel
@@ -112,7 +112,7 @@ namespace DalraVel
             {
                 // request command
 
-                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.F6, DalraVel_Cmd.CMD_F6_NoCommand);
+                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.HEADER_DataloggerOff, DalraVel_Cmd.CMD_F6_NoCommand);
                 dalravel_cmdpacket.Payload = new SEND_PAYLOAD.EmptyPayload();
 
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
@@ -120,7 +120,7 @@ namespace DalraVel
 
                 SerialTranceiver.Flush();
                 var s = SerialTranceiver.Write(senddata);
-                if (s != MI_STATUS.MI_OK)
+                if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F6_DataloggerOff: endpoint write error";
                     return false;
@@ -144,7 +144,7 @@ namespace DalraVel
             {
                 // request command
 
-                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.F5, DalraVel_Cmd.CMD_F6_NoCommand);
+                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.HEADER_DataloggerOn, DalraVel_Cmd.CMD_F6_NoCommand);
                 dalravel_cmdpacket.Payload = new SEND_PAYLOAD.EmptyPayload();
 
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
@@ -152,7 +152,7 @@ namespace DalraVel
 
                 SerialTranceiver.Flush();
                 var s = SerialTranceiver.Write(senddata);
-                if (s != MI_STATUS.MI_OK)
+                if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F6_DataLoggerOn: endpoint write error";
                     return false;
@@ -176,14 +176,14 @@ namespace DalraVel
             {
                 // request command
 
-                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.F1, DalraVel_Cmd.CMD_F1_DummyPacket);
+                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.HEADER_Config, DalraVel_Cmd.CMD_F1_DummyPacket);
                 dalravel_cmdpacket.Payload = new SEND_PAYLOAD.EmptyPayload();
 
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
                 var s = SerialTranceiver.Write(senddata);
-                if (s != MI_STATUS.MI_OK)
+                if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "Endpoint write error: CMD_F1_SendDummyPacket";
                     return false;
@@ -216,7 +216,7 @@ namespace DalraVel
             {
                 // request command
 
-                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.F1, DalraVel_Cmd.CMD_F1_LearnRun);
+                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.HEADER_Config, DalraVel_Cmd.CMD_F1_LearnRun);
                 dalravel_cmdpacket.Payload = new SEND_PAYLOAD.EmptyPayload();
 
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
@@ -224,7 +224,7 @@ namespace DalraVel
 
                 SerialTranceiver.Flush();
                 var s = SerialTranceiver.Write(senddata);
-                if (s != MI_STATUS.MI_OK)
+                if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F1_PerformQRlernrun: endpoint write error";
                     return false;
@@ -256,7 +256,7 @@ namespace DalraVel
             {
                 // request command
 
-                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.F1, param_type);
+                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.HEADER_Config, param_type);
                 dalravel_cmdpacket.Payload = new SEND_PAYLOAD.CfgParamPayload() { Index = index, Value = value };
 
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
@@ -264,7 +264,7 @@ namespace DalraVel
 
                 SerialTranceiver.Flush();
                 var s = SerialTranceiver.Write(senddata);
-                if (s != MI_STATUS.MI_OK)
+                if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F1_SendConfigParameter: endpoint write error";
                     return false;
@@ -299,7 +299,7 @@ namespace DalraVel
 
                 byte[] databytes = System.Text.Encoding.ASCII.GetBytes(orderstr);
 
-                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.F1, DalraVel_Cmd.CMD_F1_OrderNumOrQRcode);
+                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.HEADER_Config, DalraVel_Cmd.CMD_F1_OrderNumOrQRcode);
                 dalravel_cmdpacket.Payload = new SEND_PAYLOAD.RawDataPayload() { Data = databytes, Length = databytes.Length };
 
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
@@ -307,7 +307,7 @@ namespace DalraVel
 
                 SerialTranceiver.Flush();
                 var s = SerialTranceiver.Write(senddata);
-                if (s != MI_STATUS.MI_OK)
+                if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F1_SendOrderNumber: endpoint write error";
                     return false;
@@ -342,7 +342,7 @@ namespace DalraVel
 
                 byte[] databytes = System.Text.Encoding.ASCII.GetBytes(qrcode);
 
-                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.F1, DalraVel_Cmd.CMD_F1_OrderNumOrQRcode);
+                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.HEADER_Config, DalraVel_Cmd.CMD_F1_OrderNumOrQRcode);
                 dalravel_cmdpacket.Payload = new SEND_PAYLOAD.RawDataPayload() { Data = databytes, Length = databytes.Length };
 
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
@@ -350,7 +350,7 @@ namespace DalraVel
 
                 SerialTranceiver.Flush();
                 var s = SerialTranceiver.Write(senddata);
-                if (s != MI_STATUS.MI_OK)
+                if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F1_SendQRcode: endpoint write error";
                     return false;
@@ -386,14 +386,14 @@ namespace DalraVel
 
                 sn = string.Empty;
 
-                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.F4, DalraVel_Cmd.CMD_F4_GetSerialNumber);
+                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.HEADER_IBN, DalraVel_Cmd.CMD_F4_GetSerialNumber);
                 dalravel_cmdpacket.Payload = new SEND_PAYLOAD.EmptyPayload();
 
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
                 var s = SerialTranceiver.Write(senddata);
-                if (s != MI_STATUS.MI_OK)
+                if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F4_GetSerialNumber: endpoint write error";
                     return false;
@@ -427,14 +427,14 @@ namespace DalraVel
 
                 prod_timestamp = string.Empty;
 
-                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.F4, DalraVel_Cmd.CMD_F4_GetManufactureDateTime);
+                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.HEADER_IBN, DalraVel_Cmd.CMD_F4_GetManufactureDateTime);
                 dalravel_cmdpacket.Payload = new SEND_PAYLOAD.EmptyPayload();
 
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
                 var s = SerialTranceiver.Write(senddata);
-                if (s != MI_STATUS.MI_OK)
+                if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F4_GetProductionTimeStamp: endpoint write error";
                     return false;
@@ -469,14 +469,14 @@ namespace DalraVel
 
                 motor_info = string.Empty;
 
-                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.F4, DalraVel_Cmd.CMD_F4_GetMotor1Info);
+                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.HEADER_IBN, DalraVel_Cmd.CMD_F4_GetMotor1Info);
                 dalravel_cmdpacket.Payload = new SEND_PAYLOAD.EmptyPayload();
 
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
                 var s = SerialTranceiver.Write(senddata);
-                if (s != MI_STATUS.MI_OK)
+                if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F4_GetMotor1Info: endpoint write error";
                     return false;
@@ -511,14 +511,14 @@ namespace DalraVel
 
                 motor_info = string.Empty;
 
-                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.F4, DalraVel_Cmd.CMD_F4_GetMotor2Info);
+                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.HEADER_IBN, DalraVel_Cmd.CMD_F4_GetMotor2Info);
                 dalravel_cmdpacket.Payload = new SEND_PAYLOAD.EmptyPayload();
 
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
                 var s = SerialTranceiver.Write(senddata);
-                if (s != MI_STATUS.MI_OK)
+                if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F4_GetMotor2Info: endpoint write error";
                     return false;
@@ -554,14 +554,14 @@ namespace DalraVel
 
                 is_performed = false;
 
-                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.F1, DalraVel_Cmd.CMD_F1_CommissioningCheck);
+                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.HEADER_Config, DalraVel_Cmd.CMD_F1_CommissioningCheck);
                 dalravel_cmdpacket.Payload = new SEND_PAYLOAD.EmptyPayload();
 
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
                 var s = SerialTranceiver.Write(senddata);
-                if (s != MI_STATUS.MI_OK)
+                if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F1_CommissioningCheck: endpoint write error";
                     return false;
@@ -606,14 +606,14 @@ namespace DalraVel
 
                 SEND_PAYLOAD.RawDataPayload p = new SEND_PAYLOAD.RawDataPayload() { Data = databytes, Length = databytes.Length };
 
-                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.F1, DalraVel_Cmd.CMD_F1_SetLanguage);
+                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.HEADER_Config, DalraVel_Cmd.CMD_F1_SetLanguage);
                 dalravel_cmdpacket.Payload = p;
 
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
                 var s = SerialTranceiver.Write(senddata);
-                if (s != MI_STATUS.MI_OK)
+                if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F1_SetLangugage: endpoint write error";
                     return false;
@@ -650,7 +650,7 @@ namespace DalraVel
 
                 // request command
 
-                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.F1, DalraVel_Cmd.CMD_F1_GetConfigStructStart);
+                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.HEADER_Config, DalraVel_Cmd.CMD_F1_GetConfigStructStart);
                 dalravel_cmdpacket.Payload = new SEND_PAYLOAD.EmptyPayload();
 
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
@@ -662,7 +662,7 @@ namespace DalraVel
                 }
 
                 var s = SerialTranceiver.Write(senddata);
-                if (s != MI_STATUS.MI_OK)
+                if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "Endpoint write error: CMD_F1_GetConfigStruct";
                     return false;
@@ -719,7 +719,7 @@ namespace DalraVel
                 rawlines = new List<byte[]>();
 
                 // request command
-                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.F1, DalraVel_Cmd.CMD_F1_GetMonStructStart);
+                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.HEADER_Config, DalraVel_Cmd.CMD_F1_GetMonStructStart);
                 dalravel_cmdpacket.Payload = new SEND_PAYLOAD.EmptyPayload();
 
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
@@ -731,7 +731,7 @@ namespace DalraVel
                 }
 
                 var s = SerialTranceiver.Write(senddata);
-               if (s != MI_STATUS.MI_OK)
+               if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "Endpoint write error: CMD_F1_GetMonitoringStruct";
                     return false;
@@ -787,7 +787,7 @@ namespace DalraVel
                 rawdata = new byte[0];
 
                 // request command
-                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.F1, DalraVel_Cmd.CMD_F1_GetMonValues);
+                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.HEADER_Config, DalraVel_Cmd.CMD_F1_GetMonValues);
                 dalravel_cmdpacket.Payload = new SEND_PAYLOAD.EmptyPayload();
 
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
@@ -799,7 +799,7 @@ namespace DalraVel
                 }
 
                 var s = SerialTranceiver.Write(senddata);
-                if (s != MI_STATUS.MI_OK)
+                if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "Endpoint write error: CMD_F1_GetMonitorValues";
                     return false;
@@ -831,14 +831,14 @@ namespace DalraVel
             {
                 // request command
 
-                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.F1, DalraVel_Cmd.CMD_F1_PushMsgEnable);
+                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.HEADER_Config, DalraVel_Cmd.CMD_F1_PushMsgEnable);
                 dalravel_cmdpacket.Payload = new SEND_PAYLOAD.EmptyPayload();
 
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
                 var s = SerialTranceiver.Write(senddata);
-                if (s != MI_STATUS.MI_OK)
+                if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F1_PushMessagesEnable: endpoint write error";
                     return false;
@@ -870,14 +870,14 @@ namespace DalraVel
             {
                 // request command
 
-                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.F1, DalraVel_Cmd.CMD_F1_PushMsgDisable);
+                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.HEADER_Config, DalraVel_Cmd.CMD_F1_PushMsgDisable);
                 dalravel_cmdpacket.Payload = new SEND_PAYLOAD.EmptyPayload();
 
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
                 var s = SerialTranceiver.Write(senddata);
-                if (s != MI_STATUS.MI_OK)
+                if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F1_PushMessagesDisable: endpoint write error";
                     return false;
@@ -908,14 +908,14 @@ namespace DalraVel
             {
                 // request command
 
-                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.F1, DalraVel_Cmd.CMD_F1_PushMsgQuery);
+                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.HEADER_Config, DalraVel_Cmd.CMD_F1_PushMsgQuery);
                 dalravel_cmdpacket.Payload = new SEND_PAYLOAD.EmptyPayload();
 
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
                 var s = SerialTranceiver.Write(senddata);
-                if (s != MI_STATUS.MI_OK)
+                if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F1_PushMessagesQuery: endpoint write error";
                     return false;
@@ -950,14 +950,14 @@ namespace DalraVel
 
                 // request command
 
-                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.F2, DalraVel_Cmd.CMD_F2_GetHWVer_MAIN);
+                DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.HEADER_MiFWUpdate, DalraVel_Cmd.CMD_F2_GetHWVer_MAIN);
                 dalravel_cmdpacket.Payload = new SEND_PAYLOAD.EmptyPayload();
 
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
                 var s = SerialTranceiver.Write(senddata);
-                if (s != MI_STATUS.MI_OK)
+                if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "Endpoint write error: CMD_F2_GetHWVer_MAIN";
                     return false;
@@ -985,7 +985,11 @@ namespace DalraVel
 
                 while (Started)
                 {
-                    if (SerialTranceiver.ReadAvailable(ref rawdata) != MI_STATUS.MI_OK) return;
+                    if (SerialTranceiver.ReadAvailable(ref rawdata) != MI_STATUS.Mi_OK)
+                    {
+                        Started = false; // so that Start() after a reconnect starts a reader again
+                        return;
+                    }
 
                     if(rawdata.Length > 0)
                     {
@@ -1056,17 +1060,17 @@ namespace DalraVel
             private void processRXline(byte[] line)
             {
                 // check for DalraVel header (responce)
-                if (line[0].Equals((byte)DalraVel_PacketProtoConst.PacketHeader.F1) ||
-                    line[0].Equals((byte)DalraVel_PacketProtoConst.PacketHeader.F4) ||
-                    line[0].Equals((byte)DalraVel_PacketProtoConst.PacketHeader.F6) ||
-                    line[0].Equals((byte)DalraVel_PacketProtoConst.PacketHeader.F2)
+                if (line[0].Equals((byte)DalraVel_PacketProtoConst.PacketHeader.HEADER_Config) ||
+                    line[0].Equals((byte)DalraVel_PacketProtoConst.PacketHeader.HEADER_IBN) ||
+                    line[0].Equals((byte)DalraVel_PacketProtoConst.PacketHeader.HEADER_DataloggerOff) ||
+                    line[0].Equals((byte)DalraVel_PacketProtoConst.PacketHeader.HEADER_MiFWUpdate)
                     )
                 {
                     processRXpacketRegular(line);
                 }
 
                 // check for push message
-                else if (line[0].Equals((byte)DalraVel_PacketProtoConst.PacketHeader.F9))
+                else if (line[0].Equals((byte)DalraVel_PacketProtoConst.PacketHeader.HEADER_PushMsg))
                 {
                     processRXpacketPushMsg(line);
                 }
