@@ -1,0 +1,147 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using DalraVel_ConfigurationTool;
+using Xunit;
+
+namespace Tests.ConfigurationTool
+{
+    /// <summary>The tool's start: settings (T1), connect (T2), configuration (T3), monitoring (T4), commissioning (T5).</summary>
+    public class ProgramTests : IDisposable
+    {
+        readonly string dir = Path.Combine(Path.GetTempPath(), "cfgtool-" + Guid.NewGuid().ToString("N"));
+        readonly StringWriter output = new StringWriter();
+        readonly TextWriter console = Console.Out;
+
+        public ProgramTests()
+        {
+            Constants.DalraVelSettingDir = dir;
+            Constants.DalraVelIconDir = Path.Combine(dir, "Icons");
+            Console.SetOut(TextWriter.Synchronized(output));
+        }
+
+        public void Dispose()
+        {
+            Console.SetOut(console);
+            if (Directory.Exists(dir)) Directory.Delete(dir, true);
+        }
+
+        string LanguageXml => Path.Combine(dir, "Language.xml");
+        string IconsXml => Path.Combine(dir, "Icons.xml");
+
+        [Fact]
+        public void Settings_OnAnEmptyFolder_WritesAndReadsBothFiles()
+        {
+            Assert.True(Program.LoadSettings());
+
+            Assert.Contains("<Version>V008</Version>", File.ReadAllText(LanguageXml));
+            Assert.Contains("<Version>V002</Version>", File.ReadAllText(IconsXml));
+            Assert.Contains("Creating default xml language xmlfile ..", output.ToString());
+            Assert.Contains("Icons xml not exist. Writing default xml", output.ToString());
+            Assert.Equal("Close", Program._ml.GetElementTextGUI(XMLElementType.Close));
+        }
+
+        [Fact]
+        public void Settings_OnACurrentFile_ReadsItAsItIs()
+        {
+            Program.LoadSettings();
+            File.WriteAllText(LanguageXml, File.ReadAllText(LanguageXml).Replace("<ActiveLanguage>0<", "<ActiveLanguage>1<"));
+
+            Assert.True(Program.LoadSettings());
+
+            Assert.Equal("Schließen", Program._ml.GetElementTextGUI(XMLElementType.Close));
+            Assert.False(File.Exists(LanguageXml + ".bak"));
+        }
+
+        [Fact]
+        public void Settings_OnOutdatedFiles_KeepsThemAsBackupAndWritesNewOnes()
+        {
+            Program.LoadSettings();
+            File.WriteAllText(LanguageXml, File.ReadAllText(LanguageXml).Replace("V008", "V001").Replace("<ActiveLanguage>0<", "<ActiveLanguage>1<"));
+            File.WriteAllText(IconsXml, File.ReadAllText(IconsXml).Replace("V002", "V001"));
+
+            Assert.True(Program.LoadSettings());
+
+            Assert.Contains("V001", File.ReadAllText(LanguageXml + ".bak"));
+            Assert.Contains("V001", File.ReadAllText(IconsXml + ".bak"));
+            Assert.Contains("V008", File.ReadAllText(LanguageXml));
+            Assert.Contains("V002", File.ReadAllText(IconsXml));
+            Assert.Contains("Language XMLVersion differs from built in XMLVersion.", output.ToString());
+            Assert.Equal("Close", Program._ml.GetElementTextGUI(XMLElementType.Close));
+        }
+
+        [Fact]
+        public void Settings_WhenTheFolderCannotBeMade_Stops()
+        {
+            File.WriteAllText(dir, "");
+            try
+            {
+                Assert.False(Program.LoadSettings());
+                Assert.Contains("Cannot setup the root folder", output.ToString());
+            }
+            finally { File.Delete(dir); }
+        }
+
+        [Fact]
+        public void Start_OverUsb_ReadsConfigurationAndMonitoring()
+        {
+            using (var drive = new Drive())
+            {
+                Environment.SetEnvironmentVariable("FTD2XX_DEVICES", "DV000001,DalraVel A," + drive.Peer.Endpoint);
+
+                Assert.Equal(0, Program.Main(new string[0]));
+
+                string text = output.ToString();
+                Assert.Contains("Connecting DalraVel via USB ..", text);
+                Assert.Contains("1 0 Node Door", text);
+                Assert.Contains("2 1 Slider Speed", text);
+                Assert.Contains("1 Force 150 N", text);
+                Assert.Contains("42 Door open", text);
+                Assert.Contains("Disconnecting DalraVel ..", text);
+                Assert.Equal(new[] { "AK", "AM", "AW" }, drive.Requests);
+            }
+        }
+
+        [Fact]
+        public void Start_WithoutDrive_CannotConnect()
+        {
+            Environment.SetEnvironmentVariable("FTD2XX_DEVICES", null);
+
+            Assert.Equal(1, Program.Main(new string[0]));
+
+            Assert.Contains("Cannot connect DalraVel.", output.ToString());
+        }
+
+        [Theory]
+        [InlineData("OK", "Commissioning was carried out successfully.", 0)]
+        [InlineData("F3", "Commissioning failed. Please try again.", 1)]
+        public void Start_WithOrder_CommissionsInForm5(string learnRunStatus, string result, int exitCode)
+        {
+            using (var drive = new Drive { LearnRunStatus = learnRunStatus })
+            {
+                Environment.SetEnvironmentVariable("FTD2XX_DEVICES", "DV000001,DalraVel A," + drive.Peer.Endpoint);
+                int rc = -1;
+                var start = new Thread(() => rc = Program.Main(new[] { "/order:4711" }));
+                start.Start();
+
+                Form5 form = null;
+                Button close = null;
+                for (int i = 0; i < 300 && (close == null || !close.Visible); i++)
+                {
+                    Thread.Sleep(50);
+                    form = Application.OpenForms.OfType<Form5>().FirstOrDefault();
+                    close = form?.Controls["btnClose"] as Button;
+                }
+                Assert.True(close?.Visible, "Form5 shows no result");
+                Assert.Equal(result, form.Controls["lblStatusResult"].Text);
+                form.Invoke((Action)close.PerformClick);
+
+                Assert.True(start.Join(5000));
+                Assert.Equal(exitCode, rc);
+                Assert.Equal(new[] { "AK", "AM", "AW", "97*10.01;4711*", "BL" }, drive.Requests);
+            }
+        }
+    }
+}
