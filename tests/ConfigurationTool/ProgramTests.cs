@@ -25,6 +25,8 @@ namespace Tests.ConfigurationTool
         public void Dispose()
         {
             Console.SetOut(console);
+            Environment.SetEnvironmentVariable("FTD2XX_DEVICES", null);
+            Environment.SetEnvironmentVariable("BLE_DEVICES", null);
             if (Directory.Exists(dir)) Directory.Delete(dir, true);
         }
 
@@ -105,10 +107,23 @@ namespace Tests.ConfigurationTool
         }
 
         [Fact]
+        public void Start_OverBluetoothLE_ReadsConfiguration()
+        {
+            using (var drive = new Drive())
+            {
+                Environment.SetEnvironmentVariable("BLE_DEVICES", "AZT2020,0123456789AB,6E400001-B5A3-F393-E0A9-E50E24DCCA9E," +
+                    "6E400002-B5A3-F393-E0A9-E50E24DCCA9E,6E400003-B5A3-F393-E0A9-E50E24DCCA9E," + drive.Peer.Endpoint);
+
+                Assert.Equal(0, Program.Main(new[] { "/ble" }));
+
+                Assert.Contains("100% bluetooth connection done", output.ToString());
+                Assert.Contains("2 1 Slider Speed", output.ToString());
+            }
+        }
+
+        [Fact]
         public void Start_WithoutDrive_CannotConnect()
         {
-            Environment.SetEnvironmentVariable("FTD2XX_DEVICES", null);
-
             Assert.Equal(1, Program.Main(new string[0]));
 
             Assert.Contains("Cannot connect DalraVel.", output.ToString());
@@ -134,7 +149,7 @@ namespace Tests.ConfigurationTool
                     form = Application.OpenForms.OfType<Form5>().FirstOrDefault();
                     close = form?.Controls["btnClose"] as Button;
                 }
-                Assert.True(close?.Visible, "Form5 shows no result");
+                Assert.True(close?.Visible, "Form5 shows no result: " + output);
                 Assert.Equal(result, form.Controls["lblStatusResult"].Text);
                 form.Invoke((Action)close.PerformClick);
 
