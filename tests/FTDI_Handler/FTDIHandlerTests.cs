@@ -55,7 +55,7 @@ namespace Tests.FTDI_Handler
             Assert.True(handler.IsTargetConnected);
             Assert.Equal("FT2", handler.ConnectedSN);
             Assert.Equal("USB Serial", handler.ConnectedDescription);
-            Assert.Equal(1, other.Accepted);
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => other.Accepted == 1, 2000));
 
             handler.Disconnect();
 
@@ -66,7 +66,7 @@ namespace Tests.FTDI_Handler
             // without a serial number the last device is opened again
             Assert.True(handler.Connect());
             Assert.Equal("FT2", handler.ConnectedSN);
-            Assert.Equal(2, other.Accepted);
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => other.Accepted == 2, 2000));
         }
 
         [Fact]
@@ -97,7 +97,7 @@ namespace Tests.FTDI_Handler
             Assert.Equal(FTDIHandler_ConnectionState.FTDIHandler_CONNSTATE_CONNECTED, NextEvent().ConnectionState);
             Assert.True(connectedAtEvent);
             Assert.Equal("FT1", handler.ConnectedSN);
-            Assert.Equal(1, drive.Accepted);
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => drive.Accepted == 1, 2000));
             Assert.Equal(0, other.Accepted);
 
             drive.DropConnections();

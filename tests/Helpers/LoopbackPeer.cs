@@ -20,6 +20,7 @@ namespace Tests.Helpers
 
         public int Port => ((IPEndPoint)listener.LocalEndpoint).Port;
         public string Endpoint => "127.0.0.1:" + Port;
+        /// <summary>Connections accepted so far; it grows on the accept thread, so wait for it (SpinWait.SpinUntil).</summary>
         public int Accepted { get; private set; }
 
         public LoopbackPeer(Action<NetworkStream> serve)
