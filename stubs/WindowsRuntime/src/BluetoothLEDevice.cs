@@ -77,8 +77,6 @@ namespace Windows.Devices.Bluetooth
                 new GattCharacteristic(this, device.Tx), new GattCharacteristic(this, device.Rx));
         }
 
-        public ulong BluetoothAddress => device.Address;
-
         public string DeviceId => "BluetoothLE#BluetoothLE00:00:00:00:00:00-" + Regex.Replace(device.Address.ToString("x12"), "(..)(?!$)", "$1:");
 
         public BluetoothConnectionStatus ConnectionStatus => connected ? BluetoothConnectionStatus.Connected : BluetoothConnectionStatus.Disconnected;
@@ -111,9 +109,7 @@ namespace Windows.Devices.Bluetooth
             => FromBluetoothAddressAsync(Convert.ToUInt64(deviceId.Substring(deviceId.LastIndexOf('-') + 1).Replace(":", ""), 16));
 
         public Task<GattDeviceServicesResult> GetGattServicesAsync(BluetoothCacheMode cacheMode)
-            => Task.FromResult(connected
-                ? new GattDeviceServicesResult(GattCommunicationStatus.Success, new[] { service })
-                : new GattDeviceServicesResult(GattCommunicationStatus.Unreachable, new GattDeviceService[0]));
+            => Task.FromResult(new GattDeviceServicesResult(connected ? new[] { service } : new GattDeviceService[0]));
 
         internal void Send(byte[] data)
         {

@@ -8,7 +8,7 @@ namespace Windows.Foundation
 
 namespace Windows.Devices.Enumeration
 {
-    public enum DeviceAccessStatus { Unspecified, Allowed, DeniedByUser, DeniedBySystem }
+    public enum DeviceAccessStatus { Unspecified, Allowed }
 }
 
 namespace Windows.Storage.Streams
@@ -17,14 +17,12 @@ namespace Windows.Storage.Streams
 
     public interface IBuffer
     {
-        uint Length { get; }
     }
 
     internal sealed class Buffer : IBuffer
     {
         public Buffer(byte[] data) => Data = data;
         public byte[] Data { get; }
-        public uint Length => (uint)Data.Length;
     }
 
     public sealed class DataWriter

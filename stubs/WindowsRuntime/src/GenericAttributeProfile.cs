@@ -10,19 +10,14 @@ using Buffer = Windows.Storage.Streams.Buffer;
 
 namespace Windows.Devices.Bluetooth.GenericAttributeProfile
 {
-    public enum GattCommunicationStatus { Success, Unreachable, ProtocolError, AccessDenied }
+    public enum GattCommunicationStatus { Success, Unreachable }
 
-    public enum GattClientCharacteristicConfigurationDescriptorValue { None, Notify, Indicate }
+    public enum GattClientCharacteristicConfigurationDescriptorValue { None, Notify }
 
     public sealed class GattDeviceServicesResult
     {
-        internal GattDeviceServicesResult(GattCommunicationStatus status, IReadOnlyList<GattDeviceService> services)
-        {
-            Status = status;
-            Services = services;
-        }
+        internal GattDeviceServicesResult(IReadOnlyList<GattDeviceService> services) => Services = services;
 
-        public GattCommunicationStatus Status { get; }
         public IReadOnlyList<GattDeviceService> Services { get; }
     }
 
@@ -34,13 +29,11 @@ namespace Windows.Devices.Bluetooth.GenericAttributeProfile
 
     public sealed class GattWriteResult
     {
-        public GattCommunicationStatus Status { get; internal set; }
     }
 
     public sealed class GattValueChangedEventArgs
     {
         public IBuffer CharacteristicValue { get; internal set; }
-        public DateTimeOffset Timestamp { get; internal set; }
     }
 
     public sealed class GattDeviceService
@@ -87,10 +80,10 @@ namespace Windows.Devices.Bluetooth.GenericAttributeProfile
         public Task<GattWriteResult> WriteValueWithResultAsync(IBuffer value)
         {
             device.Send(((Buffer)value).Data);
-            return Task.FromResult(new GattWriteResult { Status = GattCommunicationStatus.Success });
+            return Task.FromResult(new GattWriteResult());
         }
 
         internal void OnValueChanged(byte[] data)
-            => ValueChanged?.Invoke(this, new GattValueChangedEventArgs { CharacteristicValue = new Buffer(data), Timestamp = DateTimeOffset.Now });
+            => ValueChanged?.Invoke(this, new GattValueChangedEventArgs { CharacteristicValue = new Buffer(data) });
     }
 }
