@@ -10,6 +10,7 @@ using DalraVel.DalraVel_Proto;
 using DalraVel.DalraVel_Proto.RECV_PAYLOAD;
 using DalraVel.Enums;
 using DalraVel.Interfaces;
+using FTDI_Handler;
 
 namespace Examples
 {
@@ -36,14 +37,20 @@ namespace Examples
                 })
                 : new DalraVel_D2XX("DalraVel");
 
-            var connected = new ManualResetEventSlim();
+            var settled = new ManualResetEventSlim(); // connected, or given up
             dalravel.ConnectionStatusChanged += (s, e) =>
             {
                 if (e is BLE_ConnectionStatusEventArgs b)
+                {
                     Console.WriteLine($"connection: {b.ConnectionState} {b.DisconnectReason} {b.Message}");
+                    if (b.ConnectionState == BLE_ConnectionState.Disconnected) settled.Set();
+                }
                 else if (e is ConnectionStatusEventArgs c)
+                {
                     Console.WriteLine($"connection: {c.ConnectionState} {c.Message}");
-                if (dalravel.IsConnected) connected.Set();
+                    if (c.ConnectionState == FTDIHandler_ConnectionState.FTDIHandler_CONNSTATE_DISCONNECTED) settled.Set();
+                }
+                if (dalravel.IsConnected) settled.Set();
             };
             dalravel.PushMessageReceived += (s, p) =>
             {
@@ -54,7 +61,7 @@ namespace Examples
             dalravel.ReceiveQueueErrorOccurs += (s, error) => Console.WriteLine("receive error: " + error);
 
             dalravel.Connect();
-            if (!connected.Wait(TimeSpan.FromSeconds(15)))
+            if (!settled.Wait(TimeSpan.FromSeconds(15)) || !dalravel.IsConnected)
             {
                 Console.WriteLine("not connected");
                 dalravel.Disconnect();
