@@ -42,7 +42,7 @@ namespace Tests.BluetoothLE
             byte[] sent = Enumerable.Range(0, 30).Select(i => (byte)i).ToArray();
             device.Write(sent, 0, sent.Length);
             Assert.True(SpinWait.SpinUntil(() => ble.RxBytesAvailable == 30, 2000));
-            Assert.True(received.Wait(0));
+            Assert.True(received.Wait(2000)); // raised on a task of its own
             var buffer = new byte[30];
             int read = 0;
             Assert.Equal(BLE_STATUS.BLE_OK, ble.Read(buffer, 10, ref read));
