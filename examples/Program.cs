@@ -12,6 +12,7 @@ namespace Examples
             {
                 case "multilanguage": return MultiLanguageExample.Run(rest);
                 case "contenticons": return ContentIconsExample.Run(rest);
+                case "stm32flasher": return STM32FlasherExample.Run(rest);
                 default:
                     Console.WriteLine("usage: Examples.exe multilanguage|contenticons [arguments]");
                     return 1;

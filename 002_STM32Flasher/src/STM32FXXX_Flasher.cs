@@ -761,7 +761,7 @@ namespace STM32_Flasher
                 throw new STBootException(string.Format(STBootExceptionMsgs.FTDIExchangeDataFTDI, res));
             }
 
-            _version = (stmRxData[0] >> 4) + "." + (stmRxData[0] & 0x0f);
+            _version = (stmRxData[2] >> 4) + "." + (stmRxData[2] & 0x0f);
 
             for (int i = 3; i < 15; i++)
             {
