@@ -50,8 +50,12 @@ namespace DalraVel_FirmwareUpdater
             // set icons to list
             lvUSBDrives.SmallImageList = new ImageList();
             // Items added by the refresh call above already use image index 0, which is this
-            // single icon.
-            lvUSBDrives.SmallImageList.Images.Add(IconExtractor.Extract("shell32.dll", 7, true));
+            // single icon; without it the list shows no icon.
+            System.Drawing.Icon driveIcon = IconExtractor.Extract("shell32.dll", 7, true);
+            if (driveIcon != null)
+            {
+                lvUSBDrives.SmallImageList.Images.Add(driveIcon);
+            }
         }
 
         private void updateLangLayout()

@@ -5,7 +5,6 @@
  */
 using FTDIHandler.Classes;
 using STM32_Flasher;
-using STM32_Flasher.Classes;
 using System.ComponentModel;
 using System.Windows.Forms;
 

@@ -1,6 +1,7 @@
 /*
  * Loads one icon from a resource file through the Windows ExtractIconEx call and wraps either the
- * large or the small handle in an Icon. Null is returned if FromHandle throws.
+ * large or the small handle in an Icon. Null is returned when the icon cannot be had (no
+ * Shell32.dll, as under Mono, or FromHandle throws).
  */
 using System;
 using System.Runtime.InteropServices;
@@ -16,10 +17,10 @@ namespace DalraVel_FirmwareUpdater
         {
             IntPtr large;
             IntPtr small;
-            // Requests exactly one icon, the one at the given index.
-            ExtractIconEx(file, number, out large, out small, 1);
             try
             {
+                // Requests exactly one icon, the one at the given index.
+                ExtractIconEx(file, number, out large, out small, 1);
                 return System.Drawing.Icon.FromHandle(largeIcon ? large : small);
             }
             catch

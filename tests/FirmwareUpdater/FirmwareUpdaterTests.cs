@@ -1,0 +1,74 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DalraVel_FirmwareUpdater;
+using Tests.Helpers;
+using Xunit;
+
+namespace Tests.FirmwareUpdater
+{
+    public class FirmwareUpdaterTests
+    {
+        static readonly Translation translation = new Translation();
+
+        static string FirmwareFile(string name, byte[] image)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "FirmwareUpdaterTests");
+            Directory.CreateDirectory(dir);
+            string file = Path.Combine(dir, name);
+            File.WriteAllBytes(file, image);
+            return file;
+        }
+
+        [Fact]
+        public void StartFlashesTheFileToTheAttachedDalraVel()
+        {
+            using (var peer = new STM32BootloaderPeer())
+            {
+                Environment.SetEnvironmentVariable("FTD2XX_DEVICES", "FT77,FT232R USB UART,127.0.0.1:1;" + peer.Device("FT01", "DalraVel USB"));
+                byte[] image = Enumerable.Range(0, 300).Select(i => (byte)i).ToArray();
+
+                Assert.True(Program.Flash(FirmwareFile("Main_3.bin", image), translation, out string message));
+                Assert.Equal(translation.mErrFlashSuccess, message);
+                Assert.Equal(image, peer.Flash.Take(image.Length));
+            }
+        }
+
+        [Fact]
+        public void StartRefusesWithoutOneDalraVelOrAKnownTarget()
+        {
+            using (var peer = new STM32BootloaderPeer())
+            {
+                string file = FirmwareFile("Main_3.bin", new byte[16]);
+                string message;
+
+                Environment.SetEnvironmentVariable("FTD2XX_DEVICES", peer.Device("FT77", "FT232R USB UART"));
+                Assert.False(Program.Flash(file, translation, out message));
+                Assert.Equal(translation.mErrDalraVelnotAttached, message);
+
+                Environment.SetEnvironmentVariable("FTD2XX_DEVICES", peer.Device("FT01", "DalraVel USB") + ";" + peer.Device("FT02", "DalraVel USB"));
+                Assert.False(Program.Flash(file, translation, out message));
+                Assert.Equal(translation.mErrDalraVeltoManyAttached, message);
+
+                Environment.SetEnvironmentVariable("FTD2XX_DEVICES", peer.Device("FT01", "DalraVel USB"));
+                Assert.False(Program.Flash(FirmwareFile("Firmware_3.bin", new byte[16]), translation, out message));
+                Assert.Equal(translation.mUnknownTargetUC, message);
+            }
+        }
+
+        [Fact]
+        public void Form3OpensListingTheRemovableDrives()
+        {
+            string file = FirmwareFile("Main_3.bin", new byte[16]);
+            using (var form = new Form3(Path.GetFileName(file), Path.GetDirectoryName(file), "Main_3", Language.Enlglish))
+            {
+                form.Show();
+                var list = (ListView)form.Controls["lvUSBDrives"];
+                var removable = DriveInfo.GetDrives().Where(d => d.DriveType == DriveType.Removable).Select(d => d.Name);
+                Assert.Equal(removable, list.Items.Cast<ListViewItem>().Select(i => i.Name));
+                Assert.Equal(translation.sPrepareUSBstick, form.Text);
+            }
+        }
+    }
+}
