@@ -15,7 +15,7 @@ namespace Examples
                 case "stm32flasher": return STM32FlasherExample.Run(rest);
                 case "dalravel": return DalraVelExample.Run(rest);
                 default:
-                    Console.WriteLine("usage: Examples.exe multilanguage|contenticons [arguments]");
+                    Console.WriteLine("usage: Examples.exe multilanguage|contenticons|dalravel|stm32flasher [arguments]");
                     return 1;
             }
         }
