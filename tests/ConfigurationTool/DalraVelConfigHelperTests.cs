@@ -3,7 +3,9 @@ using System.Drawing;
 using System.Linq;
 using DalraVel_ConfigurationTool.DataEntities;
 using DalraVel_ConfigurationTool.Helpers;
+using Tests.DalraVel;
 using Xunit;
+using static Tests.ConfigurationTool.ProgramTests;
 
 namespace Tests.ConfigurationTool
 {
@@ -15,21 +17,21 @@ namespace Tests.ConfigurationTool
         {
             var lines = new List<byte[]>
             {
-                Drive.Line(0xF1, "ZKOK", "12"),
-                Drive.Line(0xF1, "90JA", "1", "0", "Door"),
-                Drive.Line(0xF1, "91JA", "2", "1", "Mode", "4"),
-                Drive.Line(0xF1, "92NE", "3", "2", "Auto", "1"),
-                Drive.Line(0xF1, "93JA", "4", "1", "Speed", "10", "50", "90", "5"),
-                Drive.Line(0xF1, "94JA", "5", "1", "Info"),
-                Drive.Line(0xF1, "95JA", "6", "1", "Reset"),
-                Drive.Line(0xF1, "96JA", "7", "1", "Side", "Left", "Right", "1"),
-                Drive.Line(0xF1, "9AJA", "8", "1", "Run"),
-                Drive.Line(0xF1, "9BJA", "9", "1", "Matrix"),
-                Drive.Line(0xF1, "9CJA", "10", "9", "Row"),
-                Drive.Line(0xF1, "9DJA", "11", "9", "Head"),
-                Drive.Line(0xF1, "9EJA", "12", "9", "Bits", "FF", "0F", "A"),
-                Drive.Line(0xF1, "9FJA", "13", "9", "On", "Off", "0"),
-                Drive.Line(0xF1, "KEOK"),
+                Line("ZKOK", "12"),
+                Line("90JA", "1", "0", "Door"),
+                Line("91JA", "2", "1", "Mode", "4"),
+                Line("92NE", "3", "2", "Auto", "1"),
+                Line("93JA", "4", "1", "Speed", "10", "50", "90", "5"),
+                Line("94JA", "5", "1", "Info"),
+                Line("95JA", "6", "1", "Reset"),
+                Line("96JA", "7", "1", "Side", "Left", "Right", "1"),
+                Line("9AJA", "8", "1", "Run"),
+                Line("9BJA", "9", "1", "Matrix"),
+                Line("9CJA", "10", "9", "Row"),
+                Line("9DJA", "11", "9", "Head"),
+                Line("9EJA", "12", "9", "Bits", "FF", "0F", "A"),
+                Line("9FJA", "13", "9", "On", "Off", "0"),
+                Line("KEOK"),
             };
 
             Assert.True(DalraVelConfigHelper.ParseConfigStructure(lines, out var items, out var error), error);
@@ -54,7 +56,7 @@ namespace Tests.ConfigurationTool
         [Fact]
         public void ParseConfigStructure_StopsAtAnUnknownType()
         {
-            Assert.False(DalraVelConfigHelper.ParseConfigStructure(new List<byte[]> { Drive.Line(0xF1, "90JA", "1", "0", "Door"), Drive.Line(0xF1, "99JA", "2", "1", "X") },
+            Assert.False(DalraVelConfigHelper.ParseConfigStructure(new List<byte[]> { Line("90JA", "1", "0", "Door"), Line("99JA", "2", "1", "X") },
                 out var items, out var error));
             Assert.Single(items);
             Assert.Equal(string.Empty, error);
@@ -63,7 +65,7 @@ namespace Tests.ConfigurationTool
         [Fact]
         public void ParseConfigStructure_ReportsALineThatDoesNotFit()
         {
-            var bad = Drive.Line(0xF1, "93JA", "4", "1", "Speed", "10");
+            var bad = Line("93JA", "4", "1", "Speed", "10");
             Assert.False(DalraVelConfigHelper.ParseConfigStructure(new List<byte[]> { bad }, out var items, out var error));
             Assert.Empty(items);
             Assert.EndsWith(DalraVelConfigHelper.byteArrayToString(bad), error);
@@ -74,7 +76,7 @@ namespace Tests.ConfigurationTool
         {
             DalraVelConfigHelper.ParseMonitoringStructure(new List<byte[]>
             {
-                Drive.Line(0xF1, "ZMOK"), Drive.Line(0xF1, "98JA", "3", "Force"), Drive.Line(0xF1, "98NE", "x", "Bad"), Drive.Line(0xF1, "98NE", "4", "Energy"), Drive.Line(0xF1, "MEOK"),
+                Line("ZMOK"), Line("98JA", "3", "Force"), Line("98NE", "x", "Bad"), Line("98NE", "4", "Energy"), Line("MEOK"),
             }, out var items);
 
             Assert.Equal(new[] { 3, 4 }, items.Select(x => x.Index));
@@ -86,7 +88,7 @@ namespace Tests.ConfigurationTool
         public void UnstuffMonValReposnse_ExpandsTheTokensIntoJsonThatMerges()
         {
             // {"3":{"Color":"Red","Value":"-2","Unit":"°C"},"4":{"Color":"Yellow","Value":"7","Unit":"mm/s²"}}
-            DalraVelConfigHelper.UnstuffMonValReposnse(Drive.Latin1.GetBytes(
+            DalraVelConfigHelper.UnstuffMonValReposnse(DrivePeer.Bytes.GetBytes(
                 "\u0085\u00873\u0087\u0084\u0085\u0087\u008A\u0087\u0084\u00D3\u0083\u0087\u008B\u0087\u0084\u0087-2\u0087\u0083\u0087\u008C\u0087\u0084\u00C9\u0086\u0083" +
                 "\u00874\u0087\u0084\u0085\u0087\u008A\u0087\u0084\u00D1\u0083\u0087\u008B\u0087\u0084\u00877\u0087\u0083\u0087\u008C\u0087\u0084\u00C2\u0086\u0086"), out var json);
             Assert.Equal("{\"3\":{\"Color\":\"Red\",\"Value\":\"-2\",\"Unit\":\"°C\"},\"4\":{\"Color\":\"Yellow\",\"Value\":\"7\",\"Unit\":\"mm/s²\"}}", json);

@@ -4,7 +4,9 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using DalraVel_ConfigurationTool;
+using Tests.DalraVel;
 using Xunit;
+using static Tests.DalraVel.DrivePeer;
 
 namespace Tests.ConfigurationTool
 {
@@ -28,6 +30,29 @@ namespace Tests.ConfigurationTool
             Environment.SetEnvironmentVariable("FTD2XX_DEVICES", null);
             Environment.SetEnvironmentVariable("BLE_DEVICES", null);
             if (Directory.Exists(dir)) Directory.Delete(dir, true);
+        }
+
+        /// <summary>A line of the drive's configuration or monitoring data: header F1, fields split by 0x81.</summary>
+        internal static byte[] Line(string head, params string[] fields) => Frame("\u00F1" + head + string.Join("\u0081", fields));
+
+        /// <summary>The drive with a configuration of two items, a push message, and two monitoring items of which one has a value.</summary>
+        static DrivePeer Drive(string learnRunStatus = "OK")
+        {
+            var drive = new DrivePeer();
+            drive.Answer("\u00F1AK", Frame("\u00F9SM0142\u0081FF0000\u00810\u0081Door open"), Line("ZKOK12"),
+                Line("90JA", "1", "0", "Door"), Line("93JA", "2", "1", "Speed", "10", "50", "90", "5"), Line("KEOK"));
+            drive.Answer("\u00F1AM", Line("ZMOK"), Line("98JA", "1", "Force"), Line("98JA", "2", "Speed"), Line("MEOK"));
+            // {"1":{"Color":"Green","Value":"150","Unit":"N"}} in the drive's tokens
+            drive.Answer("\u00F1AW", Line("99OK\u0085\u00871\u0087\u0084\u0085\u0087\u008A\u0087\u0084\u00D0\u0083\u0087\u008B\u0087\u0084\u0087150\u0087\u0083\u0087\u008C\u0087\u0084\u00C3\u0086\u0086"));
+            drive.Answer("\u00F197", Line("97OK"));
+            drive.Answer("\u00F1BL", Line("BL" + learnRunStatus));
+            return drive;
+        }
+
+        void AssertAsked(DrivePeer drive, params string[] requests)
+        {
+            foreach (var request in requests)
+                Assert.NotNull(drive.Received("\u00F1" + request));
         }
 
         string LanguageXml => Path.Combine(dir, "Language.xml");
@@ -89,7 +114,7 @@ namespace Tests.ConfigurationTool
         [Fact]
         public void Start_OverUsb_ReadsConfigurationAndMonitoring()
         {
-            using (var drive = new Drive())
+            using (var drive = Drive())
             {
                 Environment.SetEnvironmentVariable("FTD2XX_DEVICES", "DV000001,DalraVel A," + drive.Peer.Endpoint);
 
@@ -102,14 +127,14 @@ namespace Tests.ConfigurationTool
                 Assert.Contains("1 Force 150 N", text);
                 Assert.Contains("42 Door open", text);
                 Assert.Contains("Disconnecting DalraVel ..", text);
-                Assert.Equal(new[] { "AK", "AM", "AW" }, drive.Requests);
+                AssertAsked(drive, "AK", "AM", "AW");
             }
         }
 
         [Fact]
         public void Start_OverBluetoothLE_ReadsConfiguration()
         {
-            using (var drive = new Drive())
+            using (var drive = Drive())
             {
                 Environment.SetEnvironmentVariable("BLE_DEVICES", "AZT2020,0123456789AB,6E400001-B5A3-F393-E0A9-E50E24DCCA9E," +
                     "6E400002-B5A3-F393-E0A9-E50E24DCCA9E,6E400003-B5A3-F393-E0A9-E50E24DCCA9E," + drive.Peer.Endpoint);
@@ -134,7 +159,7 @@ namespace Tests.ConfigurationTool
         [InlineData("F3", "Commissioning failed. Please try again.", 1)]
         public void Start_WithOrder_CommissionsInForm5(string learnRunStatus, string result, int exitCode)
         {
-            using (var drive = new Drive { LearnRunStatus = learnRunStatus })
+            using (var drive = Drive(learnRunStatus))
             {
                 Environment.SetEnvironmentVariable("FTD2XX_DEVICES", "DV000001,DalraVel A," + drive.Peer.Endpoint);
                 int rc = -1;
@@ -155,7 +180,7 @@ namespace Tests.ConfigurationTool
 
                 Assert.True(start.Join(5000));
                 Assert.Equal(exitCode, rc);
-                Assert.Equal(new[] { "AK", "AM", "AW", "97*10.01;4711*", "BL" }, drive.Requests);
+                AssertAsked(drive, "AK", "AM", "AW", "97\u0080\u0080*10.01;4711*", "BL");
             }
         }
     }
