@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Linq;
 using DalraVel_ConfigurationTool.DataEntities;
 using DalraVel_ConfigurationTool.Helpers;
-using Tests.DalraVel;
+using Tests.Helpers;
 using Xunit;
 using static Tests.ConfigurationTool.ProgramTests;
 

@@ -4,9 +4,9 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using DalraVel_ConfigurationTool;
-using Tests.DalraVel;
+using Tests.Helpers;
 using Xunit;
-using static Tests.DalraVel.DrivePeer;
+using static Tests.Helpers.DrivePeer;
 
 namespace Tests.ConfigurationTool
 {

@@ -11,7 +11,8 @@ using DalraVel.Enums;
 using DalraVel.Interfaces;
 using FTDI_Handler;
 using Xunit;
-using static Tests.DalraVel.DrivePeer;
+using Tests.Helpers;
+using static Tests.Helpers.DrivePeer;
 
 namespace Tests.DalraVel
 {

@@ -6,7 +6,7 @@ using System.Net.Sockets;
 using System.Text;
 using Tests.Helpers;
 
-namespace Tests.DalraVel
+namespace Tests.Helpers
 {
     /// <summary>
     /// Plays the DalraVel drive on a LoopbackPeer, the far end of the FTD2XX_NET and Bluetooth LE stand-ins: each
