@@ -12,8 +12,10 @@ namespace Examples
             {
                 case "multilanguage": return MultiLanguageExample.Run(rest);
                 case "contenticons": return ContentIconsExample.Run(rest);
+                case "stm32flasher": return STM32FlasherExample.Run(rest);
+                case "dalravel": return DalraVelExample.Run(rest);
                 default:
-                    Console.WriteLine("usage: Examples.exe multilanguage|contenticons [arguments]");
+                    Console.WriteLine("usage: Examples.exe multilanguage|contenticons|dalravel|stm32flasher [arguments]");
                     return 1;
             }
         }
