@@ -65,5 +65,19 @@ namespace Tests.ZendaLor
                 Assert.Contains("Datenlogger stoppen.. fertig", w.Get<TextBox>("tbStatus").Text);
             }
         }
+
+        [Fact]
+        public void A_drive_that_refuses_the_logger_is_asked_twice_and_the_logger_stays_stopped()
+        {
+            var drive = new Drive("") { Ack = new byte[] { 0xF1, (byte)'K', (byte)'E', (byte)'F', (byte)'*', (byte)'F', (byte)'B', 0x0A } };
+            using (var peer = new LoopbackPeer(drive.Serve))
+            using (var w = Connected(peer))
+            {
+                StartStop(w);
+                Assert.Equal(2, drive.Count(0xF5));
+                Assert.Contains("DalraVel Logger-Ausgabe kann nicht eingeschaltet werden", w.Get<TextBox>("tbStatus").Text);
+                Assert.Equal(DataLoggerState.Stopped, ((DataLoggerCtrl)MainWindow.Get<Button>(w.Get<IDataLogger>("_dataLogger"), "btnLoggerStartStop").Tag).State);
+            }
+        }
     }
 }

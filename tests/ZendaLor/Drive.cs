@@ -13,7 +13,7 @@ namespace Tests.ZendaLor
     /// </summary>
     sealed class Drive
     {
-        static readonly byte[] Ack = { 0xF1, (byte)'K', (byte)'E', (byte)'O', (byte)'K', (byte)'F', (byte)'B', 0x0A };
+        public byte[] Ack = { 0xF1, (byte)'K', (byte)'E', (byte)'O', (byte)'K', (byte)'F', (byte)'B', 0x0A };
         public const string Cycle = "M1:T-ist,25\nM1:Pos-ist,300.0\nM1:IEnd-mA,250\nM1:V-ist,12.5\nM1:D-ist,4\n";
         readonly string lines;
         public readonly List<byte> Requests = new List<byte>();
@@ -53,5 +53,6 @@ namespace Tests.ZendaLor
         }
 
         public bool Got(byte request) { lock (Requests) return Requests.Contains(request); }
+        public int Count(byte request) { lock (Requests) return Requests.FindAll(b => b == request).Count; }
     }
 }

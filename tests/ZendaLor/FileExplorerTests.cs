@@ -26,6 +26,7 @@ namespace Tests.ZendaLor
                 Place(w.OutputDir, today, "DalraVel_LOG_3015_0001.txt", 1);
                 Place(w.OutputDir, today, "DalraVel_LOG_3017_0002.txt", 2);
                 Place(w.OutputDir, "20200101", "DalraVel_LOG_0000_0001.txt", 1);
+                File.WriteAllText(Path.Combine(w.OutputDir, today, "10", "notes.txt"), "a name that does not fit is left out");
 
                 w.Call(w.Form, "localToolStripMenuItem_Click", null, EventArgs.Empty);
                 var ex = w.Get<FileExplorerForm>("_fileExplorer");
