@@ -111,6 +111,7 @@ namespace Tests.ZendaLor
             if (!thread.Join(3000))
                 try { Ui(Application.ExitThread); } catch (Exception) { } // Mono sometimes keeps a window open that was the owner of a dialog
             thread.Join(3000);
+            Environment.SetEnvironmentVariable("FTD2XX_DEVICES", null);
             try { Directory.Delete(OutputDir, true); } catch (Exception) { }
         }
     }
