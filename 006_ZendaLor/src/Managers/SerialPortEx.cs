@@ -79,7 +79,7 @@ namespace ZendaLor.Managers
                 // read some more
                 try
                 {
-                    nRead = Read(rx, iTotalBytesRead, iBytesAvailable);//read data from input buffer
+                    nRead = iBytesAvailable > 0 ? Read(rx, iTotalBytesRead, iBytesAvailable) : 0;//read data from input buffer; Mono's Read waits for data even for 0 bytes
                 }
                 catch (Exception e)
                 {

@@ -238,7 +238,7 @@ namespace ZendaLor.Managers
                         return;
                     }
 
-                    _lastPortName = _serialPortEx.PortName;
+                    _lastPortName = System.IO.Path.GetFileName(_serialPortEx.PortName); // goes into log file names: COM3, or ttyUSB0 for /dev/ttyUSB0
 
                     startLogging();
 
