@@ -16,7 +16,7 @@ using STM32_Flasher.DataEntities;
 
 namespace DalraVel_FirmwareUpdater
 {
-    public static class Program
+    static class Program
     {
         [STAThread]
         static int Main(string[] args)

@@ -6,7 +6,6 @@ namespace ZendaLor.DataEntities
     public enum AnnotEntryType
     {
         Disabled = 0,
-        Clear = Disabled,
         SM_Motor = 1,
         SM_DalraVel = 2,
         Enabled = SM_DalraVel,

@@ -27,7 +27,7 @@ namespace ZendaLor.Forms
 			Series seriesRect = ((SortedList<MotorNummer, Series>)htSeriesFree[new System.Drawing.Point(idx_x, idx_y1)])[motor];
 			string sTag_Tooltip = motor.ToString() + "_Tooltip";
 
-			if (annot_type == AnnotEntryType.Clear)
+			if (annot_type == AnnotEntryType.Disabled)
 			{
 				if (chartFreeMode.Annotations.Count > 0)
 				{

@@ -3,7 +3,8 @@
  * not rebuilt). It keeps the chart areas, series, annotations and legends that the program puts in, and paints
  * each area as a frame with its axes' ranges and titles, each series as a polyline of its points (all series
  * in the first area, on the secondary Y axis when YAxisType says so) and each callout as its text.
- * A left-button drag zooms as the area's cursors allow, a right click resets the zoom.
+ * A left-button drag zooms as the area's cursors allow, a right click resets the zoom (the real control resets
+ * with its scroll bar's button, which is not drawn here).
  * No styles, grids, legends, 3D or printing.
  */
 using System.Collections.Generic;
