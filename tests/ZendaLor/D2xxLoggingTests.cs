@@ -53,15 +53,14 @@ namespace Tests.ZendaLor
                 Assert.Equal(8, auf.Series[0].Points.Count);
                 Assert.Equal(8, w.Get<Chart>("chartZu").Series[0].Points.Count);
 
-                string hourDir = Path.Combine(w.OutputDir, DateTime.Now.ToString("yyyyMMdd"), DateTime.Now.ToString("HH"));
-                var log = MainWindow.Wait(() => Directory.GetFiles(hourDir, "DalraVel_LOG_*.txt").FirstOrDefault(f => File.ReadAllText(f).StartsWith("AufA,1")));
+                var log = MainWindow.Wait(() => w.Logs("DalraVel_LOG_*.txt").FirstOrDefault(f => File.ReadAllText(f).StartsWith("AufA,1")));
                 Assert.Equal(File.ReadAllText(LogFile(1)), File.ReadAllText(log));
 
                 var unsaved = MainWindow.Answer("MessageBoxForm", f => f.DialogResult = DialogResult.Yes);
                 StartStop(w);
                 Assert.Contains("Daten", unsaved.Result);
                 Assert.True(drive.Got(0xF6));
-                Assert.Single(Directory.GetFiles(hourDir, "DalraVel_UNKNOWN_LOG_*.txt"));
+                Assert.Single(w.Logs("DalraVel_UNKNOWN_LOG_*.txt"));
                 Assert.Contains("Datenlogger stoppen.. fertig", w.Get<TextBox>("tbStatus").Text);
             }
         }

@@ -2,13 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 
 namespace Tests.ZendaLor
 {
     /// <summary>
     /// Plays the drive's data logger on a byte stream: answers the logger-on request (0xF5) with the acknowledge
-    /// frame, then sends the given lines and after them a live cycle every 20 ms; the logger-off request (0xF6)
+    /// frame, then sends the given lines, run by run, and after them a live cycle every 20 ms; the logger-off request (0xF6)
     /// stops the lines and is acknowledged too.
     /// </summary>
     sealed class Drive
@@ -38,8 +39,15 @@ namespace Tests.ZendaLor
                     try
                     {
                         Thread.Sleep(300);
-                        var data = Encoding.ASCII.GetBytes(lines);
-                        lock (writeLock) s.Write(data, 0, data.Length);
+                        byte[] data;
+                        // the runs one after the other, as a drive sends them seconds apart: the program hands each
+                        // finished run to a thread of its own, which must have taken it before the next run comes
+                        foreach (var run in Regex.Split(lines, "(?=AufA,)"))
+                        {
+                            data = Encoding.ASCII.GetBytes(run);
+                            lock (writeLock) s.Write(data, 0, data.Length);
+                            if (run.Length > 0) Thread.Sleep(200);
+                        }
                         while (streaming)
                         {
                             data = Encoding.ASCII.GetBytes(Cycle);

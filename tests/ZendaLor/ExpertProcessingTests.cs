@@ -23,21 +23,22 @@ namespace Tests.ZendaLor
         {
             using (var w = new MainWindow(expert: true, mode: ComMode.DirectD2XX))
             {
-                string hourDir = Path.Combine(w.OutputDir, DateTime.Now.ToString("yyyyMMdd"), DateTime.Now.ToString("HH"));
                 string[] lf = File.ReadAllText(Path.Combine("Data", "ZendaLor", "expert_LF.txt")).Split(new[] { "LF_EP:E\n" }, StringSplitOptions.None);
 
                 Feed(w, lf[0] + "LF_EP:E\n");
                 MainWindow.Wait(() => w.Get<Chart>("chartLF_EP").Series.Count == 2);
                 Assert.Equal(5, w.Get<Chart>("chartLF_EP").Series[0].Points.Count);
                 Assert.Contains("Lernfahrt=EP", w.Get<TextBox>("tbVarsLF_EP").Text);
-                MainWindow.Wait(() => Directory.GetFiles(hourDir, "DalraVel_LOG_LF_EP_*.txt").Length == 1);
+                MainWindow.Wait(() => w.Logs("DalraVel_LOG_LF_EP_*.txt").Length == 1);
 
                 Feed(w, lf[1]);
                 MainWindow.Wait(() => w.Get<Chart>("chartLF_DM").Series.Count == 2);
                 Assert.Equal(5, w.Get<Chart>("chartLF_DM").Series[1].Points.Count);
-                MainWindow.Wait(() => Directory.GetFiles(hourDir, "DalraVel_LOG_LF_DM_*.txt").Length == 1);
+                MainWindow.Wait(() => w.Logs("DalraVel_LOG_LF_DM_*.txt").Length == 1);
 
                 Feed(w, File.ReadAllText(D2xxLoggingTests.LogFile(1)));
+                // AufA,1 handed the (empty) run before it to a thread of its own: it has drawn before the next run comes
+                MainWindow.Wait(() => !w.Get<System.Threading.Thread>("_t1").IsAlive);
                 Feed(w, "AufA,2");
                 MainWindow.Wait(() => w.Get<Chart>("chartAufZu").Series.Count == 2 && w.Get<Chart>("chartAufZu").Series[0].Points.Count > 0);
 
@@ -45,7 +46,7 @@ namespace Tests.ZendaLor
                     .Invoke(w.Form, new object[] { w.Get<IDataLogger>("_dataLogger"), new StoppedEventArgs() { Caller = CallerMethod.User } });
                 MainWindow.Wait(() => w.Get<Chart>("chartFreeMode").Series.Count == 2);
                 Assert.True(w.Get<Chart>("chartFreeMode").Series[0].Points.Count > 0);
-                var free = MainWindow.Wait(() => Directory.GetFiles(hourDir, "DalraVel_LOG_*.txt").Where(f => !f.Contains("_LF_")).SingleOrDefault());
+                var free = MainWindow.Wait(() => w.Logs("DalraVel_LOG_*.txt").Where(f => !f.Contains("_LF_")).SingleOrDefault());
                 Assert.StartsWith("LF_EP:O", File.ReadAllText(free));
             }
         }

@@ -17,6 +17,7 @@ namespace Tests.ZendaLor
         public MainForm Form;
         public readonly string OutputDir = Path.Combine(Path.GetTempPath(), "zendalor-test-" + Guid.NewGuid().ToString("N"));
         readonly Thread thread;
+        readonly DateTime opened = DateTime.Now;
 
         static MainWindow()
         {
@@ -81,6 +82,10 @@ namespace Tests.ZendaLor
             all.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && !c.Text.Contains("(*.")).Text = path;
             all.OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
         }
+
+        /// <summary>The files matching pattern in the date and hour folders the program writes to, from the window's opening to now (a test may cross an hour).</summary>
+        public string[] Logs(string pattern) => new[] { opened, DateTime.Now }.Select(t => Path.Combine(OutputDir, t.ToString("yyyyMMdd"), t.ToString("HH")))
+            .Distinct().Where(Directory.Exists).SelectMany(d => Directory.GetFiles(d, pattern)).ToArray();
 
         /// <summary>Polls until value gives something other than null or false, for at most a few seconds.</summary>
         public static T Wait<T>(Func<T> value, int ms = 8000)

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Text;
 using System.Windows.Forms;
 using Tests.Helpers;
 using Xunit;
@@ -30,11 +32,18 @@ namespace Tests.ZendaLor
                 ShortTimeout(w, 500);
                 D2xxLoggingTests.StartStop(w);
                 MainWindow.Wait(() => w.Get<TextBox>("tbStatus").Text.Contains("Watchdog-Timeout: Der Pufferinhalt wurde gespeichert"));
-                string hourDir = Path.Combine(w.OutputDir, DateTime.Now.ToString("yyyyMMdd"), DateTime.Now.ToString("HH"));
-                Assert.StartsWith(Drive.Cycle, File.ReadAllText(Directory.GetFiles(hourDir, "DalraVel_UNKNOWN_LOG_*.txt").OrderBy(f => f).First()));
+                Assert.StartsWith(Drive.Cycle, File.ReadAllText(w.Logs("DalraVel_UNKNOWN_LOG_*.txt").OrderBy(f => f).First()));
 
                 var unsaved = MainWindow.Answer("MessageBoxForm", f => f.DialogResult = DialogResult.No);
-                D2xxLoggingTests.StartStop(w);
+                // the alarm has just saved the buffer: the user stops once the drive's next cycle is in it, seen and
+                // stopped in one go on the UI thread, where the next alarm would save it again
+                var logger = w.Get<IDataLogger>("_dataLogger");
+                w.Ui(() =>
+                {
+                    MainWindow.Wait(() => w.Get<StringBuilder>("_sbread").Length > 0);
+                    logger.GetType().GetMethod("btnLoggerStartStop_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(logger, new object[] { MainWindow.Get<Button>(logger, "btnLoggerStartStop"), EventArgs.Empty });
+                });
                 unsaved.Wait();
             }
         }
