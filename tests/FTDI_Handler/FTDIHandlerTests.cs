@@ -82,11 +82,12 @@ namespace Tests.FTDI_Handler
         [Fact]
         public void AutoConnect_opens_the_filtered_device_and_notices_its_removal()
         {
-            bool connectedAtEvent = false;
+            // this handler runs after the one that hands the event to the test, so the test waits for its answer
+            var connectedAtEvent = new System.Threading.Tasks.TaskCompletionSource<bool>();
             handler.FTDIHandler_ConnectionStatusChanged += (s, e) =>
             {
                 if (e.ConnectionState == FTDIHandler_ConnectionState.FTDIHandler_CONNSTATE_CONNECTED)
-                    connectedAtEvent = handler.IsTargetConnected;
+                    connectedAtEvent.TrySetResult(handler.IsTargetConnected);
             };
             handler.TargetDescrFilter = "DalraVel";
 
@@ -95,7 +96,7 @@ namespace Tests.FTDI_Handler
 
             Assert.Equal(FTDIHandler_ConnectionState.FTDIHandler_CONNSTATE_CONNECTING, NextEvent().ConnectionState);
             Assert.Equal(FTDIHandler_ConnectionState.FTDIHandler_CONNSTATE_CONNECTED, NextEvent().ConnectionState);
-            Assert.True(connectedAtEvent);
+            Assert.True(connectedAtEvent.Task.Wait(4000) && connectedAtEvent.Task.Result);
             Assert.Equal("FT1", handler.ConnectedSN);
             Assert.True(System.Threading.SpinWait.SpinUntil(() => drive.Accepted == 1, 2000));
             Assert.Equal(0, other.Accepted);
