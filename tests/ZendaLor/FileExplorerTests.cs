@@ -62,6 +62,7 @@ namespace Tests.ZendaLor
                 FileExplorerForm imported = null;
                 w.Ui(() => { imported = new FileExplorerForm(zip, false); imported.Show(); });
                 MainWindow.Wait(() => MainWindow.Get<Label>(imported, "lblContractNumVal").Text == "4711");
+                w.Ui(() => { }); // the UI thread fills the backup info in one step, the contract number first: let it finish
                 var importedList = MainWindow.Get<ListView>(imported, "lvFilebrowser");
                 Assert.Equal(new[] { "DalraVel_LOG_3015_0001.txt", "DalraVel_LOG_3017_0002.txt" }, importedList.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text).OrderBy(n => n));
                 Assert.Equal("door 3", MainWindow.Get<TextBox>(imported, "tbBckDescription").Text);

@@ -68,7 +68,9 @@ namespace Tests.ZendaLor
         {
             Exception error = null;
             var done = Form.BeginInvoke(new Action(() => { try { a(); } catch (Exception e) { error = e; } }));
-            Assert.True(done.AsyncWaitHandle.WaitOne(15000), "the UI thread did not come back; open: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + " " + f.Text)));
+            bool back = done.AsyncWaitHandle.WaitOne(15000);
+            // the list of open windows only when failing: the UI thread changes it while this thread would read it
+            Assert.True(back, back ? null : "the UI thread did not come back; open: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + " " + f.Text)));
             if (error != null) throw error;
         }
 
