@@ -51,7 +51,9 @@ namespace Tests.ZendaLor
                 var auf = w.Get<Chart>("chartAuf");
                 MainWindow.Wait(() => auf.Series.Count == 2);
                 Assert.Equal(8, auf.Series[0].Points.Count);
-                Assert.Equal(8, w.Get<Chart>("chartZu").Series[0].Points.Count);
+                var zu = w.Get<Chart>("chartZu"); // drawn after the Auf chart, in a step of its own
+                MainWindow.Wait(() => zu.Series.Count == 2);
+                Assert.Equal(8, zu.Series[0].Points.Count);
 
                 var log = MainWindow.Wait(() => w.Logs("DalraVel_LOG_*.txt").FirstOrDefault(f => File.ReadAllText(f).StartsWith("AufA,1")));
                 Assert.Equal(File.ReadAllText(LogFile(1)), File.ReadAllText(log));
