@@ -26,7 +26,7 @@ namespace Tests.ZendaLor
 
                     var handler = w.Get<global::FTDI_Handler.FTDIHandler>("_ftdiHandler");
                     Assert.True(handler.IsTargetConnected);
-                    Assert.Equal(1, peer.Accepted);
+                    Assert.True(System.Threading.SpinWait.SpinUntil(() => peer.Accepted == 1, 5000)); // counted on the peer's accept thread
                     var logger = w.Get<Control>("_dataLogger");
                     Assert.Equal("DalraVel USB (DV0002)", MainWindow.Get<TextBox>(logger, "tbTargetDevice").Text);
                     Assert.True(MainWindow.Get<Button>(logger, "btnLoggerStartStop").Enabled);
