@@ -512,6 +512,7 @@ namespace BluetoothLE
                 status = await _characteristicsRX.WriteClientCharacteristicConfigurationDescriptorAsync(GattClientCharacteristicConfigurationDescriptorValue.Notify);
                 if (status == GattCommunicationStatus.Success)
                 {
+                    rxbuffer = new byte[(int)Constants.BLE_RX_BUFFER_LENGTH];
                     _characteristicsRX.ValueChanged += Characteristic_ValueChanged;
                     OnConnectionStatusChanged(new BLE_ConnectionStatusEventArgs
                     {
@@ -519,7 +520,6 @@ namespace BluetoothLE
                         Message = "Device communication pipe is ready",
                         Progress = 100
                     });
-                    rxbuffer = new byte[(int)Constants.BLE_RX_BUFFER_LENGTH];
                 }
                 else
                 {
