@@ -28,6 +28,8 @@ namespace Tests.ZendaLor
             SetStatic("DataloggerSettingsFile", Path.Combine(dir, "settings.xml"));
             SetStatic("DataloggerLogsDir", dir);
             SetStatic("DataloggerCrashDumpFile", Path.Combine(dir, "crashdump.txt"));
+            // Mono's file dialogs open in the folder remembered in ~/.mono/mwf_config and hang on Save or Open when it is gone
+            Type.GetType("System.Windows.Forms.MWFConfig, " + typeof(Form).Assembly.FullName)?.GetMethod("SetValue", Any).Invoke(null, new object[] { "FileDialog", "LastFolder", Path.GetTempPath() });
         }
 
         public static void SetStatic(string field, object value) =>
