@@ -69,5 +69,49 @@ namespace Tests.ZendaLor
                 w.Ui(imported.Close);
             }
         }
+
+        [Fact]
+        public void Consecutive_logs_are_listed_in_name_order_and_load_as_consecutive()
+        {
+            using (var w = new MainWindow())
+            {
+                string today = DateTime.Now.ToString("yyyyMMdd");
+                for (int n = 41; n <= 46; n++)
+                    Place(w.OutputDir, today, "DalraVel_LOG_3015_00" + n + ".txt", 1);
+
+                w.Call(w.Form, "localToolStripMenuItem_Click", null, EventArgs.Empty);
+                var ex = w.Get<FileExplorerForm>("_fileExplorer");
+                var list = MainWindow.Get<ListView>(ex, "lvFilebrowser");
+                MainWindow.Wait(() => list.Items.Count == 6 && MainWindow.Get<Label>(ex, "lblStatus").Text == "Ready");
+                w.Ui(() => MainWindow.Get<CheckBox>(ex, "chkExtendView").Checked = true);
+                MainWindow.Wait(() => list.Items.Count == 7);
+                w.Ui(() => { foreach (ListViewItem item in list.Items) item.Selected = item.Tag != null; });
+                w.Call(ex, "btnFileLoad_Click", null, EventArgs.Empty);
+                MainWindow.Wait(() => (string)w.Call("get_Text") == "ZendaLor ((Merged XY data input))");
+                Assert.True(w.Get<bool>("_crosshair_time_ena"));
+                w.Ui(ex.Close);
+            }
+        }
+
+        [Fact]
+        public void Export_asks_before_it_goes_on_with_empty_details()
+        {
+            using (var w = new MainWindow())
+            {
+                Place(w.OutputDir, DateTime.Now.ToString("yyyyMMdd"), "DalraVel_LOG_3015_0001.txt", 1);
+                w.Call(w.Form, "localToolStripMenuItem_Click", null, EventArgs.Empty);
+                var ex = w.Get<FileExplorerForm>("_fileExplorer");
+                MainWindow.Wait(() => MainWindow.Get<ListView>(ex, "lvFilebrowser").Items.Count == 1 && MainWindow.Get<Label>(ex, "lblStatus").Text == "Ready");
+
+                ex.BeginInvoke(new Action(() => ex.GetType().GetMethod("buttonZip_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(ex, new object[] { null, EventArgs.Empty })));
+                var info = MainWindow.Wait(() => Application.OpenForms.OfType<BackupInfoForm>().FirstOrDefault(f => f.Visible));
+                info.BeginInvoke(new Action(MainWindow.Get<Button>(info, "btnOK").PerformClick));
+                Assert.StartsWith("Nicht alle Felder sind ausgefüllt", MainWindow.Answer("MessageBoxForm", f => f.DialogResult = DialogResult.No).Result);
+                MainWindow.Wait(() => !Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm" && f.Visible));
+                info.BeginInvoke(new Action(() => info.DialogResult = DialogResult.Cancel));
+                Assert.Equal("Export Vorgang ist abgebrochen!", MainWindow.Answer("MessageBoxForm", f => f.DialogResult = DialogResult.OK).Result);
+                w.Ui(ex.Close);
+            }
+        }
     }
 }

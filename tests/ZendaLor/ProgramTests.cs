@@ -36,6 +36,7 @@ namespace Tests.ZendaLor
             {
                 MainWindow.Wait(() => w.Get<System.Collections.Hashtable>("htSeriesAuf"));
                 Assert.StartsWith("ZendaLor (DalraVel_LOG_3015_0001)", (string)w.Call(w.Form, "get_Text"));
+                Assert.False((bool)w.Call(w.Get<TabPage>("tabStatus"), "get_Visible")); // Grafik Auf shows, not the status page behind it
             }
         }
     }

@@ -40,6 +40,7 @@ namespace Tests.ZendaLor
                 w.Call(watch, "OnKeyDown", new KeyEventArgs(Keys.F11));
                 MainWindow.Wait(() => !watch.Visible);
                 MainWindow.Wait(() => w.Get<IDataLogger>("_dataLogger").WDMode == WatchDogMode.Alarm);
+                Assert.True((bool)w.Call("get_Enabled")); // the stopwatch's dialog has ended
                 w.Ui(watch.Dispose);
             }
         }

@@ -44,7 +44,7 @@ namespace ZendaLor.Forms
 
         private void BackupInfoForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (e.CloseReason != CloseReason.UserClosing)
+            if (this.DialogResult == DialogResult.OK)
             {
                 if (tbContractNum.Text == string.Empty || tbContractPos.Text == string.Empty 
                     || tbDescription.Text == string.Empty)

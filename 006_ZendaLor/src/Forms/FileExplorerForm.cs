@@ -354,6 +354,7 @@ namespace ZendaLor.Forms
                 DirectoryInfo dir = new DirectoryInfo(_sourceFolder);
 
                 var filesTotal = dir.GetFiles("*.txt", SearchOption.AllDirectories);
+                Array.Sort(filesTotal, (a, b) => string.CompareOrdinal(a.FullName, b.FullName)); // in name order, as Windows lists them
                 foreach (FileInfo file in filesTotal)
                 {
                     try

@@ -656,8 +656,6 @@ namespace ZendaLor.Forms
                 };
                 _t1.Start(false);
 
-                this.tabControl.SelectedTab = this.tabGraphFreeMode;
-
                 if (_expertMode)
                 {
                     this.tabControl.SelectedTab = this.tabGraphFreeMode;

@@ -591,7 +591,7 @@ namespace ZendaLor.Forms
                         }
                         break;
                     case CallerMethod.FTError:
-                        _stopwatchForm.Hide();
+                        _stopwatchForm.DialogResult = DialogResult.Cancel;
                         tsmiDalraVel.Image = Properties.Resources.port_off;
                         if (_sbread.Length > 0)
                         {

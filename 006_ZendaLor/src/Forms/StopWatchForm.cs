@@ -2,7 +2,7 @@
  * Shows a borderless, maximized, always-on-top readout of a supplied TimeSpan as four large digits
  * around a fixed decimal point, with a mode label above them. Callers push the time through
  * UpdateTimer and the mode through SetMode. A private stopwatch, running only while the form is
- * visible, lets UpdateTimer repaint at most about ten times a second, and F11 hides the form.
+ * visible, lets UpdateTimer repaint at most about ten times a second, and F11 ends the form's dialog.
  */
 using System;
 using System.Diagnostics;
@@ -93,7 +93,7 @@ namespace ZendaLor.Forms
         private void Form2_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.F11)
-                this.Hide();
+                this.DialogResult = DialogResult.Cancel;
         }
 
         private void Form2_VisibleChanged(object sender, EventArgs e)
