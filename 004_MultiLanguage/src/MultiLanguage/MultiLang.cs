@@ -508,7 +508,7 @@ namespace MultiLanguage
 
             try
             {
-                txt = _settings.LanguageXML.Messages.FirstOrDefault(x => x.EnglishTxt.Equals(EnglishTxt))?.ForeignTxt[_settings.LanguageXML.ActiveLanguage];
+                txt = _settings.LanguageXML.Messages.FirstOrDefault(x => x.EnglishTxt.Equals(EnglishTxt))?.ForeignTxt[_settings.LanguageXML.ActiveLanguage] ?? EnglishTxt;
             }
             catch
             {

@@ -182,7 +182,7 @@ namespace DalraVel_ConfigurationTool
         }
 
         /// <summary>
-        /// Reads the configuration structure and values and prints its items
+        /// Reads the configuration structure and values and prints its items with their values
         /// </summary>
         static bool ReadConfiguration(IDalraVel dalravel)
         {
@@ -195,12 +195,31 @@ namespace DalraVel_ConfigurationTool
                 return Print("ErrVerifyDalraVelMenu", error);
 
             foreach (var item in items)
-                Console.WriteLine("{0} {1} {2} {3}", item.Index, item.ParentIdx, item.Type, item.Text);
+                Console.WriteLine("{0} {1} {2} {3} {4}{5}", item.Index, item.ParentIdx, item.Type, item.Text, Visibility(item.Visible), Values(item));
             return true;
         }
 
+        static string Visibility(bool visible) => visible ? "visible" : "hidden";
+
         /// <summary>
-        /// Reads the monitoring structure and values and prints index, text, value and unit
+        /// The values that ParseConfigStructure reads for the item's type
+        /// </summary>
+        static string Values(MiConfigItem item)
+        {
+            switch (item.Type)
+            {
+                case MiConfigItemType.ComboLabel: return " default " + item.ComboDefaultIdx;
+                case MiConfigItemType.ComboItem: return item.IsComboItemSelected ? " selected" : "";
+                case MiConfigItemType.Slider: return string.Format(" min {0} value {1} step {2} max {3}", item.SliderMin, item.SliderVal, item.SliderStep, item.SliderMax);
+                case MiConfigItemType.ToggleOption:
+                case MiConfigItemType.MatrixToggleOption: return string.Format(" {0}/{1} state {2}", item.Toggle1Txt, item.Toggle2Txt, item.ToggleStateIdx);
+                case MiConfigItemType.MatrixParameter: return string.Format(" values {0:X} display {1:X} defaults {2:X}", item.MatrixValuesMask, item.MatrixDisplayMask, item.MatrixDefValsMask);
+                default: return "";
+            }
+        }
+
+        /// <summary>
+        /// Reads the monitoring structure and values and prints index, text, value, unit, visibility and colour
         /// </summary>
         static bool ReadMonitoring(IDalraVel dalravel)
         {
@@ -219,7 +238,7 @@ namespace DalraVel_ConfigurationTool
             }
 
             foreach (var item in items)
-                Console.WriteLine("{0} {1} {2} {3}", item.Index, item.Text, item.Value, item.Unit);
+                Console.WriteLine("{0} {1} {2} {3} {4} {5}", item.Index, item.Text, item.Value, item.Unit, Visibility(item.Visible), item.Color.IsEmpty ? "" : item.Color.Name);
             return true;
         }
 
