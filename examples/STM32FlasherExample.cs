@@ -19,12 +19,23 @@ namespace Examples
                 Console.WriteLine("usage: Examples.exe stm32flasher <Main_|IO_ firmware .bin> [.SYSTART MD5 record file]");
                 return 1;
             }
-            byte[] image = File.ReadAllBytes(args[0]);
+            byte[] image, record = null;
+            try
+            {
+                image = File.ReadAllBytes(args[0]);
+                if (args.Length > 1)
+                    record = File.ReadAllBytes(args[1]);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("error: " + e.Message);
+                return 1;
+            }
             var name = new FirmwareFileName(Path.GetFileName(args[0]));
             Console.WriteLine($"hardware name: {name.Name}, hardware version: {name.HWver}");
-            if (args.Length > 1)
+            if (record != null)
             {
-                var md5 = new MD5Systart(image, File.ReadAllBytes(args[1]));
+                var md5 = new MD5Systart(image, record);
                 Console.WriteLine("MD5 record: " + (md5.Verify() ? "OK" : "status " + md5.Status));
             }
 

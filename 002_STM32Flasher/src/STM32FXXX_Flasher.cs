@@ -197,6 +197,8 @@ namespace STM32_Flasher
         private void eraseAndWrite()
         {
             var uploadStatus = new UploadStatusEventArgs();
+            chunkcount = 0;
+            chunkskipcount = 0;
             stmGetAvailableCommands();
 
 

@@ -2,10 +2,11 @@
  * Starts the updater. "DalraVel_FirmwareUpdater.exe <firmware file>" flashes the file to the one
  * DalraVel attached over FTDI, writes the flasher's messages to the console and shows the end in a
  * message box. "DalraVel_FirmwareUpdater.exe /usb <firmware file>" opens Form3 to prepare a USB
- * stick with the file.
+ * stick with the file. The texts are German when the system's UI language is German, else English.
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -24,10 +25,19 @@ namespace DalraVel_FirmwareUpdater
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Translation translation = new Translation();
+            if (CultureInfo.CurrentUICulture.TwoLetterISOLanguageName == "de")
+            {
+                translation.ActiveLanguage = Language.German;
+            }
 
             if (args.Length == 2 && args[0].Equals("/usb", StringComparison.OrdinalIgnoreCase))
             {
                 string file = Path.GetFullPath(args[1]);
+                if (!File.Exists(file))
+                {
+                    MessageBox.Show(translation.mPrepUSBStickInvalidFile, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return 1;
+                }
                 using (Form3 form = new Form3(Path.GetFileName(file), Path.GetDirectoryName(file), Path.GetFileNameWithoutExtension(file), translation.ActiveLanguage))
                 {
                     if (form.ShowDialog() != DialogResult.OK)
@@ -92,6 +102,17 @@ namespace DalraVel_FirmwareUpdater
                 return false;
             }
 
+            byte[] image;
+            try
+            {
+                image = File.ReadAllBytes(file);
+            }
+            catch (Exception ex)
+            {
+                message = translation.mErrFlashFailed + Environment.NewLine + ex.Message;
+                return false;
+            }
+
             if (!ftdiHandler.Connect(dalraVels[0].SN))
             {
                 message = translation.mErrDalraVelnotAttachedOrBusy;
@@ -100,7 +121,7 @@ namespace DalraVel_FirmwareUpdater
             STM32FXXX_Flasher.UploadStatusEventArgs end = null;
             try
             {
-                STM32FXXX_Flasher flasher = new STM32FXXX_Flasher(File.ReadAllBytes(file), ftdiHandler.Ftdi);
+                STM32FXXX_Flasher flasher = new STM32FXXX_Flasher(image, ftdiHandler.Ftdi);
                 flasher.NumberOfTries = Constants.NuberOfRetries;
                 ManualResetEvent done = new ManualResetEvent(false);
                 flasher.UploadStatus += (sender, e) =>

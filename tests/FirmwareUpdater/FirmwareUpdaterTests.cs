@@ -58,6 +58,27 @@ namespace Tests.FirmwareUpdater
         }
 
         [Fact]
+        public void AFileThatCannotBeReadFailsBeforeTheDeviceIsOpened()
+        {
+            // nothing listens at the device's endpoint: opening it would fail with another message
+            Environment.SetEnvironmentVariable("FTD2XX_DEVICES", "FT01,DalraVel USB,127.0.0.1:1");
+            string missing = Path.Combine(Path.GetTempPath(), "FirmwareUpdaterTests", "none", "Main_9.bin");
+
+            Assert.False(Program.Flash(missing, translation, out string message));
+            Assert.StartsWith(translation.mErrFlashFailed + Environment.NewLine, message);
+        }
+
+        [Fact]
+        public void UsbStartRefusesAMissingFileBeforeForm3Opens()
+        {
+            var box = Tests.ZendaLor.MainWindow.Answer("MessageBoxForm", f => f.DialogResult = DialogResult.OK);
+            var main = typeof(Program).GetMethod("Main", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+
+            Assert.Equal(1, main.Invoke(null, new object[] { new[] { "/usb", Path.Combine(Path.GetTempPath(), "FirmwareUpdaterTests", "none", "Main_9.bin") } }));
+            Assert.Equal(translation.mPrepUSBStickInvalidFile, box.Result);
+        }
+
+        [Fact]
         public void Form3OpensListingTheRemovableDrives()
         {
             string file = FirmwareFile("Main_3.bin", new byte[16]);

@@ -17,6 +17,8 @@ namespace Tests.Helpers
         public readonly byte[] Flash = new byte[0x4000];
         /// <summary>So many handshakes are refused before one is acknowledged.</summary>
         public int RefusedHandshakes;
+        /// <summary>So many read-backs send their first byte inverted.</summary>
+        public int SpoiledReads;
         /// <summary>A command that is answered with NACK.</summary>
         public int RefusedCommand = -1;
         readonly LoopbackPeer peer;
@@ -76,8 +78,12 @@ namespace Tests.Helpers
                         byte[] count = LoopbackPeer.ReadExactly(s, 2);
                         ok = Xor(count) == 0xFF;
                         s.WriteByte(ok ? ACK : NACK);
+                        byte[] read = new byte[count[0] + 1];
+                        Array.Copy(Flash, address, read, 0, read.Length);
+                        if (SpoiledReads-- > 0)
+                            read[0] ^= 0xFF;
                         if (ok)
-                            s.Write(Flash, address, count[0] + 1);
+                            s.Write(read, 0, read.Length);
                         break;
                 }
             }

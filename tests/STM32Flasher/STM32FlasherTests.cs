@@ -28,7 +28,7 @@ namespace Tests.STM32Flasher
         }
 
         // Flashes the image through the stand-in to the peer; returns the status messages as they came.
-        static List<(UploadStatusType Status, string Message)> Upload(STM32BootloaderPeer peer, byte[] image, out STM32FXXX_Flasher flasher)
+        static List<(UploadStatusType Status, string Message)> Upload(STM32BootloaderPeer peer, byte[] image, out STM32FXXX_Flasher flasher, int tries = 1)
         {
             Environment.SetEnvironmentVariable("FTD2XX_DEVICES", peer.Device("FT01", "DalraVel"));
             var ftdi = new FTDI();
@@ -36,6 +36,7 @@ namespace Tests.STM32Flasher
             var statuses = new List<(UploadStatusType, string)>();
             var done = new ManualResetEventSlim();
             flasher = new STM32FXXX_Flasher(image, ftdi);
+            flasher.NumberOfTries = tries;
             flasher.UploadStatus += (s, e) =>
             {
                 lock (statuses) statuses.Add((e.UploadStatus, e.Message));
@@ -86,6 +87,20 @@ namespace Tests.STM32Flasher
 
                 Assert.Equal((UploadStatusType.UploadFailed, STBootExceptionMsgs.FTDINoAck), statuses.Last());
                 Assert.DoesNotContain(statuses, s => s.Status == UploadStatusType.UploadCompleted);
+            }
+        }
+
+        [Fact]
+        public void RetryAfterASpoiledReadBackSummarisesOneTry()
+        {
+            using (var peer = new STM32BootloaderPeer { SpoiledReads = 1 })
+            {
+                var statuses = Upload(peer, Image(), out _, tries: 2);
+
+                Assert.Contains(statuses, s => s.Status == UploadStatusType.UploadRetry);
+                Assert.Equal(UploadStatusType.UploadCompleted, statuses.Last().Status);
+                Assert.Contains("Number of chunks: 3" + Environment.NewLine, statuses.Last().Message);
+                Assert.Contains("Number of skipped chunks: 1" + Environment.NewLine, statuses.Last().Message);
             }
         }
 
