@@ -11,6 +11,7 @@ namespace Tests.FirmwareUpdater
     public class FirmwareUpdaterTests
     {
         static readonly Translation translation = new Translation();
+        static readonly string missingFile = Path.Combine(Path.GetTempPath(), "FirmwareUpdaterTests", "none", "Main_9.bin");
 
         static string FirmwareFile(string name, byte[] image)
         {
@@ -62,9 +63,8 @@ namespace Tests.FirmwareUpdater
         {
             // nothing listens at the device's endpoint: opening it would fail with another message
             Environment.SetEnvironmentVariable("FTD2XX_DEVICES", "FT01,DalraVel USB,127.0.0.1:1");
-            string missing = Path.Combine(Path.GetTempPath(), "FirmwareUpdaterTests", "none", "Main_9.bin");
 
-            Assert.False(Program.Flash(missing, translation, out string message));
+            Assert.False(Program.Flash(missingFile, translation, out string message));
             Assert.StartsWith(translation.mErrFlashFailed + Environment.NewLine, message);
         }
 
@@ -74,7 +74,7 @@ namespace Tests.FirmwareUpdater
             var box = Tests.ZendaLor.MainWindow.Answer("MessageBoxForm", f => f.DialogResult = DialogResult.OK);
             var main = typeof(Program).GetMethod("Main", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
 
-            Assert.Equal(1, main.Invoke(null, new object[] { new[] { "/usb", Path.Combine(Path.GetTempPath(), "FirmwareUpdaterTests", "none", "Main_9.bin") } }));
+            Assert.Equal(1, main.Invoke(null, new object[] { new[] { "/usb", missingFile } }));
             Assert.Equal(translation.mPrepUSBStickInvalidFile, box.Result);
         }
 

@@ -17,6 +17,15 @@ namespace Tests.ZendaLor
             return Path.Combine(dir, name);
         }
 
+        /// <summary>Opens the file explorer as its menu does and waits until it has listed count files.</summary>
+        static FileExplorerForm OpenExplorer(MainWindow w, int count)
+        {
+            w.Call(w.Form, "localToolStripMenuItem_Click", null, EventArgs.Empty);
+            var ex = w.Get<FileExplorerForm>("_fileExplorer");
+            MainWindow.Wait(() => MainWindow.Get<ListView>(ex, "lvFilebrowser").Items.Count == count && MainWindow.Get<Label>(ex, "lblStatus").Text == "Ready");
+            return ex;
+        }
+
         [Fact]
         public void Explorer_filters_by_date_sorts_groups_loads_and_exports_a_zip_that_imports_again()
         {
@@ -28,10 +37,8 @@ namespace Tests.ZendaLor
                 Place(w.OutputDir, "20200101", "DalraVel_LOG_0000_0001.txt", 1);
                 File.WriteAllText(Path.Combine(w.OutputDir, today, "10", "notes.txt"), "a name that does not fit is left out");
 
-                w.Call(w.Form, "localToolStripMenuItem_Click", null, EventArgs.Empty);
-                var ex = w.Get<FileExplorerForm>("_fileExplorer");
+                var ex = OpenExplorer(w, 2);
                 var list = MainWindow.Get<ListView>(ex, "lvFilebrowser");
-                MainWindow.Wait(() => list.Items.Count == 2 && MainWindow.Get<Label>(ex, "lblStatus").Text == "Ready");
 
                 w.Call(ex, "lvFilebrowser_ColumnClick", list, new ColumnClickEventArgs(1));
                 w.Call(ex, "lvFilebrowser_ColumnClick", list, new ColumnClickEventArgs(1));
@@ -79,10 +86,8 @@ namespace Tests.ZendaLor
                 for (int n = 41; n <= 46; n++)
                     Place(w.OutputDir, today, "DalraVel_LOG_3015_00" + n + ".txt", 1);
 
-                w.Call(w.Form, "localToolStripMenuItem_Click", null, EventArgs.Empty);
-                var ex = w.Get<FileExplorerForm>("_fileExplorer");
+                var ex = OpenExplorer(w, 6);
                 var list = MainWindow.Get<ListView>(ex, "lvFilebrowser");
-                MainWindow.Wait(() => list.Items.Count == 6 && MainWindow.Get<Label>(ex, "lblStatus").Text == "Ready");
                 w.Ui(() => MainWindow.Get<CheckBox>(ex, "chkExtendView").Checked = true);
                 MainWindow.Wait(() => list.Items.Count == 7);
                 w.Ui(() => { foreach (ListViewItem item in list.Items) item.Selected = item.Tag != null; });
@@ -99,9 +104,7 @@ namespace Tests.ZendaLor
             using (var w = new MainWindow())
             {
                 Place(w.OutputDir, DateTime.Now.ToString("yyyyMMdd"), "DalraVel_LOG_3015_0001.txt", 1);
-                w.Call(w.Form, "localToolStripMenuItem_Click", null, EventArgs.Empty);
-                var ex = w.Get<FileExplorerForm>("_fileExplorer");
-                MainWindow.Wait(() => MainWindow.Get<ListView>(ex, "lvFilebrowser").Items.Count == 1 && MainWindow.Get<Label>(ex, "lblStatus").Text == "Ready");
+                var ex = OpenExplorer(w, 1);
 
                 ex.BeginInvoke(new Action(() => ex.GetType().GetMethod("buttonZip_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(ex, new object[] { null, EventArgs.Empty })));
                 var info = MainWindow.Wait(() => Application.OpenForms.OfType<BackupInfoForm>().FirstOrDefault(f => f.Visible));
