@@ -729,19 +729,19 @@ namespace STM32_Flasher
 
             STBootCommExitCodes res;
             byte[] stmTxData = new byte[4];
-            byte[] stmRxData = new byte[1];
+            byte[] stmRxData = new byte[2];
 
             stmTxData[0] = 0x43;
             stmTxData[1] = computeChecksum(stmTxData, 0, 1);
             stmTxData[2] = (byte)(mode);
-            stmTxData[3] = (byte)~computeChecksum(stmTxData, 2, 2);
+            stmTxData[3] = computeChecksum(stmTxData, 2, 1);
             res = ftdiExchangeData(stmTxData, 4, stmRxData, 15000);
             if (res != STBootCommExitCodes.SUCCESS)
             {
                 throw new STBootException(string.Format(STBootExceptionMsgs.FTDIExchangeDataFTDI, res));
             }
 
-            if (stmRxData[0] != 0x79)
+            if (stmRxData[0] != 0x79 || stmRxData[1] != 0x79)
             {
                 throw new STBootException(STBootExceptionMsgs.FTDINoAck);
             }
@@ -787,10 +787,7 @@ namespace STM32_Flasher
         {
             byte mask = (byte)(0xf0 | cbus);
 
-            int res = 0;
-            _ftdi.SetBitMode(mask, 0x20);
-
-            if (res != 0)
+            if (_ftdi.SetBitMode(mask, 0x20) != FTDI.FT_STATUS.FT_OK)
             {
                 return false;
             }

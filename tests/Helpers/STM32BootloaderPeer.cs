@@ -1,11 +1,12 @@
 using System;
+using System.Linq;
 using System.Net.Sockets;
 
 namespace Tests.Helpers
 {
     /// <summary>
     /// Plays an STM32's UART system bootloader on the far end of the FTD2XX_NET stand-in: the 0x7F handshake,
-    /// GET, extended erase, write memory and read memory, each answered with ACK or NACK, on a flash that holds
+    /// GET, erase or extended erase, write memory and read memory, each answered with ACK or NACK, on a flash that holds
     /// old content until it is erased. Used by the tests of 002 and 007.
     /// </summary>
     public sealed class STM32BootloaderPeer : IDisposable
@@ -13,6 +14,8 @@ namespace Tests.Helpers
         public const byte ACK = 0x79, NACK = 0x1F;
         public const uint FlashBase = 0x08000000;
         static readonly byte[] Commands = { 0x00, 0x01, 0x02, 0x11, 0x21, 0x31, 0x44, 0x63, 0x73, 0x82, 0x92 };
+        /// <summary>The erase command that GET offers: 0x44 (extended, as an STM32F429) or 0x43 (as an STM32F051).</summary>
+        public byte EraseCommand = 0x44;
 
         public readonly byte[] Flash = new byte[0x4000];
         /// <summary>So many handshakes are refused before one is acknowledged.</summary>
@@ -50,12 +53,13 @@ namespace Tests.Helpers
                     case 0x00: // GET: count, version 3.1, commands
                         s.WriteByte((byte)Commands.Length);
                         s.WriteByte(0x31);
-                        s.Write(Commands, 0, Commands.Length);
+                        s.Write(Commands.Select(c => c == 0x44 ? EraseCommand : c).ToArray(), 0, Commands.Length);
                         s.WriteByte(ACK);
                         break;
-                    case 0x44: // extended erase: 0xFFFF is the global erase
-                        byte[] code = LoopbackPeer.ReadExactly(s, 3);
-                        ok = Xor(code) == 0 && code[0] == 0xFF && code[1] == 0xFF;
+                    case 0x43: // erase: 0xFF and its complement is the global erase
+                    case 0x44: // extended erase: 0xFFFF and its checksum is the global erase
+                        byte[] code = LoopbackPeer.ReadExactly(s, cmd == 0x43 ? 2 : 3);
+                        ok = cmd == EraseCommand && Xor(code) == (cmd == 0x43 ? 0xFF : 0) && code[0] == 0xFF && code[code.Length - 2] == 0xFF;
                         for (int i = 0; ok && i < Flash.Length; i++)
                             Flash[i] = 0xFF;
                         s.WriteByte(ok ? ACK : NACK);

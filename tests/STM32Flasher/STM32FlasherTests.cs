@@ -50,10 +50,12 @@ namespace Tests.STM32Flasher
             return statuses;
         }
 
-        [Fact]
-        public void UploadErasesWritesAndReadsBackTheImage()
+        [Theory]
+        [InlineData(0x44)] // extended erase
+        [InlineData(0x43)] // plain erase
+        public void UploadErasesWritesAndReadsBackTheImage(byte erase)
         {
-            using (var peer = new STM32BootloaderPeer())
+            using (var peer = new STM32BootloaderPeer { EraseCommand = erase })
             {
                 byte[] image = Image();
                 var statuses = Upload(peer, image, out var flasher);
