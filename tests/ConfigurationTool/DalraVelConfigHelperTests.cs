@@ -30,7 +30,7 @@ namespace Tests.ConfigurationTool
                 Line("9CJA", "10", "9", "Row"),
                 Line("9DJA", "11", "9", "Head"),
                 Line("9EJA", "12", "9", "Bits", "FF", "0F", "A"),
-                Line("9FJA", "13", "9", "On", "Off", "0"),
+                Line("9FJA", "13", "9", "Lock", "On", "Off", "1"),
                 Line("KEOK"),
             };
 
@@ -50,7 +50,8 @@ namespace Tests.ConfigurationTool
             Assert.Equal(new[] { "Left", "Right" }, new[] { items[6].Toggle1Txt, items[6].Toggle2Txt });
             Assert.Equal(1, items[6].ToggleStateIdx);
             Assert.Equal(new ulong[] { 0xFF, 0x0F, 0xA }, new[] { items[11].MatrixValuesMask, items[11].MatrixDisplayMask, items[11].MatrixDefValsMask });
-            Assert.Equal(0, items[12].ToggleStateIdx);
+            Assert.Equal(new[] { "Lock", "On", "Off" }, new[] { items[12].Text, items[12].Toggle1Txt, items[12].Toggle2Txt });
+            Assert.Equal(1, items[12].ToggleStateIdx);
         }
 
         [Fact]

@@ -42,7 +42,7 @@ namespace Tests.ConfigurationTool
             drive.Answer("\u00F1AK", Frame("\u00F9SM0142\u0081FF0000\u00810\u0081Door open"), Line("ZKOK12"),
                 Line("90JA", "1", "0", "Door"), Line("93JA", "2", "1", "Speed", "10", "50", "90", "5"), Line("91JA", "3", "1", "Mode", "2"),
                 Line("92NE", "4", "3", "Fast", "1"), Line("96JA", "5", "1", "Beep", "Off", "On", "1"), Line("9EJA", "6", "1", "Matrix", "1F", "0F", "03"),
-                Line("9FJA", "7", "6", "Left", "Right", "0"), Line("KEOK"));
+                Line("9FJA", "7", "6", "Side", "Left", "Right", "0"), Line("KEOK"));
             drive.Answer("\u00F1AM", Line("ZMOK"), Line("98JA", "1", "Force"), Line("98JA", "2", "Speed"), Line("MEOK"));
             // {"1":{"Color":"Green","Value":"150","Unit":"N"}} in the drive's tokens
             drive.Answer("\u00F1AW", Line("99OK\u0085\u00871\u0087\u0084\u0085\u0087\u008A\u0087\u0084\u00D0\u0083\u0087\u008B\u0087\u0084\u0087150\u0087\u0083\u0087\u008C\u0087\u0084\u00C3\u0086\u0086"));
@@ -142,7 +142,7 @@ namespace Tests.ConfigurationTool
                 Assert.Contains("4 3 ComboItem Fast hidden selected", text);
                 Assert.Contains("5 1 ToggleOption Beep visible Off/On state 1", text);
                 Assert.Contains("6 1 MatrixParameter Matrix visible values 1F display F defaults 3", text);
-                Assert.Contains("7 6 MatrixToggleOption Left visible Left/Right state 0", text);
+                Assert.Contains("7 6 MatrixToggleOption Side visible Left/Right state 0", text);
                 Assert.Contains("1 Force 150 N visible Green", text);
                 Assert.Contains("42 Door open", text);
                 Assert.Contains("Disconnecting DalraVel ..", text);

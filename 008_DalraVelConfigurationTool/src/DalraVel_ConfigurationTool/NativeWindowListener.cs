@@ -92,7 +92,7 @@ namespace DalraVel_ConfigurationTool
                     // Reads ANSI characters up to the first null byte; cbData is not consulted.
                     string s = Marshal.PtrToStringAnsi(cds.lpData);
 
-                    _activateFormDelegate(s);    //Call deleget
+                    _activateFormDelegate?.Invoke(s);    //Call deleget (none with the parent-form constructor)
                 }
             }
             // Default processing runs for every message, including the copies handled above.

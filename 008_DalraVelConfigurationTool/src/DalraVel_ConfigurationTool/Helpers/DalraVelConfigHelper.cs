@@ -20,6 +20,7 @@ namespace DalraVel_ConfigurationTool.Helpers
 
                 int endLineIndex = Array.IndexOf(buffer, (byte)0xF1, beginIndex);
                 int endMsgIndex = Array.IndexOf(buffer, (byte)0x0A, beginIndex); //Line Feed
+                if (endMsgIndex < 0) throw new Exception("Start/end cfg buffer patern is invalid");
                 string checkSumString = Encoding.Default.GetString(buffer, endMsgIndex - 2, 2);
                 byte bytesCheck = Convert.ToByte(checkSumString, 16);
 
@@ -151,9 +152,9 @@ namespace DalraVel_ConfigurationTool.Helpers
                         else if (item_start.Equals("9F"))
                         {
                             menuItem.Type = MiConfigItemType.MatrixToggleOption;
-                            menuItem.Toggle1Txt = item_data[2];
-                            menuItem.Toggle2Txt = item_data[3];
-                            menuItem.ToggleStateIdx = Int32.Parse(item_data[4]);
+                            menuItem.Toggle1Txt = item_data[3];
+                            menuItem.Toggle2Txt = item_data[4];
+                            menuItem.ToggleStateIdx = Int32.Parse(item_data[5]);
                         }
                         else
                         {
