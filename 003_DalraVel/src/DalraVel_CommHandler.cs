@@ -53,6 +53,7 @@ namespace DalraVel
             {
                 if (Started) return;
 
+                _tSerialRead?.Join(); // the reader of a previous Start ends once it sees Started cleared
                 rxfifo.Clear();
                 SerialTranceiver.Flush();
 
@@ -1047,9 +1048,12 @@ namespace DalraVel
 
             private void addlinetohistory(byte[] line)
             {
-                _dalravel_recv_packetqueue.RecvHistory.Add(line);
-                if (_dalravel_recv_packetqueue.RecvHistory.Count > DalraVel_PacketProtoConst.MaxPacketHistoryRows)
-                    _dalravel_recv_packetqueue.RecvHistory.RemoveAt(0);
+                lock (qlock)
+                {
+                    _dalravel_recv_packetqueue.RecvHistory.Add(line);
+                    if (_dalravel_recv_packetqueue.RecvHistory.Count > DalraVel_PacketProtoConst.MaxPacketHistoryRows)
+                        _dalravel_recv_packetqueue.RecvHistory.RemoveAt(0);
+                }
             }
 
 

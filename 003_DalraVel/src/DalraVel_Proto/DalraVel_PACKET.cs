@@ -33,7 +33,9 @@ namespace DalraVel.DalraVel_Proto
         }
 
         /// <exception cref="DalraVelException">Packet length wrong
-        /// Unknown recv packet cmd</exception>
+        /// Unknown recv packet cmd
+        /// Unknown recv packet status
+        /// Invalid push message</exception>
         public DalraVel_PACKET(byte[] packetdata)
         {
             if (packetdata.Length < DalraVel_PacketProtoConst.MinimalPacketLength || packetdata.Length > DalraVel_PacketProtoConst.MaximumPacketLength)
@@ -101,7 +103,7 @@ namespace DalraVel.DalraVel_Proto
             }
             catch (Exception ex)
             {
-
+                throw new DalraVelException("Unknown recv packet status: " + ex.Message);
 
             }
 
@@ -202,6 +204,7 @@ namespace DalraVel.DalraVel_Proto
             }
             catch (Exception ex)
             {
+                throw new DalraVelException("Invalid push message: " + ex.Message);
             }
 
             
