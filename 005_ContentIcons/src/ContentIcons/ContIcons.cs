@@ -48,6 +48,11 @@ namespace ContentIcons
         {
             LastError = Environment.NewLine;
             bool err = false;
+            if (_settings == null)
+            {
+                LastError = "Icons XML not read";
+                return false;
+            }
 
             _settings.IconsXML.GUI.ForEach(x =>
             {
