@@ -131,7 +131,7 @@ namespace BluetoothLE
             _cancel = false;
             if (!_t1.IsAlive)
             {
-                _t1 = new Thread(connectBLE);
+                _t1 = new Thread(id => connectBLE(id).Wait());
                 _t1.IsBackground = true;
                 _t1.Start($"BluetoothLE#BluetoothLE{_bleEPInfo.MAC_Src}-{_bleEPInfo.MAC_Dst}");
             }
@@ -158,7 +158,7 @@ namespace BluetoothLE
         /// <summary>
         /// Establish connection with available peripheral device (Asynchronously)
         /// </summary>
-        async void connectBLE(object device_id)
+        async Task connectBLE(object device_id)
         {            
             _bluetoothLeDevice = await BluetoothLEDevice.FromIdAsync((string)device_id);
             int retry_num = 0;
@@ -196,6 +196,7 @@ namespace BluetoothLE
                     return;
                 }
                 Thread.Sleep(1000);
+                _bluetoothLeDevice = await BluetoothLEDevice.FromIdAsync((string)device_id);
             }
             if (!_cancel)
             {
@@ -219,7 +220,7 @@ namespace BluetoothLE
                 });
                 return;
             }
-            subscribeToCharacteristics();
+            await subscribeToCharacteristics();
         }
 
 
@@ -256,7 +257,7 @@ namespace BluetoothLE
                         Message = "Get TX/RX characteristics",
                         Progress = 50
                     }) ;
-                    subscribeToCharacteristics();
+                    subscribeToCharacteristics().Wait();
                 }
                 else
                 {
@@ -353,6 +354,11 @@ namespace BluetoothLE
             }
             catch (Exception ex)
             {
+                watcher.Stop();
+                watcher1.Stop();
+                watcher2.Stop();
+                watcher3.Stop();
+                watcher4.Stop();
                 OnConnectionStatusChanged(new BLE_ConnectionStatusEventArgs()
                 {
                     ConnectionState = BLE_ConnectionState.Disconnected,
@@ -429,7 +435,7 @@ namespace BluetoothLE
         /// <summary>
         /// Subscribe to the TX/RX communication pipe of the correct service of our target BLE peripheral.
         /// </summary>
-        async void subscribeToCharacteristics()
+        async Task subscribeToCharacteristics()
         {
             int progress_report = 60;
             GattDeviceServicesResult result = await _bluetoothLeDevice.GetGattServicesAsync(BluetoothCacheMode.Uncached);
@@ -509,10 +515,11 @@ namespace BluetoothLE
             var status = GattCommunicationStatus.Unreachable;
             try
             {
-                status = await _characteristicsRX.WriteClientCharacteristicConfigurationDescriptorAsync(GattClientCharacteristicConfigurationDescriptorValue.Notify);
+                if (_characteristicsRX is not null && _characteristicsTX is not null)
+                    status = await _characteristicsRX.WriteClientCharacteristicConfigurationDescriptorAsync(GattClientCharacteristicConfigurationDescriptorValue.Notify);
                 if (status == GattCommunicationStatus.Success)
                 {
-                    rxbuffer = new byte[(int)Constants.BLE_RX_BUFFER_LENGTH];
+                    Purge();
                     _characteristicsRX.ValueChanged += Characteristic_ValueChanged;
                     OnConnectionStatusChanged(new BLE_ConnectionStatusEventArgs
                     {
@@ -570,10 +577,13 @@ namespace BluetoothLE
 
             try
             {
-                var asyncTask =  _characteristicsTX.WriteValueWithResultAsync(writer.DetachBuffer());
+                var result = _characteristicsTX.WriteValueWithResultAsync(writer.DetachBuffer()).GetAwaiter().GetResult();
+                if (result.Status != GattCommunicationStatus.Success)
+                    return BLE_STATUS.BLE_IO_ERROR;
             }
             catch (Exception ex)
             {
+                this._bluetoothLeDevice?.Dispose();
                 this._bluetoothLeDevice = null;
 
                 OnConnectionStatusChanged(new BLE_ConnectionStatusEventArgs
@@ -600,7 +610,10 @@ namespace BluetoothLE
                     if (numBytesToRead > RxBytesAvailable)
                         numBytesToRead = RxBytesAvailable;
                     if (numBytesToRead == 0)
+                    {
+                        numBytesReaded = 0;
                         return BLE_STATUS.BLE_OK;
+                    }
 
                     int rdplus = rx_rd + numBytesToRead;
                     if (rdplus > rxbuffer.Length)

@@ -111,7 +111,8 @@ namespace Windows.Devices.Bluetooth
         public Task<GattDeviceServicesResult> GetGattServicesAsync(BluetoothCacheMode cacheMode)
             => Task.FromResult(new GattDeviceServicesResult(connected ? new[] { service } : new GattDeviceService[0]));
 
-        internal void Send(byte[] data)
+        /// <summary>False when the link is gone.</summary>
+        internal bool Send(byte[] data)
         {
             try
             {
@@ -120,8 +121,9 @@ namespace Windows.Devices.Bluetooth
             catch (Exception)
             {
                 connected = false;
-                throw;
+                return false;
             }
+            return true;
         }
 
         /// <summary>From now on, the bytes that arrive are notified on rx.</summary>

@@ -29,6 +29,7 @@ namespace Windows.Devices.Bluetooth.GenericAttributeProfile
 
     public sealed class GattWriteResult
     {
+        public GattCommunicationStatus Status { get; internal set; }
     }
 
     public sealed class GattValueChangedEventArgs
@@ -76,11 +77,11 @@ namespace Windows.Devices.Bluetooth.GenericAttributeProfile
             return Task.FromResult(GattCommunicationStatus.Success);
         }
 
-        /// <summary>Sends the bytes; throws when the link is gone.</summary>
+        /// <summary>Sends the bytes; Unreachable when the link is gone.</summary>
         public Task<GattWriteResult> WriteValueWithResultAsync(IBuffer value)
         {
-            device.Send(((Buffer)value).Data);
-            return Task.FromResult(new GattWriteResult());
+            bool sent = device.ConnectionStatus == BluetoothConnectionStatus.Connected && device.Send(((Buffer)value).Data);
+            return Task.FromResult(new GattWriteResult { Status = sent ? GattCommunicationStatus.Success : GattCommunicationStatus.Unreachable });
         }
 
         internal void OnValueChanged(byte[] data)
