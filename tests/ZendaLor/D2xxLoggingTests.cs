@@ -38,7 +38,8 @@ namespace Tests.ZendaLor
         [Fact]
         public void Logging_over_usb_fills_actual_values_charts_and_log_files()
         {
-            var drive = new Drive(File.ReadAllText(LogFile(1)) + "AufA,2\n");
+            // a garbled line (a line end lost) first: the live values go on after it
+            var drive = new Drive("M1:Pos-ist,300.0M1:IEnd-mA,250\nM1:T-ist,25\n" + File.ReadAllText(LogFile(1)) + "AufA,2\n");
             using (var peer = new LoopbackPeer(drive.Serve))
             using (var w = Connected(peer))
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -49,6 +50,31 @@ namespace Tests.ZendaLor
                 var free = MainWindow.Wait(() => w.Logs("DalraVel_LOG_*.txt").Where(f => !f.Contains("_LF_")).SingleOrDefault());
                 Assert.StartsWith("LF_EP:O", File.ReadAllText(free));
             }
+        }
+
+        [Fact]
+        public void Under_a_comma_culture_and_with_an_empty_averaging_box_runs_are_plotted_with_their_point_decimals()
+        {
+            CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                using (var w = new MainWindow(expert: true, mode: ComMode.DirectD2XX))
+                {
+                    w.Ui(() => w.Get<TextBox>("tbCurrAvg").Text = "");
+                    Feed(w, File.ReadAllText(D2xxLoggingTests.LogFile(1)));
+                    MainWindow.Wait(() => !w.Get<System.Threading.Thread>("_t1").IsAlive);
+                    Feed(w, "AufA,2");
+                    var aufzu = w.Get<Chart>("chartAufZu");
+                    MainWindow.Wait(() => aufzu.Series.Count == 2);
+                    Assert.Equal(50, aufzu.Series[0].Points[1].YValues[0]); // Pos-ist 150.0 less EndZu 100.0
+
+                    LoadLogTests.Drop(w, Path.GetFullPath(D2xxLoggingTests.LogFile(1)));
+                    var free = w.Get<Chart>("chartFreeMode");
+                    MainWindow.Wait(() => free.Series.Count == 2);
+                    Assert.Equal(new[] { 100.0, 150.0 }, free.Series[0].Points.Take(2).Select(p => p.YValues[0]));
+                }
+            }
+            finally { CultureInfo.DefaultThreadCurrentCulture = null; }
         }
     }
 }

@@ -99,6 +99,23 @@ namespace Tests.ZendaLor
         }
 
         [Fact]
+        public void Logs_in_a_folder_of_today_are_listed_from_the_explorer_UI_thread()
+        {
+            Control.CheckForIllegalCrossThreadCalls = true; // as under a debugger on Windows
+            try
+            {
+                using (var w = new MainWindow())
+                {
+                    string day = Path.Combine(w.OutputDir, DateTime.Now.ToString("yyyyMMdd"));
+                    Directory.CreateDirectory(day);
+                    File.Copy(D2xxLoggingTests.LogFile(1), Path.Combine(day, "DalraVel_LOG_3015_0001.txt"));
+                    w.Ui(OpenExplorer(w, 1).Close);
+                }
+            }
+            finally { Control.CheckForIllegalCrossThreadCalls = false; }
+        }
+
+        [Fact]
         public void Export_asks_before_it_goes_on_with_empty_details()
         {
             using (var w = new MainWindow())

@@ -8,7 +8,7 @@ namespace Tests.ZendaLor
 {
     public class LoadLogTests
     {
-        static void Drop(MainWindow w, params string[] files) =>
+        internal static void Drop(MainWindow w, params string[] files) =>
             w.Call("Form1_DragDrop", w.Form, new DragEventArgs(new DataObject(DataFormats.FileDrop, files), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
 
         [Fact]

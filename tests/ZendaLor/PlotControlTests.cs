@@ -43,7 +43,7 @@ namespace Tests.ZendaLor
                 w.Ui(() => chart.ChartAreas[0].AxisX.ScaleView.Zoom(100, 300));
                 w.Ui(() => w.Get<CheckBox>("chkMotor2").Checked = false);
                 Assert.True(chart.ChartAreas[0].AxisX.ScaleView.IsZoomed);
-                Assert.Equal(101, chart.ChartAreas[0].AxisX.ScaleView.ViewMinimum);
+                Assert.Equal(100, chart.ChartAreas[0].AxisX.ScaleView.ViewMinimum);
             }
         }
     }

@@ -12,7 +12,7 @@ namespace Tests.ZendaLor
     public class StopWatchTests
     {
         [Fact]
-        public void The_stopwatch_times_a_run_between_the_drive_triggers_and_F11_closes_it()
+        public void The_stopwatch_times_a_run_between_the_drive_triggers_and_F11_opens_and_closes_it()
         {
             using (var w = new MainWindow(mode: ComMode.DirectD2XX))
             {
@@ -41,6 +41,14 @@ namespace Tests.ZendaLor
                 MainWindow.Wait(() => !watch.Visible);
                 MainWindow.Wait(() => w.Get<IDataLogger>("_dataLogger").WDMode == WatchDogMode.Alarm);
                 Assert.True((bool)w.Call("get_Enabled")); // the stopwatch's dialog has ended
+
+                w.Ui(() => w.Get<ToolStripMenuItem>("tsmiStartTimeMeasurement").Enabled = true); // as a started logger does
+                var f11 = w.Form.GetType().GetMethod("Form1_KeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                w.Form.BeginInvoke(new Action(() => f11.Invoke(w.Form, new object[] { null, new KeyEventArgs(Keys.F11) })));
+                MainWindow.Wait(() => watch.Visible);
+                Assert.Equal(WatchDogMode.Disabled, w.Get<IDataLogger>("_dataLogger").WDMode);
+                w.Call(watch, "OnKeyDown", new KeyEventArgs(Keys.F11));
+                MainWindow.Wait(() => !watch.Visible && w.Get<IDataLogger>("_dataLogger").WDMode == WatchDogMode.Alarm);
                 w.Ui(watch.Dispose);
             }
         }

@@ -24,7 +24,7 @@ namespace ZendaLor.Forms
 
         private readonly DateTime dtFltrStart = new DateTime(today.Year, today.Month, today.Day, 00, 00, 00);
         private readonly DateTime dtFltrEnd = new DateTime(today.Year, today.Month, today.Day, 23, 59, 00);
-        private static DateTime today = DateTime.Now;
+        private static DateTime today => DateTime.Now;
         private bool _externsrc = false;
         #endregion
 
@@ -79,7 +79,7 @@ namespace ZendaLor.Forms
             if (local)
             {
                 _sourceFolder = dataSource;
-                Load += (sender, e) => Task.Run(() =>
+                Load += (sender, e) => BeginInvoke((MethodInvoker)delegate
                 {
                     setDateTimePickerRange();
                     btnLoadDB_Click(null, EventArgs.Empty);
@@ -104,7 +104,10 @@ namespace ZendaLor.Forms
                         }
                         hsp.ExtractAll(extract_dir);
                     }
-                });
+                }).ContinueWith(t => BeginInvoke((MethodInvoker)delegate
+                {
+                    MessageBox.Show("Error reading " + zipfile + Environment.NewLine + t.Exception.GetBaseException().Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }), TaskContinuationOptions.OnlyOnFaulted);
             }
         }
 
@@ -375,7 +378,7 @@ namespace ZendaLor.Forms
                         {
                             // YYYYMMDD\MM.txt
                             DateTime dt = DateTime.ParseExact(file.Directory.Name, "yyyyMMdd", CultureInfo.InvariantCulture);
-                            if ((dt >= dtStart.Date) && (dt < dtEnd.Date))
+                            if ((dt >= dtStart.Date) && (dt <= dtEnd.Date))
                             {
                                 output.Add(file);
                             }

@@ -503,7 +503,7 @@ namespace ZendaLor.Forms
             if (zoom_mode)
             {
                 chart_areaF = chartFreeMode.ChartAreas.First();
-                chart_areaF.AxisX.ScaleView.Zoom(fm_xmin + 1, fm_xmax - 1);
+                chart_areaF.AxisX.ScaleView.Zoom(fm_xmin, fm_xmax);
                 chart_areaF.AxisY.ScaleView.Zoom(fm_ymin, fm_ymax);
             }
 
@@ -679,7 +679,8 @@ namespace ZendaLor.Forms
                 {
                     if (_tpdo.Length != 0)
                     {
-                        processTPDO(_tpdo);
+                        try { processTPDO(_tpdo); }
+                        catch (Exception) { } // a garbled line spoils its own cycle only
                         _tpdo = new char[0];
                     }
                 }
@@ -736,7 +737,7 @@ namespace ZendaLor.Forms
                     string[] tpdo_work = s.Split(',');
                     if (tpdo_work.Length == 2)
                     {
-                        current = double.Parse(tpdo_work[1]);
+                        current = double.Parse(tpdo_work[1], System.Globalization.CultureInfo.InvariantCulture);
                         i = true; // Value given
                     }
                 }
@@ -760,7 +761,7 @@ namespace ZendaLor.Forms
 
                     if (_startpos_tpdo != 0)
                     {
-                        position = Math.Abs(double.Parse(tpdo_work[1]) - _startpos_tpdo);
+                        position = Math.Abs(double.Parse(tpdo_work[1], System.Globalization.CultureInfo.InvariantCulture) - _startpos_tpdo);
                         p = true;
                     }
                     else
@@ -781,7 +782,7 @@ namespace ZendaLor.Forms
                     if (tpdo_work.Length != 2)
                         throw new Exception("V-ist Daten Format ist falsch: " + s);
 
-                    speed = double.Parse(tpdo_work[1]);
+                    speed = double.Parse(tpdo_work[1], System.Globalization.CultureInfo.InvariantCulture);
                     v = true; // Value given
                 }
                 else if (s.Contains(":T-ist,")) // reading temperature
@@ -790,7 +791,7 @@ namespace ZendaLor.Forms
                     if (tpdo_work.Length != 2)
                         throw new Exception("T-ist Daten Format ist falsch: " + s);
 
-                    temp = double.Parse(tpdo_work[1]);
+                    temp = double.Parse(tpdo_work[1], System.Globalization.CultureInfo.InvariantCulture);
                     t = true; // Value given
                 }
                 else if (s.Contains(":D-ist,")) // reading distance
@@ -799,7 +800,7 @@ namespace ZendaLor.Forms
                     if (tpdo_work.Length != 2)
                         throw new Exception("D-ist Daten Format ist falsch: " + s);
 
-                    dist = double.Parse(tpdo_work[1]);
+                    dist = double.Parse(tpdo_work[1], System.Globalization.CultureInfo.InvariantCulture);
                     d = true; // Value given
                 }
             }

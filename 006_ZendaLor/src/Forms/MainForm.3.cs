@@ -131,7 +131,7 @@ namespace ZendaLor.Forms
                     curIstSerie.Points.AddXY(xAxisIdx, yAxisValue);
                     distIstSerie.Points.AddXY(xAxisIdx, y3AxisValue);
                     xAxisIdx++;
-                    yAxis2En = yAxisEn = xAxisEn = false;
+                    y3AxisEn = yAxis2En = yAxisEn = xAxisEn = false;
                     lrmonidx++;
                 }
 
@@ -144,8 +144,8 @@ namespace ZendaLor.Forms
                     if (elem.Contains(":Pos-ist,"))
                     {
                         string[] str = elem.Split(',');
-                        if (_startpos == 0.0) _startpos = double.Parse(str[1]);
-                        xAxisValue = double.Parse(str[1]) - _startpos;
+                        if (xAxisIdx == 0 && !xAxisEn) _startpos = double.Parse(str[1], System.Globalization.CultureInfo.InvariantCulture); // the first position sample, zero too
+                        xAxisValue = double.Parse(str[1], System.Globalization.CultureInfo.InvariantCulture) - _startpos;
                         xAxisEn = true;
                     }
                     else if (elem.Contains(":IEnd-mA,"))
@@ -154,7 +154,7 @@ namespace ZendaLor.Forms
                         if (str.Length != 2) throw new Exception("IEnd-mA Daten Format ist falsch: " + elem);
 
                         if (yAxisValueBufferIdx > 4) yAxisValueBufferIdx = 0;
-                        yAxisValueBuffer[yAxisValueBufferIdx] = double.Parse(str[1]);
+                        yAxisValueBuffer[yAxisValueBufferIdx] = double.Parse(str[1], System.Globalization.CultureInfo.InvariantCulture);
 
                         if (!yAxisValueStatus) { if (yAxisValueBufferIdx == 4) yAxisValueStatus = true; }
                         else yAxisValue = yAxisValueBuffer.Average();
@@ -168,7 +168,7 @@ namespace ZendaLor.Forms
                         if (str.Length != 2) throw new Exception("V-ist Daten Format ist falsch: " + elem);
 
                         if (yAxis2ValueBufferIdx > 4) yAxis2ValueBufferIdx = 0;
-                        yAxis2ValueBuffer[yAxis2ValueBufferIdx] = double.Parse(str[1]);
+                        yAxis2ValueBuffer[yAxis2ValueBufferIdx] = double.Parse(str[1], System.Globalization.CultureInfo.InvariantCulture);
 
                         if (!yAxis2ValueStatus) { if (yAxis2ValueBufferIdx == 4) yAxis2ValueStatus = true; }
                         else yAxis2Value = yAxis2ValueBuffer.Average();
@@ -181,7 +181,7 @@ namespace ZendaLor.Forms
                         string[] str = elem.Split(',');
                         if (str.Length != 2) throw new Exception("D-ist Daten Format ist falsch: " + elem);
 
-                        y3AxisValue = (double.Parse(str[1]));
+                        y3AxisValue = (double.Parse(str[1], System.Globalization.CultureInfo.InvariantCulture));
                         y3AxisEn = true;
                     }
                 }
@@ -228,7 +228,7 @@ namespace ZendaLor.Forms
                     });
                     File.AppendAllText(path, s);
                 }
-                catch (IOException)
+                catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
                 {
                     this.Invoke((MethodInvoker)delegate ()
                     {
@@ -327,13 +327,13 @@ namespace ZendaLor.Forms
                     {
                         string[] str1 = elem.Split(',');
                         if (str1.Length != 2) throw new Exception("EndPos Auf Daten Format ist falsch: " + elem);
-                        _endpos_syririx = (double.Parse(str1[1]));
+                        _endpos_syririx = (double.Parse(str1[1], System.Globalization.CultureInfo.InvariantCulture));
                     }
                     else if (elem.Contains(":EndZu,"))
                     {
                         string[] str1 = elem.Split(',');
                         if (str1.Length != 2) throw new Exception("EndPos Zu Daten Format ist falsch: " + elem);
-                        _startpos_syririx = (double.Parse(str1[1]));
+                        _startpos_syririx = (double.Parse(str1[1], System.Globalization.CultureInfo.InvariantCulture));
                         _deltapos_syririx = Math.Abs(_endpos_syririx - _startpos_syririx);
                     }
                     else if (elem.Contains(":Pos-ist,"))
@@ -342,7 +342,7 @@ namespace ZendaLor.Forms
                         if (str1.Length != 2) throw new Exception("Pos Daten Format ist falsch: " + elem);
                         if (_startpos_syririx != 0)
                         {
-                            xAxisValue_hlpr = Math.Abs(double.Parse(str1[1]) - _startpos_syririx);
+                            xAxisValue_hlpr = Math.Abs(double.Parse(str1[1], System.Globalization.CultureInfo.InvariantCulture) - _startpos_syririx);
                             xAxisEn = true;
                         }
                             
@@ -351,14 +351,14 @@ namespace ZendaLor.Forms
                     {
                         string[] str1 = elem.Split(',');
                         if (str1.Length != 2) throw new Exception("IEnd-mA Daten Format ist falsch: " + elem);
-                        yAxisValue = (double.Parse(str1[1]));
+                        yAxisValue = (double.Parse(str1[1], System.Globalization.CultureInfo.InvariantCulture));
                         y2AxisEn = true;
                     }
                     else if (elem.Contains(":V-ist,"))
                     {
                         string[] str1 = elem.Split(',');
                         if (str1.Length != 2) throw new Exception("V-ist Daten Format ist falsch: " + elem);
-                        y2AxisValue = Math.Abs(double.Parse(str1[1]));
+                        y2AxisValue = Math.Abs(double.Parse(str1[1], System.Globalization.CultureInfo.InvariantCulture));
                         yAxisEn = true;
                     }
 
@@ -454,13 +454,13 @@ namespace ZendaLor.Forms
                     {
                         string[] str1 = elem.Split(',');
                         if (str1.Length != 2) throw new Exception("EndPos Auf Daten Format ist falsch: " + elem);
-                        _endpos_syririx = (double.Parse(str1[1]));
+                        _endpos_syririx = (double.Parse(str1[1], System.Globalization.CultureInfo.InvariantCulture));
                     }
                     else if (elem.Contains(":EndZu,"))
                     {
                         string[] str1 = elem.Split(',');
                         if (str1.Length != 2) throw new Exception("EndPos Zu Daten Format ist falsch: " + elem);
-                        _startpos_syririx = (double.Parse(str1[1]));
+                        _startpos_syririx = (double.Parse(str1[1], System.Globalization.CultureInfo.InvariantCulture));
                         _deltapos_syririx = Math.Abs(_endpos_syririx - _startpos_syririx);
                     }
                     else if (elem.Contains(":Pos-ist,"))
@@ -469,7 +469,7 @@ namespace ZendaLor.Forms
                         if (str1.Length != 2) throw new Exception("Pos Daten Format ist falsch: " + elem);
                         if (_startpos_syririx != 0)
                         {
-                            xAxisValue_hlpr = Math.Abs(double.Parse(str1[1]) - _startpos_syririx);
+                            xAxisValue_hlpr = Math.Abs(double.Parse(str1[1], System.Globalization.CultureInfo.InvariantCulture) - _startpos_syririx);
                             xAxisEn = true;
                         }
                     }
@@ -477,14 +477,14 @@ namespace ZendaLor.Forms
                     {
                         string[] str1 = elem.Split(',');
                         if (str1.Length != 2) throw new Exception("IEnd-mA Daten Format ist falsch: " + elem);
-                        yAxisValue = (double.Parse(str1[1]));
+                        yAxisValue = (double.Parse(str1[1], System.Globalization.CultureInfo.InvariantCulture));
                         y2AxisEn = true;
                     }
                     else if (elem.Contains(":V-ist,"))
                     {
                         string[] str1 = elem.Split(',');
                         if (str1.Length != 2) throw new Exception("V-ist Daten Format ist falsch: " + elem);
-                        y2AxisValue = Math.Abs(double.Parse(str1[1]));
+                        y2AxisValue = Math.Abs(double.Parse(str1[1], System.Globalization.CultureInfo.InvariantCulture));
                         yAxisEn = true;
                     }
 
@@ -531,7 +531,7 @@ namespace ZendaLor.Forms
                     });
                     File.AppendAllText(path, str);
                 }
-                catch (IOException)
+                catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
                 {
                     this.Invoke((MethodInvoker)delegate ()
                     {
@@ -633,7 +633,7 @@ namespace ZendaLor.Forms
                 });
                 File.AppendAllText(path, str);
             }
-            catch (IOException)
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
             {
                 this.Invoke((MethodInvoker)delegate ()
                 {

@@ -95,8 +95,8 @@ namespace ZendaLor.Forms
                     {
                         throw new Exception("Pos Daten Format ist falsch: " + line);
                     }
-                    if (this._startpos == 0d) this._startpos = double.Parse(val[1]);
-                    pos = double.Parse(val[1]) - this._startpos;
+                    if (time == 0 && !posflag) this._startpos = double.Parse(val[1], System.Globalization.CultureInfo.InvariantCulture); // the first position sample, zero too
+                    pos = double.Parse(val[1], System.Globalization.CultureInfo.InvariantCulture) - this._startpos;
                     posflag = true;
                 }
                 else if (line.Contains(":IEnd-mA,"))
@@ -106,7 +106,7 @@ namespace ZendaLor.Forms
                     {
                         throw new Exception("IEnd-mA Daten Format ist falsch: " + line);
                     }
-                    i_end_ma = double.Parse(val[1]);
+                    i_end_ma = double.Parse(val[1], System.Globalization.CultureInfo.InvariantCulture);
                     i_end_flag = true;
                 }                
                 else if (line.Contains(":V-ist,"))
@@ -116,7 +116,7 @@ namespace ZendaLor.Forms
                     {
                         throw new Exception("V-ist Daten Format ist falsch: " + line);
                     }
-                    v_ist = double.Parse(val[1]);
+                    v_ist = double.Parse(val[1], System.Globalization.CultureInfo.InvariantCulture);
                     v_ist_flag = true;
                 }
                 else if (line.Contains(":D-ist,"))
@@ -126,7 +126,7 @@ namespace ZendaLor.Forms
                     {
                         throw new Exception("D-ist Daten Format ist falsch: " + line);
                     }
-                    d_ist = double.Parse(val[1]);
+                    d_ist = double.Parse(val[1], System.Globalization.CultureInfo.InvariantCulture);
                     d_ist_flag = true;
                 }
                 else if (line.Contains(":D-soll,"))
@@ -136,7 +136,7 @@ namespace ZendaLor.Forms
                     {
                         throw new Exception("D-soll Daten Format ist falsch: " + line);
                     }
-                    d_soll = double.Parse(val[1]);
+                    d_soll = double.Parse(val[1], System.Globalization.CultureInfo.InvariantCulture);
                     d_soll_flag = true;
                 }
                 
@@ -185,7 +185,7 @@ namespace ZendaLor.Forms
                     }));
                     File.AppendAllText(path, block_str);
                 }
-                catch (IOException)
+                catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
                 {
                     this.Invoke(new MethodInvoker(() =>
                     {

@@ -45,7 +45,7 @@ namespace ZendaLor.Forms
             // Seriesaka I Free
             double[] _u_avg = new double[2];
 
-            int currAvg = int.Parse(this.tbCurrAvg.Text);
+            int.TryParse((string)this.Invoke(new Func<string>(() => this.tbCurrAvg.Text)), out int currAvg);
 
             bool[] _ok_y = new bool[2];
             bool[] _ok_y_dem = new bool[2];
@@ -295,7 +295,7 @@ namespace ZendaLor.Forms
                             throw new Exception("EndPos Zu Daten Format ist falsch: " + line);
                         }
 
-                        _startpos = double.Parse(split[1]);
+                        _startpos = double.Parse(split[1], System.Globalization.CultureInfo.InvariantCulture);
 
                         _crosshair_pos_ena = true;
                     }
@@ -399,11 +399,11 @@ namespace ZendaLor.Forms
                             {
                                 if (double.IsNaN(_x))
                                 {
-                                    _x = double.Parse(split[1]);
+                                    _x = double.Parse(split[1], System.Globalization.CultureInfo.InvariantCulture);
                                 }
                                 if (!double.IsNaN(_x))
                                 {
-                                    _y_avg[j] = double.Parse(split[1]);
+                                    _y_avg[j] = double.Parse(split[1], System.Globalization.CultureInfo.InvariantCulture);
                                     _ok_y[j] = true;
                                 }
                             }
@@ -420,7 +420,7 @@ namespace ZendaLor.Forms
                                     throw new Exception("Pos-D Daten Format ist falsch: " + line);
                                 }
 
-                                _y_dem_avg[j] = double.Parse(split[1]) - _startpos;
+                                _y_dem_avg[j] = double.Parse(split[1], System.Globalization.CultureInfo.InvariantCulture) - _startpos;
                                 _ok_y_dem[j] = true;
                             }
 
@@ -433,7 +433,7 @@ namespace ZendaLor.Forms
                                     throw new Exception("IEnd-mA Daten Format ist falsch: " + line);
                                 }
 
-                                _u_avg[j] = double.Parse(split[1]);
+                                _u_avg[j] = double.Parse(split[1], System.Globalization.CultureInfo.InvariantCulture);
                                 _ok_u[j] = true;
                             }
 
@@ -446,7 +446,7 @@ namespace ZendaLor.Forms
                                     throw new Exception("V-ist Daten Format ist falsch: " + line);
                                 }
 
-                                _z_avg[j] = double.Parse(split[1]);
+                                _z_avg[j] = double.Parse(split[1], System.Globalization.CultureInfo.InvariantCulture);
                                 _ok_z[j] = true;
                             }
 
@@ -459,7 +459,7 @@ namespace ZendaLor.Forms
                                     throw new Exception("V-soll Daten Format ist falsch: " + line);
                                 }
 
-                                _w_avg[j] = double.Parse(split[1]);
+                                _w_avg[j] = double.Parse(split[1], System.Globalization.CultureInfo.InvariantCulture);
                                 _ok_w[j] = true;
                             }
                             else if (line.Contains("M" + (j + 1) + ":D-ist,"))
@@ -471,7 +471,7 @@ namespace ZendaLor.Forms
                                     throw new Exception("D-ist Daten Format ist falsch: " + line);
                                 }
 
-                                _d_ist_avg[j] = double.Parse(split[1]);
+                                _d_ist_avg[j] = double.Parse(split[1], System.Globalization.CultureInfo.InvariantCulture);
                                 _ok_d_ist[j] = true;
                             }
                         }
@@ -549,7 +549,7 @@ namespace ZendaLor.Forms
 
                     File.AppendAllText(path, retBuffer);
                 }
-                catch (IOException)
+                catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
                 {
                     tbStatus.Invoke(new MethodInvoker(delegate
                     {

@@ -28,7 +28,7 @@ namespace ZendaLor.Forms
             String extraDataAufZu = String.Empty;          
             _startpos = 0.0;
             double x = 0.0, x2 = 0.0, x3 = 0.0;
-            int maxwindowsize = int.Parse(tbCurrAvg.Text);
+            int.TryParse((string)Invoke(new Func<string>(() => tbCurrAvg.Text)), out int maxwindowsize);
             double y = 0.0;
             double[] y_win = new double[maxwindowsize];
             double v = 0.0;
@@ -107,7 +107,7 @@ namespace ZendaLor.Forms
                     String[] datapair_y2span = extractedSolutions.Split(',');
                     if (datapair_y2span.Length != 2)
                         throw new Exception("EndPos Zu Daten Format ist falsch: " + extractedSolutions);
-                    _startpos = Double.Parse(datapair_y2span[1]);
+                    _startpos = Double.Parse(datapair_y2span[1], System.Globalization.CultureInfo.InvariantCulture);
                 }
                 else if (extractedSolutions.Contains(":Pos-ist,"))
                 {
@@ -116,7 +116,7 @@ namespace ZendaLor.Forms
                         throw new Exception("Pos Daten Format ist falsch: " + extractedSolutions);
                     if (_startpos != 0)
                     {
-                        x2 = Double.Parse(datapair_y2span[1]) - _startpos;
+                        x2 = Double.Parse(datapair_y2span[1], System.Globalization.CultureInfo.InvariantCulture) - _startpos;
                         flag_x2 = true;
                     }
                 }
@@ -125,7 +125,7 @@ namespace ZendaLor.Forms
                     String[] datapair_y2span = extractedSolutions.Split(',');
                     if (datapair_y2span.Length != 2)
                         throw new Exception("Pos-D Daten Format ist falsch: " + extractedSolutions);
-                    x3 = Double.Parse(datapair_y2span[1]) - _startpos;
+                    x3 = Double.Parse(datapair_y2span[1], System.Globalization.CultureInfo.InvariantCulture) - _startpos;
                     flag_x3 = true;
                 }
                 else if (extractedSolutions.Contains(":IEnd-mA,"))
@@ -133,7 +133,7 @@ namespace ZendaLor.Forms
                     String[] datapair_y2span = extractedSolutions.Split(',');
                     if (datapair_y2span.Length != 2)
                         throw new Exception("IEnd-mA Daten Format ist falsch: " + extractedSolutions);
-                    y = Double.Parse(datapair_y2span[1]);
+                    y = Double.Parse(datapair_y2span[1], System.Globalization.CultureInfo.InvariantCulture);
                     flag_y = true;
                 }
                 else if (extractedSolutions.Contains(":V-ist,"))
@@ -141,7 +141,7 @@ namespace ZendaLor.Forms
                     String[] datapair_y2span = extractedSolutions.Split(',');
                     if (datapair_y2span.Length != 2)
                         throw new Exception("V-ist Daten Format ist falsch: " + extractedSolutions);
-                    v = Double.Parse(datapair_y2span[1]);
+                    v = Double.Parse(datapair_y2span[1], System.Globalization.CultureInfo.InvariantCulture);
                     flag_v = true;
                 }
                 else if (extractedSolutions.Contains(":D-ist,"))
@@ -149,7 +149,7 @@ namespace ZendaLor.Forms
                     String[] datapair_y2span = extractedSolutions.Split(',');
                     if (datapair_y2span.Length != 2)
                         throw new Exception("D-ist Daten Format ist falsch: " + extractedSolutions);
-                    d = Double.Parse(datapair_y2span[1]);
+                    d = Double.Parse(datapair_y2span[1], System.Globalization.CultureInfo.InvariantCulture);
                     flag_d = true;
                 }
 
@@ -288,7 +288,7 @@ namespace ZendaLor.Forms
                     });
                     File.WriteAllText(filename, block);
                 }
-                catch (IOException)
+                catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
                 {
                     this.Invoke((MethodInvoker)delegate
                     {

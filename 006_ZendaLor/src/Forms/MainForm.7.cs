@@ -518,6 +518,7 @@ namespace ZendaLor.Forms
 				{
 					sw.Restart();
 					queue.Remove(0, queue.Length - 4021504);
+					break; // one trim of the full queue ends the test
 				}
 			}
 		}
@@ -525,6 +526,7 @@ namespace ZendaLor.Forms
 		{
 			if (tsmiStartTimeMeasurement.Enabled && e.KeyCode == Keys.F11)
 			{
+				_dataLogger.WDMode = WatchDogMode.Disabled;
 				_stopwatchForm.ShowDialog(this);
 
 				if (chkEnableLogging.Checked)
@@ -623,7 +625,7 @@ namespace ZendaLor.Forms
 			_ftdiHandler.Disconnect();
 
 			string item = e.ClickedItem.ToString();
-			string serialno = item.Substring(item.IndexOf('(') + 1, item.IndexOf(')') - item.IndexOf('(') - 1);
+			string serialno = item.Substring(item.LastIndexOf('(') + 1, item.LastIndexOf(')') - item.LastIndexOf('(') - 1);
 
 			if (_ftdiHandler.Connect(serialno))
 			{

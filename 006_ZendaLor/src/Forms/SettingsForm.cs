@@ -169,8 +169,8 @@ namespace ZendaLor.Forms
                 {
                     this.DialogResult = DialogResult.OK;
                     this.Close();
+                    ReadSettings(Constants.DataloggerSettingsFile);
                 }
-                ReadSettings(Constants.DataloggerSettingsFile);
             }
         }
         private void btnDatalogsOutputDir_Click(object sender, EventArgs e)
@@ -199,7 +199,11 @@ namespace ZendaLor.Forms
                     ReadSettings(Constants.DataloggerSettingsFile);
                     saveForm();
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    MessageBox.Show("Cannot reset " + Constants.DataloggerSettingsFile + Environment.NewLine + ex.Message,
+                                    Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
                 
             }
         }
@@ -215,8 +219,8 @@ namespace ZendaLor.Forms
            
             try
             {
-                ReadSettings(Sourece);
-                btnSave.Enabled = true;
+                if (ReadSettings(Sourece))
+                    btnSave.Enabled = true;
             }
             catch (Exception)
             {
