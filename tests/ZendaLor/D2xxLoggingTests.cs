@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using Tests.Helpers;
@@ -64,6 +65,25 @@ namespace Tests.ZendaLor
                 Assert.True(drive.Got(0xF6));
                 Assert.Single(w.Logs("DalraVel_UNKNOWN_LOG_*.txt"));
                 Assert.Contains("Datenlogger stoppen.. fertig", w.Get<TextBox>("tbStatus").Text);
+            }
+        }
+
+        [Fact]
+        public void Stop_and_disconnect_come_back_while_the_reader_waits_for_the_busy_ui_thread()
+        {
+            var drive = new Drive(File.ReadAllText(LogFile(1)) + "AufA,2\n");
+            using (var peer = new LoopbackPeer(drive.Serve))
+            using (var w = Connected(peer))
+            {
+                w.Ui(() => w.Get<CheckBox>("chkEnableLogging").Checked = false); // no question about unsaved data
+                var button = MainWindow.Get<Button>(w.Get<IDataLogger>("_dataLogger"), "btnLoggerStartStop");
+                // the drive's first lines come while the UI thread is busy: the reader hands them on through it and waits
+                StartStop(w);
+                w.Ui(() => { Thread.Sleep(1000); button.PerformClick(); });
+                Assert.Equal(1, drive.Count(0xF6));
+                StartStop(w);
+                w.Ui(() => { Thread.Sleep(1000); w.Get<ToolStripMenuItem>("tsmiDisconnect").PerformClick(); });
+                Assert.Equal(2, drive.Count(0xF6));
             }
         }
 

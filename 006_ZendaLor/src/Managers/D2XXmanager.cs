@@ -17,6 +17,7 @@ namespace ZendaLor.Managers
         private double _dataTimeout = 600000;
         private Translation _translation;
         private readonly object _serialPortAccess = 0;
+        private readonly object _stateAccess = new object();
         private System.Timers.Timer _tmrDataTimeout;
         private Thread _t1;
         private bool _processData;
@@ -113,10 +114,8 @@ namespace ZendaLor.Managers
             stopLogging();
             if (((DataLoggerCtrl) this.btnLoggerStartStop.Tag).State == DataLoggerState.Started)
             {
-                while (_t1.IsAlive)
-                {
-                    // wait for background thread to end
-                }
+                // wait for background thread to end with its next line: a silent drive, or a thread waiting for the UI thread, must not hold the UI thread for ever
+                _t1.Join(Constants.USBReceiveTimeout);
                 dataLoggerSTMOff();
             }
             if(_ftdie != null)
@@ -198,9 +197,19 @@ namespace ZendaLor.Managers
         {
             Button s = (Button)sender;
             CallerMethod caller = ((DataLoggerCtrl)s.Tag).Caller;
+            bool started;
+            // the user, the watchdog and a read error may stop at once: only the first one stops
+            lock (_stateAccess)
+            {
+                started = ((DataLoggerCtrl)this.btnLoggerStartStop.Tag).State == DataLoggerState.Started;
+                if (started)
+                {
+                    ((DataLoggerCtrl)this.btnLoggerStartStop.Tag).State = DataLoggerState.Stopped;
+                }
+            }
 
             // stop logging
-            if(((DataLoggerCtrl)this.btnLoggerStartStop.Tag).State == DataLoggerState.Started)
+            if(started)
             {
                 stopLogging();
                 // disable button stop
@@ -231,7 +240,6 @@ namespace ZendaLor.Managers
                         btnLoggerStartStop.Enabled = false;
                     }
                 }
-                ((DataLoggerCtrl)this.btnLoggerStartStop.Tag).State = DataLoggerState.Stopped;
                 OnStatusUpdated(_translation.mStoppingDatalogger);
 
                 // tell MainForm that data logger is now stopped
@@ -247,7 +255,7 @@ namespace ZendaLor.Managers
                     }
                 }
             }
-            else
+            else if (caller == CallerMethod.User) // a late watchdog or read error finds the logger stopped and starts nothing
             {
                 OnDataLoggerStarting();
 
@@ -361,6 +369,7 @@ namespace ZendaLor.Managers
             else
             {
                 OnStatusUpdated(_translation.mD2xxGetFtdi);
+                return false;
             }
 
             // if no ftdi device with specific name or to many devices found exit function
@@ -498,6 +507,12 @@ namespace ZendaLor.Managers
                     // lock serial port access
                     lock (_serialPortAccess)
                     {
+                        // a stop took the port while the last line was handed on
+                        if (!_processData)
+                        {
+                            break;
+                        }
+
                         // get serial data
                         tmpBuffer = _ftdie.ReadLine();
 
@@ -522,11 +537,13 @@ namespace ZendaLor.Managers
                         if (!_tmrDataTimeout.Enabled && WDMode != WatchDogMode.Disabled)
                         {
                             _tmrDataTimeout.Start();
-                            OnStatusUpdated(_translation.mWatchdogStarted);
+                            // no wait for the UI thread while holding the port
+                            BeginInvoke(new MethodInvoker(() => OnStatusUpdated(_translation.mWatchdogStarted)));
                         }
-
-                        OnDataReceived(tmpBuffer);
                     }
+
+                    // outside the lock: its handler waits for the UI thread, which may wait for the port in a stop
+                    OnDataReceived(tmpBuffer);
                 }
                 catch (Exception)
                 {

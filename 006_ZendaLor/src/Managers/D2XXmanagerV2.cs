@@ -52,6 +52,7 @@ namespace ZendaLor.Managers
         private Thread     _t1 = null;
         private bool       _processData = false;
         private object     _serialPortAccess = new object();
+        private object     _stateAccess = new object();
 
         private System.ComponentModel.IContainer components = null;
         private GroupBox gbSeparateor;
@@ -124,10 +125,7 @@ namespace ZendaLor.Managers
 
             if (((DataLoggerCtrl)btnLoggerStartStop.Tag).State == DataLoggerState.Started)
             {
-                do
-                {
-
-                } while (_t1.IsAlive);
+                _t1.Join(Constants.USBReceiveTimeout); // the reader ends with its next line: a silent drive, or a reader waiting for the UI thread, must not hold the UI thread for ever
                 dataLoggerSTMOff();
             }
         }
@@ -206,8 +204,17 @@ namespace ZendaLor.Managers
 
             Button btnSender = (Button)sender;
             CallerMethod caller = ((DataLoggerCtrl)btnSender.Tag).Caller;
+            bool started;
+            lock (_stateAccess) // the user, the watchdog and a read error may stop at once: only the first one stops
+            {
+                started = ((DataLoggerCtrl)btnLoggerStartStop.Tag).State == DataLoggerState.Started;
+                if (started)
+                {
+                    ((DataLoggerCtrl)btnLoggerStartStop.Tag).State = DataLoggerState.Stopped;
+                }
+            }
 
-            if (((DataLoggerCtrl)btnLoggerStartStop.Tag).State == DataLoggerState.Started)
+            if (started)
             {
 
                 stopLogging();
@@ -230,7 +237,6 @@ namespace ZendaLor.Managers
                     showStopped();
                 }
 
-                ((DataLoggerCtrl)btnLoggerStartStop.Tag).State = DataLoggerState.Stopped;
                 OnStatusUpdated(_translation.mStoppingDatalogger);
                 StoppedEventArgs sea = new StoppedEventArgs() { Caller = caller };
                 OnDataloggerStopped(sea);
@@ -244,7 +250,7 @@ namespace ZendaLor.Managers
                 }
 
             }
-            else
+            else if (caller == CallerMethod.User) // a late watchdog or read error finds the logger stopped and starts nothing
             {
                 OnDataLoggerStarting();
 
@@ -336,6 +342,10 @@ namespace ZendaLor.Managers
                 {
                     lock (_serialPortAccess)
                     {
+                        if (!_processData) // a stop took the port while the last line was handed on
+                        {
+                            break;
+                        }
                         indata = _ftdie.ReadLine();
 
                         if ((_ftdie.FtStatus != FTDI.FT_STATUS.FT_OK) && (!_ftdiHandler.IsTargetConnected))
@@ -356,12 +366,12 @@ namespace ZendaLor.Managers
                         if ((!_tmrDataTimeout.Enabled) && (WDMode != WatchDogMode.Disabled))
                         {
                             _tmrDataTimeout.Start();
-                            OnStatusUpdated(_translation.mWatchdogStarted);
+                            BeginInvoke(new MethodInvoker(() => OnStatusUpdated(_translation.mWatchdogStarted))); // no wait for the UI thread while holding the port
 
                         }
-                        OnDataReceived(indata);
 
                     }
+                    OnDataReceived(indata); // outside the lock: its handler waits for the UI thread, which may wait for the port in a stop
 
                 }
                 catch (Exception)

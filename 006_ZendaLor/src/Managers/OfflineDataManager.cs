@@ -80,6 +80,8 @@ namespace ZendaLor.Managers
         {
             if (btnLoggerStartStop.Text == "Daten Logger starten")
             {
+                if (_bwReadOfflineData.IsBusy) // the last run has not yet seen its cancel: it cannot run again yet
+                    return;
                 OnDataLoggerStarting();
                 var f = new FolderBrowserDialog();
                 f.SelectedPath = _datasourcedir;

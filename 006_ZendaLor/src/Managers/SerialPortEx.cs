@@ -93,7 +93,10 @@ namespace ZendaLor.Managers
                 else
                 {
                     int iEndPattern = Array.IndexOf<Byte>(rx, endpattern[0], iStartPattern);
-                    return;
+                    if (iEndPattern != -1)
+                    {
+                        return;
+                    }
                 }
 
                 // check for timeout

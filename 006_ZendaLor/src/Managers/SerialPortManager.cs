@@ -213,7 +213,7 @@ namespace ZendaLor.Managers
 
                 OnDataloggerStopped(sea);
             }
-            else
+            else if (caller == CallerMethod.User) // a late watchdog finds the logger stopped and starts nothing
             {
                 OnDataLoggerStarting();
 
@@ -224,6 +224,7 @@ namespace ZendaLor.Managers
                _serialPortEx.Parity = Parity.None;
                _serialPortEx.StopBits = StopBits.One;
                _serialPortEx.ReadBufferSize = Constants.SerialPortBufSz;
+               _serialPortEx.ReadTimeout = 500; // a read without data ends, so that a stop need not wait for the device
 
                 try
                 {
@@ -326,10 +327,10 @@ namespace ZendaLor.Managers
                             {
                                 receivedData = _serialPortEx.ReadLine();
                             }
-                            catch
+                            catch (TimeoutException)
                             {
-                                btnLoggerStartStop_Click(new Button() { Tag = new DataLoggerCtrl() { Caller = CallerMethod.FTError } }, EventArgs.Empty); 
-                                break;
+                                Monitor.Wait(serialPortAccess, 10); // no line yet: a stop waiting for the port takes it now
+                                continue;
                             }
                         }
                         if (!_processData)
@@ -338,15 +339,16 @@ namespace ZendaLor.Managers
                         if (!_tmrDataTimeout.Enabled && WDMode != WatchDogMode.Disabled)
                         {
                             _tmrDataTimeout.Start();
-                            OnStatusUpdated(_translation.mWatchdogStarted);
+                            BeginInvoke(new MethodInvoker(() => OnStatusUpdated(_translation.mWatchdogStarted))); // no wait for the UI thread while holding the port
                         }
 
                     }
                     OnDataReceived(receivedData);
 
                 }
-                catch (Exception)
+                catch (Exception) // a read error or a handler's stops the logger here, outside the lock, as the stop waits for the UI thread
                 {
+                    btnLoggerStartStop_Click(new Button() { Tag = new DataLoggerCtrl() { Caller = CallerMethod.FTError } }, EventArgs.Empty);
                     break;
                 }
             }
