@@ -27,8 +27,8 @@ namespace BluetoothLE
         private GattCharacteristic _characteristicsTX = null;
         BluetoothLEDevice _bluetoothLeDevice = null;
 
-        private string adversted_bledevices = string.Empty;
-        private object adversted_bledevices_lck = 0x00;
+        private string advertised_bledevices = string.Empty;
+        private object advertised_bledevices_lck = 0x00;
 
         public string ConnectedMAC { get; private set; } = null;
 
@@ -171,17 +171,17 @@ namespace BluetoothLE
                     Message = "Watching for advertisements",
                     Progress = retry_num++,
                 });
-                lock (adversted_bledevices_lck)
+                lock (advertised_bledevices_lck)
                 {
-                    if (adversted_bledevices != string.Empty)
+                    if (advertised_bledevices != string.Empty)
                     {
                         OnConnectionStatusChanged(new BLE_ConnectionStatusEventArgs
                         {
                             ConnectionState = BLE_ConnectionState.Connecting,
-                            Message = $"Adversted_bledevices:{Environment.NewLine}{adversted_bledevices}",
+                            Message = $"Adversted_bledevices:{Environment.NewLine}{advertised_bledevices}",
                             Progress = retry_num,
                         });
-                        adversted_bledevices = string.Empty;
+                        advertised_bledevices = string.Empty;
                     }
                 }
                 if (sw.Elapsed.TotalSeconds > Constants.BLE_CONNECTION_TIMEOUT)
@@ -203,10 +203,10 @@ namespace BluetoothLE
                 OnConnectionStatusChanged(new BLE_ConnectionStatusEventArgs
                 {
                     ConnectionState = BLE_ConnectionState.Established,
-                    Message = $"Adversted_bledevices:{Environment.NewLine}{adversted_bledevices}",
+                    Message = $"Adversted_bledevices:{Environment.NewLine}{advertised_bledevices}",
                     Progress = retry_num,
                 });
-                adversted_bledevices = string.Empty;
+                advertised_bledevices = string.Empty;
                 ConnectedMAC = _bluetoothLeDevice.DeviceId;
             }                
             else
@@ -377,17 +377,17 @@ namespace BluetoothLE
                     Message = "Watching for advertisements",
                     Progress = retry_num,
                 });
-                lock (adversted_bledevices_lck)
+                lock (advertised_bledevices_lck)
                 {
-                    if (adversted_bledevices != string.Empty)
+                    if (advertised_bledevices != string.Empty)
                     {
                         OnConnectionStatusChanged(new BLE_ConnectionStatusEventArgs
                         {
                             ConnectionState = BLE_ConnectionState.Connecting,
-                            Message = $"Adversted_bledevices:{Environment.NewLine}{adversted_bledevices}",
+                            Message = $"Adversted_bledevices:{Environment.NewLine}{advertised_bledevices}",
                             Progress = retry_num,
                         });
-                        adversted_bledevices = string.Empty;
+                        advertised_bledevices = string.Empty;
                     }
                 }
                 if (sw.Elapsed.TotalSeconds > Constants.BLE_CONNECTION_TIMEOUT)
@@ -412,10 +412,10 @@ namespace BluetoothLE
                 OnConnectionStatusChanged(new BLE_ConnectionStatusEventArgs
                 {
                     ConnectionState = BLE_ConnectionState.Established,
-                    Message = $"Adversted_bledevices:{Environment.NewLine}{adversted_bledevices}",
+                    Message = $"Adversted_bledevices:{Environment.NewLine}{advertised_bledevices}",
                     Progress = retry_num,
                 });
-                adversted_bledevices = string.Empty;
+                advertised_bledevices = string.Empty;
                 ConnectedMAC = _bluetoothLeDevice.DeviceId;
             }
             else
@@ -727,9 +727,9 @@ namespace BluetoothLE
             Console.WriteLine(string.Format("  FR_NAME: {0}", eventArgs.Advertisement.LocalName));
             Console.WriteLine();
 
-            lock (adversted_bledevices_lck)
+            lock (advertised_bledevices_lck)
             {
-                adversted_bledevices += $"Advertisement:" +
+                advertised_bledevices += $"Advertisement:" +
                     $"  BT_ADDR: {eventArgs.BluetoothAddress}" +
                     $"  FR_NAME: {eventArgs.Advertisement.LocalName}" +
                     $"{Environment.NewLine}";
