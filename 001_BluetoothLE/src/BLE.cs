@@ -53,7 +53,7 @@ namespace BluetoothLE
 
         private BleEndPointInfo _bleEPInfo;
 
-        private Thread _t1;
+        private Thread _connectThread;
 
         private object rx_ble_lck = 0x00;
         byte[] rxbuffer = new byte[(int)Constants.BLE_RX_BUFFER_LENGTH];
@@ -105,8 +105,8 @@ namespace BluetoothLE
         public BLE(BleEndPointInfo bleEPInfo)
         {
             _bleEPInfo = bleEPInfo;
-            _t1 = new Thread(connectBLEasync);
-            _t1.IsBackground = true;
+            _connectThread = new Thread(connectBLEasync);
+            _connectThread.IsBackground = true;
         }
         public void SetEndPointInfo(BleEndPointInfo bleEPInfo) => _bleEPInfo = bleEPInfo;
 
@@ -118,22 +118,22 @@ namespace BluetoothLE
         public void ConnectAsync()
         {
             _cancel = false;
-            if (!_t1.IsAlive)
+            if (!_connectThread.IsAlive)
             {
-                _t1 = new Thread(connectBLEasync);
-                _t1.IsBackground = true;
-                _t1.Start();
+                _connectThread = new Thread(connectBLEasync);
+                _connectThread.IsBackground = true;
+                _connectThread.Start();
             }
         }
 
         public void Connect()
         {
             _cancel = false;
-            if (!_t1.IsAlive)
+            if (!_connectThread.IsAlive)
             {
-                _t1 = new Thread(id => connectBLE(id).Wait());
-                _t1.IsBackground = true;
-                _t1.Start($"BluetoothLE#BluetoothLE{_bleEPInfo.MAC_Src}-{_bleEPInfo.MAC_Dst}");
+                _connectThread = new Thread(id => connectBLE(id).Wait());
+                _connectThread.IsBackground = true;
+                _connectThread.Start($"BluetoothLE#BluetoothLE{_bleEPInfo.MAC_Src}-{_bleEPInfo.MAC_Dst}");
             }
         }
 
