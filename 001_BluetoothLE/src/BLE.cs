@@ -56,7 +56,7 @@ namespace BluetoothLE
         private Thread _connectThread;
 
         private object rx_ble_lck = 0x00;
-        byte[] rxbuffer = new byte[(int)Constants.BLE_RX_BUFFER_LENGTH];
+        byte[] rxbuffer = new byte[Constants.BLE_RX_BUFFER_LENGTH];
         private int rx_wr, rx_rd;
 
         private bool _cancel = false;
@@ -646,7 +646,7 @@ namespace BluetoothLE
             lock (rx_ble_lck)
             {
                 rx_rd = rx_wr = 0;
-                rxbuffer = rxbuffer = new byte[(int)Constants.BLE_RX_BUFFER_LENGTH];
+                rxbuffer = new byte[Constants.BLE_RX_BUFFER_LENGTH];
             }
             return BLE_STATUS.BLE_OK;
         }
