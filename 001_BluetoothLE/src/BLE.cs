@@ -683,11 +683,9 @@ namespace BluetoothLE
         private void Characteristic_ValueChanged(GattCharacteristic sender, GattValueChangedEventArgs args)
         {
             CryptographicBuffer.CopyToByteArray(args.CharacteristicValue, out byte[] data);
-            int rxbuff;
             lock(rx_ble_lck)
             {
-                rxbuff = RxBytesAvailable;
-                if(rxbuff + data.Length  >= Constants.BLE_RX_BUFFER_LENGTH)
+                if(RxBytesAvailable + data.Length  >= Constants.BLE_RX_BUFFER_LENGTH)
                 {
                     Task.Run(() =>
                     {
