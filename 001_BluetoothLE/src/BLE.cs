@@ -601,7 +601,7 @@ namespace BluetoothLE
         /// <summary>
         /// Read a block of data into the provided buffer.
         /// </summary>
-        public BLE_STATUS Read(byte[] dataBuffer, int numBytesToRead, ref int numBytesReaded)
+        public BLE_STATUS Read(byte[] dataBuffer, int numBytesToRead, ref int numBytesRead)
         {
             try
             {
@@ -611,7 +611,7 @@ namespace BluetoothLE
                         numBytesToRead = RxBytesAvailable;
                     if (numBytesToRead == 0)
                     {
-                        numBytesReaded = 0;
+                        numBytesRead = 0;
                         return BLE_STATUS.BLE_OK;
                     }
 
@@ -634,7 +634,7 @@ namespace BluetoothLE
                 return BLE_STATUS.BLE_IO_ERROR;
             }
             
-            numBytesReaded = numBytesToRead;
+            numBytesRead = numBytesToRead;
             return BLE_STATUS.BLE_OK;
         }
 
@@ -669,7 +669,7 @@ namespace BluetoothLE
             }
         }
 
-        protected virtual void OnDataRceived()
+        protected virtual void OnDataReceived()
         {
             EventHandler handler = DataReceived;
             if (handler != null)
@@ -708,7 +708,7 @@ namespace BluetoothLE
             }
             Task.Run(() =>
             {
-                OnDataRceived();
+                OnDataReceived();
             });
             Console.WriteLine("RECEIVED: " + byteArrayToString(data));
             Console.WriteLine("RECEIVED (ASCII): " + Encoding.ASCII.GetString(data));
