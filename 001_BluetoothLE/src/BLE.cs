@@ -27,8 +27,8 @@ namespace BluetoothLE
         private GattCharacteristic _characteristicsTX = null;
         BluetoothLEDevice _bluetoothLeDevice = null;
 
-        private string adversted_bledevices = string.Empty;
-        private object adversted_bledevices_lck = 0x00;
+        private string advertised_bledevices = string.Empty;
+        private object advertised_bledevices_lck = 0x00;
 
         public string ConnectedMAC { get; private set; } = null;
 
@@ -53,10 +53,10 @@ namespace BluetoothLE
 
         private BleEndPointInfo _bleEPInfo;
 
-        private Thread _t1;
+        private Thread _connectThread;
 
         private object rx_ble_lck = 0x00;
-        byte[] rxbuffer = new byte[(int)Constants.BLE_RX_BUFFER_LENGTH];
+        byte[] rxbuffer = new byte[Constants.BLE_RX_BUFFER_LENGTH];
         private int rx_wr, rx_rd;
 
         private bool _cancel = false;
@@ -105,8 +105,8 @@ namespace BluetoothLE
         public BLE(BleEndPointInfo bleEPInfo)
         {
             _bleEPInfo = bleEPInfo;
-            _t1 = new Thread(connectBLEasync);
-            _t1.IsBackground = true;
+            _connectThread = new Thread(connectBLEasync);
+            _connectThread.IsBackground = true;
         }
         public void SetEndPointInfo(BleEndPointInfo bleEPInfo) => _bleEPInfo = bleEPInfo;
 
@@ -118,22 +118,22 @@ namespace BluetoothLE
         public void ConnectAsync()
         {
             _cancel = false;
-            if (!_t1.IsAlive)
+            if (!_connectThread.IsAlive)
             {
-                _t1 = new Thread(connectBLEasync);
-                _t1.IsBackground = true;
-                _t1.Start();
+                _connectThread = new Thread(connectBLEasync);
+                _connectThread.IsBackground = true;
+                _connectThread.Start();
             }
         }
 
         public void Connect()
         {
             _cancel = false;
-            if (!_t1.IsAlive)
+            if (!_connectThread.IsAlive)
             {
-                _t1 = new Thread(id => connectBLE(id).Wait());
-                _t1.IsBackground = true;
-                _t1.Start($"BluetoothLE#BluetoothLE{_bleEPInfo.MAC_Src}-{_bleEPInfo.MAC_Dst}");
+                _connectThread = new Thread(id => connectBLE(id).Wait());
+                _connectThread.IsBackground = true;
+                _connectThread.Start($"BluetoothLE#BluetoothLE{_bleEPInfo.MAC_Src}-{_bleEPInfo.MAC_Dst}");
             }
         }
 
@@ -171,17 +171,17 @@ namespace BluetoothLE
                     Message = "Watching for advertisements",
                     Progress = retry_num++,
                 });
-                lock (adversted_bledevices_lck)
+                lock (advertised_bledevices_lck)
                 {
-                    if (adversted_bledevices != string.Empty)
+                    if (advertised_bledevices != string.Empty)
                     {
                         OnConnectionStatusChanged(new BLE_ConnectionStatusEventArgs
                         {
                             ConnectionState = BLE_ConnectionState.Connecting,
-                            Message = $"Adversted_bledevices:{Environment.NewLine}{adversted_bledevices}",
+                            Message = $"Adversted_bledevices:{Environment.NewLine}{advertised_bledevices}",
                             Progress = retry_num,
                         });
-                        adversted_bledevices = string.Empty;
+                        advertised_bledevices = string.Empty;
                     }
                 }
                 if (sw.Elapsed.TotalSeconds > Constants.BLE_CONNECTION_TIMEOUT)
@@ -203,10 +203,10 @@ namespace BluetoothLE
                 OnConnectionStatusChanged(new BLE_ConnectionStatusEventArgs
                 {
                     ConnectionState = BLE_ConnectionState.Established,
-                    Message = $"Adversted_bledevices:{Environment.NewLine}{adversted_bledevices}",
+                    Message = $"Adversted_bledevices:{Environment.NewLine}{advertised_bledevices}",
                     Progress = retry_num,
                 });
-                adversted_bledevices = string.Empty;
+                advertised_bledevices = string.Empty;
                 ConnectedMAC = _bluetoothLeDevice.DeviceId;
             }                
             else
@@ -377,17 +377,17 @@ namespace BluetoothLE
                     Message = "Watching for advertisements",
                     Progress = retry_num,
                 });
-                lock (adversted_bledevices_lck)
+                lock (advertised_bledevices_lck)
                 {
-                    if (adversted_bledevices != string.Empty)
+                    if (advertised_bledevices != string.Empty)
                     {
                         OnConnectionStatusChanged(new BLE_ConnectionStatusEventArgs
                         {
                             ConnectionState = BLE_ConnectionState.Connecting,
-                            Message = $"Adversted_bledevices:{Environment.NewLine}{adversted_bledevices}",
+                            Message = $"Adversted_bledevices:{Environment.NewLine}{advertised_bledevices}",
                             Progress = retry_num,
                         });
-                        adversted_bledevices = string.Empty;
+                        advertised_bledevices = string.Empty;
                     }
                 }
                 if (sw.Elapsed.TotalSeconds > Constants.BLE_CONNECTION_TIMEOUT)
@@ -412,10 +412,10 @@ namespace BluetoothLE
                 OnConnectionStatusChanged(new BLE_ConnectionStatusEventArgs
                 {
                     ConnectionState = BLE_ConnectionState.Established,
-                    Message = $"Adversted_bledevices:{Environment.NewLine}{adversted_bledevices}",
+                    Message = $"Adversted_bledevices:{Environment.NewLine}{advertised_bledevices}",
                     Progress = retry_num,
                 });
-                adversted_bledevices = string.Empty;
+                advertised_bledevices = string.Empty;
                 ConnectedMAC = _bluetoothLeDevice.DeviceId;
             }
             else
@@ -601,7 +601,7 @@ namespace BluetoothLE
         /// <summary>
         /// Read a block of data into the provided buffer.
         /// </summary>
-        public BLE_STATUS Read(byte[] dataBuffer, int numBytesToRead, ref int numBytesReaded)
+        public BLE_STATUS Read(byte[] dataBuffer, int numBytesToRead, ref int numBytesRead)
         {
             try
             {
@@ -611,7 +611,7 @@ namespace BluetoothLE
                         numBytesToRead = RxBytesAvailable;
                     if (numBytesToRead == 0)
                     {
-                        numBytesReaded = 0;
+                        numBytesRead = 0;
                         return BLE_STATUS.BLE_OK;
                     }
 
@@ -634,7 +634,7 @@ namespace BluetoothLE
                 return BLE_STATUS.BLE_IO_ERROR;
             }
             
-            numBytesReaded = numBytesToRead;
+            numBytesRead = numBytesToRead;
             return BLE_STATUS.BLE_OK;
         }
 
@@ -646,7 +646,7 @@ namespace BluetoothLE
             lock (rx_ble_lck)
             {
                 rx_rd = rx_wr = 0;
-                rxbuffer = rxbuffer = new byte[(int)Constants.BLE_RX_BUFFER_LENGTH];
+                rxbuffer = new byte[Constants.BLE_RX_BUFFER_LENGTH];
             }
             return BLE_STATUS.BLE_OK;
         }
@@ -669,7 +669,7 @@ namespace BluetoothLE
             }
         }
 
-        protected virtual void OnDataRceived()
+        protected virtual void OnDataReceived()
         {
             EventHandler handler = DataReceived;
             if (handler != null)
@@ -683,11 +683,9 @@ namespace BluetoothLE
         private void Characteristic_ValueChanged(GattCharacteristic sender, GattValueChangedEventArgs args)
         {
             CryptographicBuffer.CopyToByteArray(args.CharacteristicValue, out byte[] data);
-            int rxbuff;
             lock(rx_ble_lck)
             {
-                rxbuff = RxBytesAvailable;
-                if(rxbuff + data.Length  >= Constants.BLE_RX_BUFFER_LENGTH)
+                if(RxBytesAvailable + data.Length  >= Constants.BLE_RX_BUFFER_LENGTH)
                 {
                     Task.Run(() =>
                     {
@@ -710,7 +708,7 @@ namespace BluetoothLE
             }
             Task.Run(() =>
             {
-                OnDataRceived();
+                OnDataReceived();
             });
             Console.WriteLine("RECEIVED: " + byteArrayToString(data));
             Console.WriteLine("RECEIVED (ASCII): " + Encoding.ASCII.GetString(data));
@@ -727,9 +725,9 @@ namespace BluetoothLE
             Console.WriteLine(string.Format("  FR_NAME: {0}", eventArgs.Advertisement.LocalName));
             Console.WriteLine();
 
-            lock (adversted_bledevices_lck)
+            lock (advertised_bledevices_lck)
             {
-                adversted_bledevices += $"Advertisement:" +
+                advertised_bledevices += $"Advertisement:" +
                     $"  BT_ADDR: {eventArgs.BluetoothAddress}" +
                     $"  FR_NAME: {eventArgs.Advertisement.LocalName}" +
                     $"{Environment.NewLine}";
