@@ -530,7 +530,7 @@ namespace MultiLanguage
         private string getElementText(object Index, LangDictionary ld)
         {
             int idx;
-            string intidx = string.Empty;
+            string text = string.Empty;
             string outidx;
 
             if (Index.GetType() == typeof(int))
@@ -550,34 +550,34 @@ namespace MultiLanguage
                     case LangDictionary.GUI:
 
                         {
-                            intidx = _settings.LanguageXML.GUI.FirstOrDefault(x => x.Index.Equals(idx))?.ForeignTxt[_settings.LanguageXML.ActiveLanguage];
+                            text = _settings.LanguageXML.GUI.FirstOrDefault(x => x.Index.Equals(idx))?.ForeignTxt[_settings.LanguageXML.ActiveLanguage];
                             break;
                         }
                     case LangDictionary.Content:
                         {
-                            intidx = _settings.LanguageXML.Content.FirstOrDefault(x => x.Index.Equals(idx))?.ForeignTxt[_settings.LanguageXML.ActiveLanguage];
+                            text = _settings.LanguageXML.Content.FirstOrDefault(x => x.Index.Equals(idx))?.ForeignTxt[_settings.LanguageXML.ActiveLanguage];
                             break;
                         }
                     case LangDictionary.Messages:
                         {
-                            intidx = _settings.LanguageXML.Messages.FirstOrDefault(x => x.Index.Equals(idx))?.ForeignTxt[_settings.LanguageXML.ActiveLanguage];
+                            text = _settings.LanguageXML.Messages.FirstOrDefault(x => x.Index.Equals(idx))?.ForeignTxt[_settings.LanguageXML.ActiveLanguage];
                             break;
                         }
                 }
             }
             catch (ArgumentOutOfRangeException)
             {
-                intidx = null;
+                text = null;
             }
             catch (Exception ex)
             {
                 LastError = ex.Message;
-                intidx = null;
+                text = null;
             }
 
-            if (intidx != null && intidx != string.Empty)
+            if (text != null && text != string.Empty)
                 // if text was found, return it
-                outidx = intidx;
+                outidx = text;
             else
                 // if textnot found, return the idx
                 outidx = string.Format("<{0}>", idx);
