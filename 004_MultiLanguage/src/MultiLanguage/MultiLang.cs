@@ -364,14 +364,12 @@ namespace MultiLanguage
 
             //------------ 
             //-- Sprachen:
-            Language Language;
-
-
-            Language = new Language() { Text = "en", Index = 100 };
-            Language Language2 = new Language() { Text = "de", Index = 101 };
-            Language Language3 = new Language() { Text = "ru", Index = 102 };
-            Language Language4 = new Language() { Text = "sp", Index = 103 };
-            List<Language> language = new List<Language> { Language, Language2, Language3, Language4 };
+            List<Language> language = new List<Language> {
+                new Language() { Text = "en", Index = 100 },
+                new Language() { Text = "de", Index = 101 },
+                new Language() { Text = "ru", Index = 102 },
+                new Language() { Text = "sp", Index = 103 }
+            };
 
             //-------------
             //-- create LanguageXML object
@@ -418,7 +416,7 @@ namespace MultiLanguage
             XmlSerializer serializer = new XmlSerializer(typeof(Settings));
             try
             {
-                using (XmlReader reader = XmlReader.Create((_settingsFile)))
+                using (XmlReader reader = XmlReader.Create(_settingsFile))
                 {
                     _settings = (Settings)serializer.Deserialize(reader);
                 }
@@ -515,8 +513,7 @@ namespace MultiLanguage
                 txt = EnglishTxt;
             }
 
-            string returntxt = txt;
-            return returntxt;
+            return txt;
         }
 
 
@@ -531,7 +528,6 @@ namespace MultiLanguage
         {
             int idx;
             string text = string.Empty;
-            string outidx;
 
             if (Index.GetType() == typeof(int))
                 // check if idx is an integer
@@ -577,12 +573,10 @@ namespace MultiLanguage
 
             if (text != null && text != string.Empty)
                 // if text was found, return it
-                outidx = text;
+                return text;
             else
                 // if textnot found, return the idx
-                outidx = string.Format("<{0}>", idx);
-
-            return outidx;
+                return string.Format("<{0}>", idx);
         }
 
 
