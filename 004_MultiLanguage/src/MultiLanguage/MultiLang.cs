@@ -364,14 +364,12 @@ namespace MultiLanguage
 
             //------------ 
             //-- Sprachen:
-            Language Language;
-
-
-            Language = new Language() { Text = "en", Index = 100 };
-            Language Language2 = new Language() { Text = "de", Index = 101 };
-            Language Language3 = new Language() { Text = "ru", Index = 102 };
-            Language Language4 = new Language() { Text = "sp", Index = 103 };
-            List<Language> language = new List<Language> { Language, Language2, Language3, Language4 };
+            List<Language> language = new List<Language> {
+                new Language() { Text = "en", Index = 100 },
+                new Language() { Text = "de", Index = 101 },
+                new Language() { Text = "ru", Index = 102 },
+                new Language() { Text = "sp", Index = 103 }
+            };
 
             //-------------
             //-- create LanguageXML object
@@ -418,7 +416,7 @@ namespace MultiLanguage
             XmlSerializer serializer = new XmlSerializer(typeof(Settings));
             try
             {
-                using (XmlReader reader = XmlReader.Create((_settingsFile)))
+                using (XmlReader reader = XmlReader.Create(_settingsFile))
                 {
                     _settings = (Settings)serializer.Deserialize(reader);
                 }
@@ -515,8 +513,7 @@ namespace MultiLanguage
                 txt = EnglishTxt;
             }
 
-            string returntxt = txt;
-            return returntxt;
+            return txt;
         }
 
 
@@ -530,8 +527,7 @@ namespace MultiLanguage
         private string getElementText(object Index, LangDictionary ld)
         {
             int idx;
-            string intidx = string.Empty;
-            string outidx;
+            string text = string.Empty;
 
             if (Index.GetType() == typeof(int))
                 // check if idx is an integer
@@ -550,39 +546,37 @@ namespace MultiLanguage
                     case LangDictionary.GUI:
 
                         {
-                            intidx = _settings.LanguageXML.GUI.FirstOrDefault(x => x.Index.Equals(idx))?.ForeignTxt[_settings.LanguageXML.ActiveLanguage];
+                            text = _settings.LanguageXML.GUI.FirstOrDefault(x => x.Index.Equals(idx))?.ForeignTxt[_settings.LanguageXML.ActiveLanguage];
                             break;
                         }
                     case LangDictionary.Content:
                         {
-                            intidx = _settings.LanguageXML.Content.FirstOrDefault(x => x.Index.Equals(idx))?.ForeignTxt[_settings.LanguageXML.ActiveLanguage];
+                            text = _settings.LanguageXML.Content.FirstOrDefault(x => x.Index.Equals(idx))?.ForeignTxt[_settings.LanguageXML.ActiveLanguage];
                             break;
                         }
                     case LangDictionary.Messages:
                         {
-                            intidx = _settings.LanguageXML.Messages.FirstOrDefault(x => x.Index.Equals(idx))?.ForeignTxt[_settings.LanguageXML.ActiveLanguage];
+                            text = _settings.LanguageXML.Messages.FirstOrDefault(x => x.Index.Equals(idx))?.ForeignTxt[_settings.LanguageXML.ActiveLanguage];
                             break;
                         }
                 }
             }
             catch (ArgumentOutOfRangeException)
             {
-                intidx = null;
+                text = null;
             }
             catch (Exception ex)
             {
                 LastError = ex.Message;
-                intidx = null;
+                text = null;
             }
 
-            if (intidx != null && intidx != string.Empty)
+            if (text != null && text != string.Empty)
                 // if text was found, return it
-                outidx = intidx;
+                return text;
             else
                 // if textnot found, return the idx
-                outidx = string.Format("<{0}>", idx);
-
-            return outidx;
+                return string.Format("<{0}>", idx);
         }
 
 
