@@ -449,14 +449,14 @@ namespace STM32_Flasher
 
             byte[] boo1Res = new byte[1];
             byte[] boo2Tx = new byte[2];
-            boo1Res[0] = 0x7f;
+            boo1Res[0] = (byte)STCmds.INIT;
             var res = ftdiExchangeData(boo1Res, 1, boo2Tx, 30);
             if (res != STBootCommExitCodes.SUCCESS)
             {
                 throw new STBootException(string.Format(STBootExceptionMsgs.FTDIExchangeDataFTDI, res));
             }
 
-            if (boo2Tx[0] != 0x79 & boo2Tx[1] != 0x79)
+            if (boo2Tx[0] != (byte)STResps.ACK & boo2Tx[1] != (byte)STResps.ACK)
             {
                 throw new STBootException(STBootExceptionMsgs.FTDINoAck);
             }
@@ -472,7 +472,7 @@ namespace STM32_Flasher
             byte[] stmTxData = new byte[9];
             byte[] stmRxData = new byte[data.Length + 3];
 
-            stmTxData[0] = 0x11;
+            stmTxData[0] = (byte)STCmds.READ;
             stmTxData[1] = computeChecksum(stmTxData, 0, 1);
 
             stmTxData[2] = (byte)((address >> 24) & 0x000000FF);
@@ -492,7 +492,7 @@ namespace STM32_Flasher
             {
                 throw new STBootException(string.Format(STBootExceptionMsgs.FTDIExchangeDataFTDI, res));
             }
-            if ((stmRxData[0] != 0x79) | (stmRxData[1] != 0x79) | (stmRxData[2] != 0x79))
+            if ((stmRxData[0] != (byte)STResps.ACK) | (stmRxData[1] != (byte)STResps.ACK) | (stmRxData[2] != (byte)STResps.ACK))
             {
                 throw new STBootException(STBootExceptionMsgs.FTDINoAck);
             }
@@ -507,7 +507,7 @@ namespace STM32_Flasher
             byte[] stmTxData = new byte[2];
             byte[] stmRxData = new byte[1];
 
-            stmTxData[0] = 0x11;
+            stmTxData[0] = (byte)STCmds.READ;
             stmTxData[1] = computeChecksum(stmTxData, 0, 1);
 
             res = ftdiExchangeData(stmTxData, 2, stmRxData, 1500);
@@ -516,7 +516,7 @@ namespace STM32_Flasher
                 throw new STBootException(string.Format(STBootExceptionMsgs.FTDIExchangeDataFTDI, res));
             }
 
-            if (stmRxData[0] != 0x79)
+            if (stmRxData[0] != (byte)STResps.ACK)
             {
                 throw new STBootException(STBootExceptionMsgs.FTDINoAck);
             }
@@ -536,7 +536,7 @@ namespace STM32_Flasher
                 throw new STBootException(string.Format(STBootExceptionMsgs.FTDIExchangeDataFTDI, res));
             }
 
-            if (stmRxData[0] != 0x79)
+            if (stmRxData[0] != (byte)STResps.ACK)
             {
                 throw new STBootException(STBootExceptionMsgs.FTDINoAck);
             }
@@ -552,7 +552,7 @@ namespace STM32_Flasher
             {
                 throw new STBootException(string.Format(STBootExceptionMsgs.FTDIExchangeDataFTDI, res));
             }
-            if (stmRxData[0] != 0x79)
+            if (stmRxData[0] != (byte)STResps.ACK)
             {
                 throw new STBootException(STBootExceptionMsgs.FTDINoAck);
             }
@@ -571,7 +571,7 @@ namespace STM32_Flasher
             byte[] stmTxData = new byte[data.Length + 9];
             byte[] stmRxData = new byte[2];
 
-            stmTxData[0] = 0x31;
+            stmTxData[0] = (byte)STCmds.WRITE;
             stmTxData[1] = computeChecksum(stmTxData, 0, 1);
 
             stmTxData[2] = (byte)((address >> 24) & 0x000000FF);
@@ -589,7 +589,7 @@ namespace STM32_Flasher
                 throw new STBootException(string.Format(STBootExceptionMsgs.FTDIExchangeDataFTDI, res));
             }
 
-            if (stmRxData[0] != 0x79 | stmRxData[1] != 0x79)
+            if (stmRxData[0] != (byte)STResps.ACK | stmRxData[1] != (byte)STResps.ACK)
             {
                 throw new STBootException(STBootExceptionMsgs.FTDINoAck);
             }
@@ -602,7 +602,7 @@ namespace STM32_Flasher
             byte[] stmTxData1 = new byte[data.Length + 9];
             byte[] stmRxData1 = new byte[3];
 
-            stmTxData1[0] = 0x31;
+            stmTxData1[0] = (byte)STCmds.WRITE;
             stmTxData1[1] = computeChecksum(stmTxData1, 0, 1);
 
             stmTxData1[2] = (byte)((address >> 24) & 0x000000FF);
@@ -621,7 +621,7 @@ namespace STM32_Flasher
                 throw new STBootException(string.Format(STBootExceptionMsgs.FTDIExchangeDataFTDI, res));
             }
 
-            if ((stmRxData1[0] != 0x79) | (stmRxData1[1] != 0x79) | (stmRxData1[2] != 0x79))
+            if ((stmRxData1[0] != (byte)STResps.ACK) | (stmRxData1[1] != (byte)STResps.ACK) | (stmRxData1[2] != (byte)STResps.ACK))
             {
                 throw new STBootException(STBootExceptionMsgs.FTDINoAck);
             }
@@ -633,7 +633,7 @@ namespace STM32_Flasher
             byte[] stmTxData = new byte[2];
             byte[] stmRxData = new byte[1];
 
-            stmTxData[0] = 0x31;
+            stmTxData[0] = (byte)STCmds.WRITE;
             stmTxData[1] = computeChecksum(stmTxData, 0, 1);
 
             res = ftdiExchangeData(stmTxData, 2, stmRxData, 30);
@@ -642,7 +642,7 @@ namespace STM32_Flasher
                 throw new STBootException(string.Format(STBootExceptionMsgs.FTDIExchangeDataFTDI, res));
             }
 
-            if (stmRxData[0] != 0x79)
+            if (stmRxData[0] != (byte)STResps.ACK)
             {
                 throw new STBootException(STBootExceptionMsgs.FTDINoAck);
             }
@@ -662,7 +662,7 @@ namespace STM32_Flasher
                 throw new STBootException(string.Format(STBootExceptionMsgs.FTDIExchangeDataFTDI, res));
             }
 
-            if (stmRxData[0] != 0x79)
+            if (stmRxData[0] != (byte)STResps.ACK)
             {
                 throw new STBootException(STBootExceptionMsgs.FTDINoAck);
             }
@@ -679,7 +679,7 @@ namespace STM32_Flasher
             {
                 throw new STBootException(string.Format(STBootExceptionMsgs.FTDIExchangeDataFTDI, res));
             }
-            if (stmRxData[0] != 0x79)
+            if (stmRxData[0] != (byte)STResps.ACK)
             {
                 throw new STBootException(STBootExceptionMsgs.FTDINoAck);
             }
@@ -691,7 +691,7 @@ namespace STM32_Flasher
             byte[] stmTxData = new byte[2];
             byte[] stmRxData = new byte[1];
 
-            stmTxData[0] = 0x44;
+            stmTxData[0] = (byte)STCmds.EXT_ERASE;
             stmTxData[1] = computeChecksum(stmTxData, 0, 1);
 
             res = ftdiExchangeData(stmTxData, 2, stmRxData, 30);
@@ -700,7 +700,7 @@ namespace STM32_Flasher
                 throw new STBootException(string.Format(STBootExceptionMsgs.FTDIExchangeDataFTDI, res));
             }
 
-            if (stmRxData[0] != 0x79)
+            if (stmRxData[0] != (byte)STResps.ACK)
             {
                 throw new STBootException(STBootExceptionMsgs.FTDINoAck);
             }
@@ -718,7 +718,7 @@ namespace STM32_Flasher
                 throw new STBootException(string.Format(STBootExceptionMsgs.FTDIExchangeDataFTDI, res));
             }
 
-            if (stmRxData[0] != 0x79)
+            if (stmRxData[0] != (byte)STResps.ACK)
             {
                 throw new STBootException(STBootExceptionMsgs.FTDINoAck);
             }
@@ -731,7 +731,7 @@ namespace STM32_Flasher
             byte[] stmTxData = new byte[4];
             byte[] stmRxData = new byte[2];
 
-            stmTxData[0] = 0x43;
+            stmTxData[0] = (byte)STCmds.ERASE;
             stmTxData[1] = computeChecksum(stmTxData, 0, 1);
             stmTxData[2] = (byte)(mode);
             stmTxData[3] = computeChecksum(stmTxData, 2, 1);
@@ -741,7 +741,7 @@ namespace STM32_Flasher
                 throw new STBootException(string.Format(STBootExceptionMsgs.FTDIExchangeDataFTDI, res));
             }
 
-            if (stmRxData[0] != 0x79 || stmRxData[1] != 0x79)
+            if (stmRxData[0] != (byte)STResps.ACK || stmRxData[1] != (byte)STResps.ACK)
             {
                 throw new STBootException(STBootExceptionMsgs.FTDINoAck);
             }
@@ -754,7 +754,7 @@ namespace STM32_Flasher
             byte[] stmTxData = new byte[2];
             byte[] stmRxData = new byte[15];
 
-            stmTxData[0] = 0x00;
+            stmTxData[0] = (byte)STCmds.GET;
             stmTxData[1] = computeChecksum(stmTxData, 0, 1);
 
             STBootCommExitCodes res = ftdiExchangeData(stmTxData, stmTxData.Length, stmRxData, 50);
