@@ -51,13 +51,13 @@ namespace STM32_Flasher
             {
                 case FWTargetMCU.uC429:
                     _uartPossibleBauds = Constants.UCMAIN_UART_BAUD;
-                    NRST = 0x1;
+                    NRST = (byte)FTD2XX_CBUS.CBUS0;
                     targetSW = 0x0;
                     break;
                 case FWTargetMCU.uC051:
                     _uartPossibleBauds = Constants.UCIO_UART_BAUD;
-                    NRST = 0x4;
-                    targetSW = 0x8;
+                    NRST = (byte)FTD2XX_CBUS.CBUS2;
+                    targetSW = (byte)FTD2XX_CBUS.CBUS3;
                     break;
                 default:
                     break;
@@ -434,12 +434,12 @@ namespace STM32_Flasher
 
         private void stmEnterBootMode()
         {
-            if (!ftdiSetCBUSPins((byte)(targetSW | 0x2)))
+            if (!ftdiSetCBUSPins((byte)(targetSW | (byte)FTD2XX_CBUS.CBUS1)))
             {
                 throw new STBootException(STBootExceptionMsgs.FTDISetttingCBUS);
             }
             Thread.Sleep(200);
-            if (!ftdiSetCBUSPins((byte)(targetSW | NRST | 0x2)))
+            if (!ftdiSetCBUSPins((byte)(targetSW | NRST | (byte)FTD2XX_CBUS.CBUS1)))
             {
                 throw new STBootException(STBootExceptionMsgs.FTDISetttingCBUS);
             }
