@@ -26,7 +26,7 @@ namespace STM32_Flasher
         /// How manu times to reduce the operation baud rate, if the MCU doesn't respond at the configured one 
         /// </summary>
         public int NumberOfTries { get; set; } = 1;
-        private Thread t1;
+        private Thread _uploadThread;
   
 
         // STAT
@@ -95,9 +95,9 @@ namespace STM32_Flasher
 
         public void UploadFirmwareAsync()
         {
-            t1 = new Thread(() => uploadFirmware());
-            t1.IsBackground = true;
-            t1.Start();
+            _uploadThread = new Thread(() => uploadFirmware());
+            _uploadThread.IsBackground = true;
+            _uploadThread.Start();
         }
 
         public string GetVersion()
@@ -247,7 +247,7 @@ namespace STM32_Flasher
 
         private void checkEmptyChunks(uint address, byte[] buf, int offset, int size)
         {
-            int togo = 0;
+            int done = 0;
             int oldSize = size;
             var uploadStatus = new UploadStatusEventArgs();
 
@@ -266,10 +266,10 @@ namespace STM32_Flasher
                 size -= req;
                 offset += req;
                 address += (uint)req;
-                togo += req;
+                done += req;
 
                 uploadStatus.UploadStatus = UploadStatusType.UploadInProgress;
-                uploadStatus.Progress = ((togo * 100) / oldSize) / 2;
+                uploadStatus.Progress = ((done * 100) / oldSize) / 2;
                 OnUploadStatusChanged(uploadStatus);
 
             }
@@ -280,8 +280,8 @@ namespace STM32_Flasher
             var uploadStatus = new UploadStatusEventArgs();
             ftdiSetReadTimeout(200);
 
-            int _indexOfCurrenBaud = Array.IndexOf(_uartPossibleBauds, OprationBaudRate);
-            foreach (var baud in (new List<Constants.BAUDRATE>(_uartPossibleBauds)).GetRange(_indexOfCurrenBaud, _uartPossibleBauds.Length - _indexOfCurrenBaud).ToArray())
+            int indexOfCurrentBaud = Array.IndexOf(_uartPossibleBauds, OprationBaudRate);
+            foreach (var baud in (new List<Constants.BAUDRATE>(_uartPossibleBauds)).GetRange(indexOfCurrentBaud, _uartPossibleBauds.Length - indexOfCurrentBaud).ToArray())
             {
                 OprationBaudRate = baud;
 
@@ -332,7 +332,7 @@ namespace STM32_Flasher
 
         private void readMemory(uint address, byte[] buf, int offset, int size)
         {
-            int togo = 0;
+            int done = 0;
             int oldSize = size;
             var uploadStatus = new UploadStatusEventArgs();
 
@@ -363,17 +363,17 @@ namespace STM32_Flasher
                 size -= req;
                 offset += req;
                 address += (uint)req;
-                togo += req;
+                done += req;
 
                 uploadStatus.UploadStatus = UploadStatusType.UploadInProgress;
-                uploadStatus.Progress = 50 + ((togo * 100) / oldSize) / 2;
+                uploadStatus.Progress = 50 + ((done * 100) / oldSize) / 2;
                 OnUploadStatusChanged(uploadStatus);
             }
         }
 
         private void writeMemory(uint address, byte[] buf, int offset, int size, bool ffbytes_optimisation)
         {
-            int togo = 0;
+            int done = 0;
             int oldSize = size;
             var uploadStatus = new UploadStatusEventArgs();
             if (!_availableCommands.Contains(STCmds.WRITE))
@@ -408,11 +408,11 @@ namespace STM32_Flasher
                 size -= req;
                 offset += req;
                 address += (uint)req;
-                togo += req;
+                done += req;
                 chunkcount++;
 
                 uploadStatus.UploadStatus = UploadStatusType.UploadInProgress;
-                uploadStatus.Progress = ((togo * 100) / oldSize) / 2;
+                uploadStatus.Progress = ((done * 100) / oldSize) / 2;
                 OnUploadStatusChanged(uploadStatus);
             }
         }
@@ -447,16 +447,16 @@ namespace STM32_Flasher
             ftdiFlushBuffer();
 
 
-            byte[] boo1Res = new byte[1];
-            byte[] boo2Tx = new byte[2];
-            boo1Res[0] = (byte)STCmds.INIT;
-            var res = ftdiExchangeData(boo1Res, 1, boo2Tx, 30);
+            byte[] stmTxData = new byte[1];
+            byte[] stmRxData = new byte[2];
+            stmTxData[0] = (byte)STCmds.INIT;
+            var res = ftdiExchangeData(stmTxData, 1, stmRxData, 30);
             if (res != STBootCommExitCodes.SUCCESS)
             {
                 throw new STBootException(string.Format(STBootExceptionMsgs.FTDIExchangeDataFTDI, res));
             }
 
-            if (boo2Tx[0] != (byte)STResps.ACK & boo2Tx[1] != (byte)STResps.ACK)
+            if (stmRxData[0] != (byte)STResps.ACK & stmRxData[1] != (byte)STResps.ACK)
             {
                 throw new STBootException(STBootExceptionMsgs.FTDINoAck);
             }
