@@ -82,7 +82,7 @@ namespace STM32_Flasher
                 throw new STBootException(string.Format(STBootExceptionMsgs.FTDISetLatency, ftErrorCondition.ToString()));
 
             }
-            ftErrorCondition = _ftdi.Purge((uint)(FTDI.FT_PURGE.FT_PURGE_RX));
+            ftErrorCondition = _ftdi.Purge(FTDI.FT_PURGE.FT_PURGE_RX);
             if (ftErrorCondition != FTDI.FT_STATUS.FT_OK)
             {
                 throw new STBootException(string.Format(STBootExceptionMsgs.FTDIFlushTxRx, ftErrorCondition.ToString()));
@@ -234,7 +234,7 @@ namespace STM32_Flasher
 
             _sw.Restart();
             byte[] temp = new byte[_newFirmware.Length];
-            readMemory(Constants.STM32_StartAddress, temp, 0, (int)(_newFirmware.Length));
+            readMemory(Constants.STM32_StartAddress, temp, 0, _newFirmware.Length);
             _tsRead = _sw.Elapsed;
             _sw.Stop();
 
@@ -258,7 +258,7 @@ namespace STM32_Flasher
                 byte[] temp = new byte[req];
                 Array.Copy(buf, offset, temp, 0, req);
 
-                if (temp.All(o => ((byte)(o)).Equals((byte)0xff)))
+                if (temp.All(o => o.Equals((byte)0xff)))
                 {
                     emptyChunkCount++;
                 }
@@ -386,7 +386,7 @@ namespace STM32_Flasher
                 int req = Math.Min(size, (int)Constants.STM32_ChunkSize);
                 byte[] temp = new byte[req];
                 Array.Copy(buf, offset, temp, 0, req);
-                if (!temp.All(o => ((byte)(o)).Equals((byte)0xff)) || !ffbytes_optimisation)
+                if (!temp.All(o => o.Equals((byte)0xff)) || !ffbytes_optimisation)
                 {
                     switch (Constants.WriteMode)
                     {
@@ -796,8 +796,6 @@ namespace STM32_Flasher
 
         private STBootCommExitCodes ftdiExchangeData(byte[] tx, int txlen, byte[] rx, int wait = 0)
         {
-            STBootCommExitCodes res = STBootCommExitCodes.SUCCESS;
-
             uint ftdiWrite = 0, ftdiRead = 0;
 
             if (_ftdi.Write(tx, txlen, ref ftdiWrite) != FTDI.FT_STATUS.FT_OK)
@@ -810,11 +808,11 @@ namespace STM32_Flasher
                 return STBootCommExitCodes.READ;
             }
 
-            return res;
+            return STBootCommExitCodes.SUCCESS;
         }
         private void ftdiFlushBuffer()
         {
-            if (_ftdi.Purge((uint)(FTDI.FT_PURGE.FT_PURGE_RX))!= FTDI.FT_STATUS.FT_OK)
+            if (_ftdi.Purge(FTDI.FT_PURGE.FT_PURGE_RX)!= FTDI.FT_STATUS.FT_OK)
             {
                 throw new STBootException(STBootExceptionMsgs.FTDIFlushTxRx);
             }
