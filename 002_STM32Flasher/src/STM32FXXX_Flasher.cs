@@ -143,7 +143,7 @@ namespace STM32_Flasher
                                          + "Mode: " + Enum.GetName(typeof(FWWriteMode), Constants.WriteMode)
                                          + "; Time: " + _tsWrite.ToString(@"mm\:ss\.FFF")
                                          + "; Speed: " + (_newFirmware.Length / _tsWrite.TotalSeconds).ToString("0") + " Bytes/s)" + Environment.NewLine
-                                         + "Read =>" + Environment.NewLine + "Mode: " + Enum.GetName(typeof(FWWriteMode), Constants.Readmode)
+                                         + "Read =>" + Environment.NewLine + "Mode: " + Enum.GetName(typeof(FWReadMode), Constants.Readmode)
                                          + "; Time: " + _tsRead.ToString(@"mm\:ss\.FFF")
                                          + "; Speed: " + (_newFirmware.Length / _tsRead.TotalSeconds).ToString("0") + " Bytes/s)" + Environment.NewLine
                                          + "==================================================";
