@@ -26,7 +26,7 @@ namespace STM32_Flasher
         /// How manu times to reduce the operation baud rate, if the MCU doesn't respond at the configured one 
         /// </summary>
         public int NumberOfTries { get; set; } = 1;
-        private Thread t1;
+        private Thread _uploadThread;
   
 
         // STAT
@@ -51,13 +51,13 @@ namespace STM32_Flasher
             {
                 case FWTargetMCU.uC429:
                     _uartPossibleBauds = Constants.UCMAIN_UART_BAUD;
-                    NRST = 0x1;
+                    NRST = (byte)FTD2XX_CBUS.CBUS0;
                     targetSW = 0x0;
                     break;
                 case FWTargetMCU.uC051:
                     _uartPossibleBauds = Constants.UCIO_UART_BAUD;
-                    NRST = 0x4;
-                    targetSW = 0x8;
+                    NRST = (byte)FTD2XX_CBUS.CBUS2;
+                    targetSW = (byte)FTD2XX_CBUS.CBUS3;
                     break;
                 default:
                     break;
@@ -82,7 +82,7 @@ namespace STM32_Flasher
                 throw new STBootException(string.Format(STBootExceptionMsgs.FTDISetLatency, ftErrorCondition.ToString()));
 
             }
-            ftErrorCondition = _ftdi.Purge((uint)(FTDI.FT_PURGE.FT_PURGE_RX));
+            ftErrorCondition = _ftdi.Purge(FTDI.FT_PURGE.FT_PURGE_RX);
             if (ftErrorCondition != FTDI.FT_STATUS.FT_OK)
             {
                 throw new STBootException(string.Format(STBootExceptionMsgs.FTDIFlushTxRx, ftErrorCondition.ToString()));
@@ -95,9 +95,9 @@ namespace STM32_Flasher
 
         public void UploadFirmwareAsync()
         {
-            t1 = new Thread(() => uploadFirmware());
-            t1.IsBackground = true;
-            t1.Start();
+            _uploadThread = new Thread(() => uploadFirmware());
+            _uploadThread.IsBackground = true;
+            _uploadThread.Start();
         }
 
         public string GetVersion()
@@ -143,7 +143,7 @@ namespace STM32_Flasher
                                          + "Mode: " + Enum.GetName(typeof(FWWriteMode), Constants.WriteMode)
                                          + "; Time: " + _tsWrite.ToString(@"mm\:ss\.FFF")
                                          + "; Speed: " + (_newFirmware.Length / _tsWrite.TotalSeconds).ToString("0") + " Bytes/s)" + Environment.NewLine
-                                         + "Read =>" + Environment.NewLine + "Mode: " + Enum.GetName(typeof(FWWriteMode), Constants.Readmode)
+                                         + "Read =>" + Environment.NewLine + "Mode: " + Enum.GetName(typeof(FWReadMode), Constants.Readmode)
                                          + "; Time: " + _tsRead.ToString(@"mm\:ss\.FFF")
                                          + "; Speed: " + (_newFirmware.Length / _tsRead.TotalSeconds).ToString("0") + " Bytes/s)" + Environment.NewLine
                                          + "==================================================";
@@ -234,7 +234,7 @@ namespace STM32_Flasher
 
             _sw.Restart();
             byte[] temp = new byte[_newFirmware.Length];
-            readMemory(Constants.STM32_StartAddress, temp, 0, (int)(_newFirmware.Length));
+            readMemory(Constants.STM32_StartAddress, temp, 0, _newFirmware.Length);
             _tsRead = _sw.Elapsed;
             _sw.Stop();
 
@@ -247,7 +247,7 @@ namespace STM32_Flasher
 
         private void checkEmptyChunks(uint address, byte[] buf, int offset, int size)
         {
-            int togo = 0;
+            int done = 0;
             int oldSize = size;
             var uploadStatus = new UploadStatusEventArgs();
 
@@ -258,7 +258,7 @@ namespace STM32_Flasher
                 byte[] temp = new byte[req];
                 Array.Copy(buf, offset, temp, 0, req);
 
-                if (temp.All(o => ((byte)(o)).Equals((byte)0xff)))
+                if (temp.All(o => o.Equals((byte)0xff)))
                 {
                     emptyChunkCount++;
                 }
@@ -266,10 +266,10 @@ namespace STM32_Flasher
                 size -= req;
                 offset += req;
                 address += (uint)req;
-                togo += req;
+                done += req;
 
                 uploadStatus.UploadStatus = UploadStatusType.UploadInProgress;
-                uploadStatus.Progress = ((togo * 100) / oldSize) / 2;
+                uploadStatus.Progress = ((done * 100) / oldSize) / 2;
                 OnUploadStatusChanged(uploadStatus);
 
             }
@@ -280,8 +280,8 @@ namespace STM32_Flasher
             var uploadStatus = new UploadStatusEventArgs();
             ftdiSetReadTimeout(200);
 
-            int _indexOfCurrenBaud = Array.IndexOf(_uartPossibleBauds, OprationBaudRate);
-            foreach (var baud in (new List<Constants.BAUDRATE>(_uartPossibleBauds)).GetRange(_indexOfCurrenBaud, _uartPossibleBauds.Length - _indexOfCurrenBaud).ToArray())
+            int indexOfCurrentBaud = Array.IndexOf(_uartPossibleBauds, OprationBaudRate);
+            foreach (var baud in (new List<Constants.BAUDRATE>(_uartPossibleBauds)).GetRange(indexOfCurrentBaud, _uartPossibleBauds.Length - indexOfCurrentBaud).ToArray())
             {
                 OprationBaudRate = baud;
 
@@ -332,7 +332,7 @@ namespace STM32_Flasher
 
         private void readMemory(uint address, byte[] buf, int offset, int size)
         {
-            int togo = 0;
+            int done = 0;
             int oldSize = size;
             var uploadStatus = new UploadStatusEventArgs();
 
@@ -363,17 +363,17 @@ namespace STM32_Flasher
                 size -= req;
                 offset += req;
                 address += (uint)req;
-                togo += req;
+                done += req;
 
                 uploadStatus.UploadStatus = UploadStatusType.UploadInProgress;
-                uploadStatus.Progress = 50 + ((togo * 100) / oldSize) / 2;
+                uploadStatus.Progress = 50 + ((done * 100) / oldSize) / 2;
                 OnUploadStatusChanged(uploadStatus);
             }
         }
 
         private void writeMemory(uint address, byte[] buf, int offset, int size, bool ffbytes_optimisation)
         {
-            int togo = 0;
+            int done = 0;
             int oldSize = size;
             var uploadStatus = new UploadStatusEventArgs();
             if (!_availableCommands.Contains(STCmds.WRITE))
@@ -386,7 +386,7 @@ namespace STM32_Flasher
                 int req = Math.Min(size, (int)Constants.STM32_ChunkSize);
                 byte[] temp = new byte[req];
                 Array.Copy(buf, offset, temp, 0, req);
-                if (!temp.All(o => ((byte)(o)).Equals((byte)0xff)) || !ffbytes_optimisation)
+                if (!temp.All(o => o.Equals((byte)0xff)) || !ffbytes_optimisation)
                 {
                     switch (Constants.WriteMode)
                     {
@@ -408,11 +408,11 @@ namespace STM32_Flasher
                 size -= req;
                 offset += req;
                 address += (uint)req;
-                togo += req;
+                done += req;
                 chunkcount++;
 
                 uploadStatus.UploadStatus = UploadStatusType.UploadInProgress;
-                uploadStatus.Progress = ((togo * 100) / oldSize) / 2;
+                uploadStatus.Progress = ((done * 100) / oldSize) / 2;
                 OnUploadStatusChanged(uploadStatus);
             }
         }
@@ -434,12 +434,12 @@ namespace STM32_Flasher
 
         private void stmEnterBootMode()
         {
-            if (!ftdiSetCBUSPins((byte)(targetSW | 0x2)))
+            if (!ftdiSetCBUSPins((byte)(targetSW | (byte)FTD2XX_CBUS.CBUS1)))
             {
                 throw new STBootException(STBootExceptionMsgs.FTDISetttingCBUS);
             }
             Thread.Sleep(200);
-            if (!ftdiSetCBUSPins((byte)(targetSW | NRST | 0x2)))
+            if (!ftdiSetCBUSPins((byte)(targetSW | NRST | (byte)FTD2XX_CBUS.CBUS1)))
             {
                 throw new STBootException(STBootExceptionMsgs.FTDISetttingCBUS);
             }
@@ -447,16 +447,16 @@ namespace STM32_Flasher
             ftdiFlushBuffer();
 
 
-            byte[] boo1Res = new byte[1];
-            byte[] boo2Tx = new byte[2];
-            boo1Res[0] = 0x7f;
-            var res = ftdiExchangeData(boo1Res, 1, boo2Tx, 30);
+            byte[] stmTxData = new byte[1];
+            byte[] stmRxData = new byte[2];
+            stmTxData[0] = (byte)STCmds.INIT;
+            var res = ftdiExchangeData(stmTxData, 1, stmRxData, 30);
             if (res != STBootCommExitCodes.SUCCESS)
             {
                 throw new STBootException(string.Format(STBootExceptionMsgs.FTDIExchangeDataFTDI, res));
             }
 
-            if (boo2Tx[0] != 0x79 & boo2Tx[1] != 0x79)
+            if (stmRxData[0] != (byte)STResps.ACK & stmRxData[1] != (byte)STResps.ACK)
             {
                 throw new STBootException(STBootExceptionMsgs.FTDINoAck);
             }
@@ -472,7 +472,7 @@ namespace STM32_Flasher
             byte[] stmTxData = new byte[9];
             byte[] stmRxData = new byte[data.Length + 3];
 
-            stmTxData[0] = 0x11;
+            stmTxData[0] = (byte)STCmds.READ;
             stmTxData[1] = computeChecksum(stmTxData, 0, 1);
 
             stmTxData[2] = (byte)((address >> 24) & 0x000000FF);
@@ -492,7 +492,7 @@ namespace STM32_Flasher
             {
                 throw new STBootException(string.Format(STBootExceptionMsgs.FTDIExchangeDataFTDI, res));
             }
-            if ((stmRxData[0] != 0x79) | (stmRxData[1] != 0x79) | (stmRxData[2] != 0x79))
+            if ((stmRxData[0] != (byte)STResps.ACK) | (stmRxData[1] != (byte)STResps.ACK) | (stmRxData[2] != (byte)STResps.ACK))
             {
                 throw new STBootException(STBootExceptionMsgs.FTDINoAck);
             }
@@ -507,7 +507,7 @@ namespace STM32_Flasher
             byte[] stmTxData = new byte[2];
             byte[] stmRxData = new byte[1];
 
-            stmTxData[0] = 0x11;
+            stmTxData[0] = (byte)STCmds.READ;
             stmTxData[1] = computeChecksum(stmTxData, 0, 1);
 
             res = ftdiExchangeData(stmTxData, 2, stmRxData, 1500);
@@ -516,7 +516,7 @@ namespace STM32_Flasher
                 throw new STBootException(string.Format(STBootExceptionMsgs.FTDIExchangeDataFTDI, res));
             }
 
-            if (stmRxData[0] != 0x79)
+            if (stmRxData[0] != (byte)STResps.ACK)
             {
                 throw new STBootException(STBootExceptionMsgs.FTDINoAck);
             }
@@ -536,7 +536,7 @@ namespace STM32_Flasher
                 throw new STBootException(string.Format(STBootExceptionMsgs.FTDIExchangeDataFTDI, res));
             }
 
-            if (stmRxData[0] != 0x79)
+            if (stmRxData[0] != (byte)STResps.ACK)
             {
                 throw new STBootException(STBootExceptionMsgs.FTDINoAck);
             }
@@ -552,7 +552,7 @@ namespace STM32_Flasher
             {
                 throw new STBootException(string.Format(STBootExceptionMsgs.FTDIExchangeDataFTDI, res));
             }
-            if (stmRxData[0] != 0x79)
+            if (stmRxData[0] != (byte)STResps.ACK)
             {
                 throw new STBootException(STBootExceptionMsgs.FTDINoAck);
             }
@@ -571,7 +571,7 @@ namespace STM32_Flasher
             byte[] stmTxData = new byte[data.Length + 9];
             byte[] stmRxData = new byte[2];
 
-            stmTxData[0] = 0x31;
+            stmTxData[0] = (byte)STCmds.WRITE;
             stmTxData[1] = computeChecksum(stmTxData, 0, 1);
 
             stmTxData[2] = (byte)((address >> 24) & 0x000000FF);
@@ -589,7 +589,7 @@ namespace STM32_Flasher
                 throw new STBootException(string.Format(STBootExceptionMsgs.FTDIExchangeDataFTDI, res));
             }
 
-            if (stmRxData[0] != 0x79 | stmRxData[1] != 0x79)
+            if (stmRxData[0] != (byte)STResps.ACK | stmRxData[1] != (byte)STResps.ACK)
             {
                 throw new STBootException(STBootExceptionMsgs.FTDINoAck);
             }
@@ -602,7 +602,7 @@ namespace STM32_Flasher
             byte[] stmTxData1 = new byte[data.Length + 9];
             byte[] stmRxData1 = new byte[3];
 
-            stmTxData1[0] = 0x31;
+            stmTxData1[0] = (byte)STCmds.WRITE;
             stmTxData1[1] = computeChecksum(stmTxData1, 0, 1);
 
             stmTxData1[2] = (byte)((address >> 24) & 0x000000FF);
@@ -621,7 +621,7 @@ namespace STM32_Flasher
                 throw new STBootException(string.Format(STBootExceptionMsgs.FTDIExchangeDataFTDI, res));
             }
 
-            if ((stmRxData1[0] != 0x79) | (stmRxData1[1] != 0x79) | (stmRxData1[2] != 0x79))
+            if ((stmRxData1[0] != (byte)STResps.ACK) | (stmRxData1[1] != (byte)STResps.ACK) | (stmRxData1[2] != (byte)STResps.ACK))
             {
                 throw new STBootException(STBootExceptionMsgs.FTDINoAck);
             }
@@ -633,7 +633,7 @@ namespace STM32_Flasher
             byte[] stmTxData = new byte[2];
             byte[] stmRxData = new byte[1];
 
-            stmTxData[0] = 0x31;
+            stmTxData[0] = (byte)STCmds.WRITE;
             stmTxData[1] = computeChecksum(stmTxData, 0, 1);
 
             res = ftdiExchangeData(stmTxData, 2, stmRxData, 30);
@@ -642,7 +642,7 @@ namespace STM32_Flasher
                 throw new STBootException(string.Format(STBootExceptionMsgs.FTDIExchangeDataFTDI, res));
             }
 
-            if (stmRxData[0] != 0x79)
+            if (stmRxData[0] != (byte)STResps.ACK)
             {
                 throw new STBootException(STBootExceptionMsgs.FTDINoAck);
             }
@@ -662,7 +662,7 @@ namespace STM32_Flasher
                 throw new STBootException(string.Format(STBootExceptionMsgs.FTDIExchangeDataFTDI, res));
             }
 
-            if (stmRxData[0] != 0x79)
+            if (stmRxData[0] != (byte)STResps.ACK)
             {
                 throw new STBootException(STBootExceptionMsgs.FTDINoAck);
             }
@@ -679,7 +679,7 @@ namespace STM32_Flasher
             {
                 throw new STBootException(string.Format(STBootExceptionMsgs.FTDIExchangeDataFTDI, res));
             }
-            if (stmRxData[0] != 0x79)
+            if (stmRxData[0] != (byte)STResps.ACK)
             {
                 throw new STBootException(STBootExceptionMsgs.FTDINoAck);
             }
@@ -691,7 +691,7 @@ namespace STM32_Flasher
             byte[] stmTxData = new byte[2];
             byte[] stmRxData = new byte[1];
 
-            stmTxData[0] = 0x44;
+            stmTxData[0] = (byte)STCmds.EXT_ERASE;
             stmTxData[1] = computeChecksum(stmTxData, 0, 1);
 
             res = ftdiExchangeData(stmTxData, 2, stmRxData, 30);
@@ -700,7 +700,7 @@ namespace STM32_Flasher
                 throw new STBootException(string.Format(STBootExceptionMsgs.FTDIExchangeDataFTDI, res));
             }
 
-            if (stmRxData[0] != 0x79)
+            if (stmRxData[0] != (byte)STResps.ACK)
             {
                 throw new STBootException(STBootExceptionMsgs.FTDINoAck);
             }
@@ -718,7 +718,7 @@ namespace STM32_Flasher
                 throw new STBootException(string.Format(STBootExceptionMsgs.FTDIExchangeDataFTDI, res));
             }
 
-            if (stmRxData[0] != 0x79)
+            if (stmRxData[0] != (byte)STResps.ACK)
             {
                 throw new STBootException(STBootExceptionMsgs.FTDINoAck);
             }
@@ -731,7 +731,7 @@ namespace STM32_Flasher
             byte[] stmTxData = new byte[4];
             byte[] stmRxData = new byte[2];
 
-            stmTxData[0] = 0x43;
+            stmTxData[0] = (byte)STCmds.ERASE;
             stmTxData[1] = computeChecksum(stmTxData, 0, 1);
             stmTxData[2] = (byte)(mode);
             stmTxData[3] = computeChecksum(stmTxData, 2, 1);
@@ -741,7 +741,7 @@ namespace STM32_Flasher
                 throw new STBootException(string.Format(STBootExceptionMsgs.FTDIExchangeDataFTDI, res));
             }
 
-            if (stmRxData[0] != 0x79 || stmRxData[1] != 0x79)
+            if (stmRxData[0] != (byte)STResps.ACK || stmRxData[1] != (byte)STResps.ACK)
             {
                 throw new STBootException(STBootExceptionMsgs.FTDINoAck);
             }
@@ -754,7 +754,7 @@ namespace STM32_Flasher
             byte[] stmTxData = new byte[2];
             byte[] stmRxData = new byte[15];
 
-            stmTxData[0] = 0x00;
+            stmTxData[0] = (byte)STCmds.GET;
             stmTxData[1] = computeChecksum(stmTxData, 0, 1);
 
             STBootCommExitCodes res = ftdiExchangeData(stmTxData, stmTxData.Length, stmRxData, 50);
@@ -796,8 +796,6 @@ namespace STM32_Flasher
 
         private STBootCommExitCodes ftdiExchangeData(byte[] tx, int txlen, byte[] rx, int wait = 0)
         {
-            STBootCommExitCodes res = STBootCommExitCodes.SUCCESS;
-
             uint ftdiWrite = 0, ftdiRead = 0;
 
             if (_ftdi.Write(tx, txlen, ref ftdiWrite) != FTDI.FT_STATUS.FT_OK)
@@ -810,11 +808,11 @@ namespace STM32_Flasher
                 return STBootCommExitCodes.READ;
             }
 
-            return res;
+            return STBootCommExitCodes.SUCCESS;
         }
         private void ftdiFlushBuffer()
         {
-            if (_ftdi.Purge((uint)(FTDI.FT_PURGE.FT_PURGE_RX))!= FTDI.FT_STATUS.FT_OK)
+            if (_ftdi.Purge(FTDI.FT_PURGE.FT_PURGE_RX)!= FTDI.FT_STATUS.FT_OK)
             {
                 throw new STBootException(STBootExceptionMsgs.FTDIFlushTxRx);
             }
