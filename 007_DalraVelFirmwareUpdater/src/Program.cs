@@ -1,7 +1,7 @@
 /*
  * Starts the updater. "DalraVel_FirmwareUpdater.exe <firmware file>" flashes the file to the one
  * DalraVel attached over FTDI, writes the flasher's messages to the console and shows the end in a
- * message box. "DalraVel_FirmwareUpdater.exe /usb <firmware file>" opens Form3 to prepare a USB
+ * message box. "DalraVel_FirmwareUpdater.exe /usb <firmware file>" opens PrepareUSBStickForm to prepare a USB
  * stick with the file. The texts are German when the system's UI language is German, else English.
  */
 using System;
@@ -38,7 +38,7 @@ namespace DalraVel_FirmwareUpdater
                     MessageBox.Show(translation.mPrepUSBStickInvalidFile, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return 1;
                 }
-                using (Form3 form = new Form3(Path.GetFileName(file), Path.GetDirectoryName(file), Path.GetFileNameWithoutExtension(file), translation.ActiveLanguage))
+                using (PrepareUSBStickForm form = new PrepareUSBStickForm(Path.GetFileName(file), Path.GetDirectoryName(file), Path.GetFileNameWithoutExtension(file), translation.ActiveLanguage))
                 {
                     if (form.ShowDialog() != DialogResult.OK)
                     {

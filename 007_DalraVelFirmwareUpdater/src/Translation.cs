@@ -2,7 +2,7 @@
  * Holds every user-visible text as a two-entry array, English first and German second, and returns
  * the entry for the active language from read-only properties. All properties index with the same
  * _langidx, so changing ActiveLanguage switches every later read without any other call. Texts
- * already placed on controls stay as they are until they are read again, as Form3's
+ * already placed on controls stay as they are until they are read again, as PrepareUSBStickForm's
  * updateLangLayout does. Properties prefixed s label controls, and those prefixed m are message
  * texts, several with string.Format placeholders that callers must fill.
  */
@@ -19,7 +19,7 @@ namespace DalraVel_FirmwareUpdater
         // GUI Elements
         private string[] _prepareUSBstick = { "Prepare USB-Stick", "USB-Stick beschreiben" };
         /// <summary>
-        /// Form3 uses this as its window title.
+        /// PrepareUSBStickForm uses this as its window title.
         /// </summary>
         public string sPrepareUSBstick{ get { return _prepareUSBstick[(int)_langidx]; } }
 
@@ -95,13 +95,13 @@ namespace DalraVel_FirmwareUpdater
         public string sClose { get { return _close[(int)_langidx]; } }
 
         /// <summary>
-        /// Form3 shows this above its drive list, replacing the designer text.
+        /// PrepareUSBStickForm shows this above its drive list, replacing the designer text.
         /// </summary>
         private string[] _removableDrives = { "Removable Drives", "Wechseldatenträger" };
         public string sRemovableDrives { get { return _removableDrives[(int)_langidx]; } }
 
         /// <summary>
-        /// Form3 puts this on its prepare button at start-up, in place of the shorter designer
+        /// PrepareUSBStickForm puts this on its prepare button at start-up, in place of the shorter designer
         /// text.
         /// </summary>
         private string[] _formatAndCopyFirmware = { "Format and copy firmware to usb-stick", "USB-Stick formatieren und Firmware darauf kopieren" };
@@ -157,26 +157,26 @@ namespace DalraVel_FirmwareUpdater
         public string mPrepUSBStickInvalidFile { get { return _prepUSBStickInvalidFile[(int)_langidx]; } }
 
         /// <summary>
-        /// One argument, the drive text; Form3 passes the list item's Text, such as "E: (STICK)".
+        /// One argument, the drive text; PrepareUSBStickForm passes the list item's Text, such as "E: (STICK)".
         /// </summary>
         private string[] _usbformatConfirm = { "All data on drive {0} will be deleted and the new firmware will be copied onto. Are you sure?", "Alle Daten auf Datenträger {0} werden gelöscht und die neue Firmware wird kopiert. Sind Sie sicher?" };
         public string mUsbformatConfirm { get { return _usbformatConfirm[(int)_langidx]; } }
 
         /// <summary>
-        /// {0} is the drive and {1} the line break, for which Form3 passes Environment.NewLine.
+        /// {0} is the drive and {1} the line break, for which PrepareUSBStickForm passes Environment.NewLine.
         /// </summary>
         private string[] _usbformatFailed = { "Error formatting the USB drive {0}.{1}Preparing USB Disk failed", "Fehler beim Formatieren des USB-Laufwerks {0}.{1}Vorbereitung des USB-Datenträgers fehlgeschlagen" };
         public string mUsbformatFailed { get { return _usbformatFailed[(int)_langidx]; } }
 
         /// <summary>
-        /// Form3 shows this when the volume exceeds its capacity constant and is not FAT32; {0} is
+        /// PrepareUSBStickForm shows this when the volume exceeds its capacity constant and is not FAT32; {0} is
         /// the display name and {1} a line break.
         /// </summary>
         private string[] _usbformatImpossible = { "The size of the USB drive {0} exceeds the maximum size of 32GB.{1}Please format the USB-Stick manually with FAT32", "Die Kapazität des Datenträgers {0} überschreitet die maximale Größe von 32GB.{1}Bitte formatieren Sie den USB-Datenträger manuell in FAT32" };
         public string mUsbformatImpossible { get { return _usbformatImpossible[(int)_langidx]; } }
 
         /// <summary>
-        /// Form3 shows this when the volume size could not be read and stayed at -1.
+        /// PrepareUSBStickForm shows this when the volume size could not be read and stayed at -1.
         /// </summary>
         private string[] _usbVolumeCorrupted = { "There is no detected file system on the USB-Stick {0}.{1}Please check the drive manually", "Auf dem Datenträger {0} befindet sich kein erkanntes Dateisystem.{1}Bitte prüfen Sie das Laufwerk manuell" };
         public string mUsbVolumeCorrupted { get { return _usbVolumeCorrupted[(int)_langidx]; } }

@@ -69,7 +69,7 @@ namespace Tests.FirmwareUpdater
         }
 
         [Fact]
-        public void UsbStartRefusesAMissingFileBeforeForm3Opens()
+        public void UsbStartRefusesAMissingFileBeforePrepareUSBStickFormOpens()
         {
             var box = Tests.ZendaLor.MainWindow.Answer("MessageBoxForm", f => f.DialogResult = DialogResult.OK);
             var main = typeof(Program).GetMethod("Main", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
@@ -79,10 +79,10 @@ namespace Tests.FirmwareUpdater
         }
 
         [Fact]
-        public void Form3OpensListingTheRemovableDrives()
+        public void PrepareUSBStickFormOpensListingTheRemovableDrives()
         {
             string file = FirmwareFile("Main_3.bin", new byte[16]);
-            using (var form = new Form3(Path.GetFileName(file), Path.GetDirectoryName(file), "Main_3", Language.Enlglish))
+            using (var form = new PrepareUSBStickForm(Path.GetFileName(file), Path.GetDirectoryName(file), "Main_3", Language.Enlglish))
             {
                 form.Show();
                 var list = (ListView)form.Controls["lvUSBDrives"];

@@ -1,7 +1,7 @@
 /*
  * Lets the user pick a removable drive, then handles it in one of three ways. A volume whose size
  * could not be read is rejected. A volume above the capacity constant is rejected unless it is
- * already FAT32. Any other volume is formatted after a confirmation, through the Form4 wait
+ * already FAT32. Any other volume is formatted after a confirmation, through the FormatWaitForm
  * dialog. The firmware file is then copied into the drive's root. The refresh handler stores a
  * USBDriveInfo in each list item's Tag, and the prepare handler reads it back from the single
  * selected item; GUIEnabled locks the controls while formatting runs.
@@ -14,9 +14,9 @@ using System.IO;
 namespace DalraVel_FirmwareUpdater
 {
     /// <summary>
-    /// Form 3: Prepare USB-Stick
+    /// Prepare USB-Stick
     /// </summary>
-    public partial class Form3 : Form
+    public partial class PrepareUSBStickForm : Form
     {
         /// <summary>
         /// Full source path, and the destination name to which the copy step appends the firmware
@@ -31,7 +31,7 @@ namespace DalraVel_FirmwareUpdater
 
         private Translation _translation = new Translation();
 
-        public Form3(string source_filename, string source_filedir, string dest_filename, Language lang)
+        public PrepareUSBStickForm(string source_filename, string source_filedir, string dest_filename, Language lang)
         {
             InitializeComponent();
 
@@ -107,9 +107,9 @@ namespace DalraVel_FirmwareUpdater
 
                 // set GUI to disabled and start background worker for formatting drive
                 GUIEnabled = false;
-                // Form4 starts formatting in its constructor; from a VolumeLetter such as "E:" it
+                // FormatWaitForm starts formatting in its constructor; from a VolumeLetter such as "E:" it
                 // uses only the first character.
-                Form4 formatWaitForm = new Form4(drive.VolumeLetter);
+                FormatWaitForm formatWaitForm = new FormatWaitForm(drive.VolumeLetter);
 
                 // Any result but OK counts as failure, including Abort after an exception in the
                 // format.

@@ -10,11 +10,11 @@ using System.Windows.Forms;
 
 namespace DalraVel_FirmwareUpdater
 {
-    public partial class Form4 : Form
+    public partial class FormatWaitForm : Form
     {
 
 
-        public Form4(string drive)
+        public FormatWaitForm(string drive)
         {
             InitializeComponent();
 
@@ -26,7 +26,7 @@ namespace DalraVel_FirmwareUpdater
 
         private void FormatCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         { 
-            // An exception gives Abort, true gives OK, and false gives Cancel; Form3 treats all
+            // An exception gives Abort, true gives OK, and false gives Cancel; PrepareUSBStickForm treats all
             // but OK as failure.
             if (e.Error != null)
             {

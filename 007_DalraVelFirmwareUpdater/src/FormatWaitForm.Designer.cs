@@ -1,6 +1,6 @@
 namespace DalraVel_FirmwareUpdater
 {
-    partial class Form4
+    partial class FormatWaitForm
     {
         private System.ComponentModel.IContainer components = null;
 
@@ -15,7 +15,7 @@ namespace DalraVel_FirmwareUpdater
 
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Form4));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FormatWaitForm));
             this.picProgress = new System.Windows.Forms.PictureBox();
             ((System.ComponentModel.ISupportInitialize)(this.picProgress)).BeginInit();
             this.SuspendLayout();
@@ -30,7 +30,7 @@ namespace DalraVel_FirmwareUpdater
             this.picProgress.TabIndex = 0;
             this.picProgress.TabStop = false;
             // 
-            // Form4
+            // FormatWaitForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;

@@ -1,6 +1,6 @@
 namespace DalraVel_FirmwareUpdater
 {
-    partial class Form3
+    partial class PrepareUSBStickForm
     {
         private System.ComponentModel.IContainer components = null;
 
@@ -15,7 +15,7 @@ namespace DalraVel_FirmwareUpdater
 
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Form3));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(PrepareUSBStickForm));
             this.backgroundWorker1 = new System.ComponentModel.BackgroundWorker();
             this.lblUSBDrives = new System.Windows.Forms.Label();
             this.btnUSBPrepare = new System.Windows.Forms.Button();
@@ -64,7 +64,7 @@ namespace DalraVel_FirmwareUpdater
             this.lvUSBDrives.View = System.Windows.Forms.View.SmallIcon;
             this.lvUSBDrives.SelectedIndexChanged += new System.EventHandler(this.lvUSBDrives_SelectedIndexChanged);
             // 
-            // Form3
+            // PrepareUSBStickForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
