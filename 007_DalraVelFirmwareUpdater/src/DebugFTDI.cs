@@ -27,7 +27,7 @@ namespace DalraVel_FirmwareUpdater
             _ftdi = ftdi;
             // Timeout.Infinite as both due time and period creates the timer disabled, so nothing
             // runs until Start is called.
-            tmrDebug = new Timer(this.checkFTDI1, null, Timeout.Infinite, Timeout.Infinite);
+            tmrDebug = new Timer(this.checkComPort, null, Timeout.Infinite, Timeout.Infinite);
         }
 
         public void Start()
@@ -46,7 +46,7 @@ namespace DalraVel_FirmwareUpdater
             this.tmrDebug.Change(Timeout.Infinite, Timeout.Infinite);
         }
 
-        private void checkFTDI1(Object state)
+        private void checkComPort(Object state)
         {
 
             FTD2XX_NET.FTDI.FT_STATUS ftStatus;
