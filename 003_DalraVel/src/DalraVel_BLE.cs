@@ -21,7 +21,7 @@ namespace DalraVel
         public DalraVel_BLE(BleEndPointInfo connDetails)
         {
             _ble = new BLE(connDetails);
-            this.SerialTranceiver = new SerialTranceiver
+            this.SerialTransceiver = new SerialTransceiver
             {
                 Write = writeBLE,
                 ReadAvailable = readBLE,

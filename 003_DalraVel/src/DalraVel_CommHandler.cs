@@ -25,7 +25,7 @@ namespace DalraVel
 
             public string LastError { get; set; }
 
-            internal SerialTranceiver SerialTranceiver { get; set; }
+            internal SerialTransceiver SerialTransceiver { get; set; }
 
 
             private DalraVel_PacketQueue _dalravel_recv_packetqueue;
@@ -55,7 +55,7 @@ namespace DalraVel
 
                 _tSerialRead?.Join(); // the reader of a previous Start ends once it sees Started cleared
                 rxfifo.Clear();
-                SerialTranceiver.Flush();
+                SerialTransceiver.Flush();
 
 
                 _tSerialRead = new System.Threading.Thread(() => serialReadThread());
@@ -119,8 +119,8 @@ namespace DalraVel
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
-                SerialTranceiver.Flush();
-                var s = SerialTranceiver.Write(senddata);
+                SerialTransceiver.Flush();
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F6_DataloggerOff: endpoint write error";
@@ -151,8 +151,8 @@ namespace DalraVel
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
-                SerialTranceiver.Flush();
-                var s = SerialTranceiver.Write(senddata);
+                SerialTransceiver.Flush();
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F6_DataLoggerOn: endpoint write error";
@@ -183,7 +183,7 @@ namespace DalraVel
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
-                var s = SerialTranceiver.Write(senddata);
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "Endpoint write error: CMD_F1_SendDummyPacket";
@@ -223,8 +223,8 @@ namespace DalraVel
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
-                SerialTranceiver.Flush();
-                var s = SerialTranceiver.Write(senddata);
+                SerialTransceiver.Flush();
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F1_PerformQRlernrun: endpoint write error";
@@ -263,8 +263,8 @@ namespace DalraVel
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
-                SerialTranceiver.Flush();
-                var s = SerialTranceiver.Write(senddata);
+                SerialTransceiver.Flush();
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F1_SendConfigParameter: endpoint write error";
@@ -306,8 +306,8 @@ namespace DalraVel
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
-                SerialTranceiver.Flush();
-                var s = SerialTranceiver.Write(senddata);
+                SerialTransceiver.Flush();
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F1_SendOrderNumber: endpoint write error";
@@ -349,8 +349,8 @@ namespace DalraVel
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
-                SerialTranceiver.Flush();
-                var s = SerialTranceiver.Write(senddata);
+                SerialTransceiver.Flush();
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F1_SendQRcode: endpoint write error";
@@ -393,7 +393,7 @@ namespace DalraVel
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
-                var s = SerialTranceiver.Write(senddata);
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F4_GetSerialNumber: endpoint write error";
@@ -434,7 +434,7 @@ namespace DalraVel
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
-                var s = SerialTranceiver.Write(senddata);
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F4_GetProductionTimeStamp: endpoint write error";
@@ -476,7 +476,7 @@ namespace DalraVel
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
-                var s = SerialTranceiver.Write(senddata);
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F4_GetMotor1Info: endpoint write error";
@@ -518,7 +518,7 @@ namespace DalraVel
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
-                var s = SerialTranceiver.Write(senddata);
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F4_GetMotor2Info: endpoint write error";
@@ -561,7 +561,7 @@ namespace DalraVel
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
-                var s = SerialTranceiver.Write(senddata);
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F1_CommissioningCheck: endpoint write error";
@@ -613,7 +613,7 @@ namespace DalraVel
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
-                var s = SerialTranceiver.Write(senddata);
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F1_SetLangugage: endpoint write error";
@@ -662,7 +662,7 @@ namespace DalraVel
                     _dalravel_recv_packetqueue.RecvHistory.Clear();
                 }
 
-                var s = SerialTranceiver.Write(senddata);
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "Endpoint write error: CMD_F1_GetConfigStruct";
@@ -731,7 +731,7 @@ namespace DalraVel
                     _dalravel_recv_packetqueue.RecvHistory.Clear();
                 }
 
-                var s = SerialTranceiver.Write(senddata);
+                var s = SerialTransceiver.Write(senddata);
                if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "Endpoint write error: CMD_F1_GetMonitoringStruct";
@@ -799,7 +799,7 @@ namespace DalraVel
                     _dalravel_recv_packetqueue.RecvHistory.Clear();
                 }
 
-                var s = SerialTranceiver.Write(senddata);
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "Endpoint write error: CMD_F1_GetMonitorValues";
@@ -838,7 +838,7 @@ namespace DalraVel
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
-                var s = SerialTranceiver.Write(senddata);
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F1_PushMessagesEnable: endpoint write error";
@@ -877,7 +877,7 @@ namespace DalraVel
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
-                var s = SerialTranceiver.Write(senddata);
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F1_PushMessagesDisable: endpoint write error";
@@ -915,7 +915,7 @@ namespace DalraVel
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
-                var s = SerialTranceiver.Write(senddata);
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F1_PushMessagesQuery: endpoint write error";
@@ -957,7 +957,7 @@ namespace DalraVel
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
-                var s = SerialTranceiver.Write(senddata);
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "Endpoint write error: CMD_F2_GetHWVer_MAIN";
@@ -986,7 +986,7 @@ namespace DalraVel
 
                 while (Started)
                 {
-                    if (SerialTranceiver.ReadAvailable(ref rawdata) != MI_STATUS.Mi_OK)
+                    if (SerialTransceiver.ReadAvailable(ref rawdata) != MI_STATUS.Mi_OK)
                     {
                         Started = false; // so that Start() after a reconnect starts a reader again
                         return;

@@ -33,7 +33,7 @@ namespace DalraVel
             _ftdiHandler.FTDIHandler_ConnectionStatusChanged += _ftdiHandler_ConnectionStateChanged;
             _connectionString = connection_string;
 
-            this.SerialTranceiver = new SerialTranceiver
+            this.SerialTransceiver = new SerialTransceiver
             {
                 Write = writeD2XX,
                 ReadAvailable = readD2XX,

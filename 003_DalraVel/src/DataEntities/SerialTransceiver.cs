@@ -3,7 +3,7 @@ using DalraVel.Interfaces;
 
 namespace DalraVel.DataEntities
 {
-    public class SerialTranceiver
+    public class SerialTransceiver
     {
         public SerialEndpointDelegates.EndPointWriteDelegate Write { get; set; }
         public SerialEndpointDelegates.EndPointReadDelegate ReadAvailable { get; set; }
