@@ -51,7 +51,7 @@ namespace DalraVel
             OnRecvQuErrorOccurs("_ble_RXBufferOverflow");
         }
 
-        public MI_STATUS SetAdverstingTime(byte[] data)
+        public MI_STATUS SetAdvertisingTime(byte[] data)
         {
             if (!_ble.IsTargetConnected)
                 return MI_STATUS.Mi_ERR_NOTOPEN;

@@ -81,7 +81,7 @@ namespace DalraVel
             }
 
 
-            private bool wait_for_responce(DalraVel_PACKET send_packet, ref DalraVel_PACKET recv_packet, uint timeout = 2000)
+            private bool wait_for_response(DalraVel_PACKET send_packet, ref DalraVel_PACKET recv_packet, uint timeout = 2000)
             {
                 while (true)
                 {
@@ -131,7 +131,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 100))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 100))
                 {
                     LastError = "CMD_F6_DataloggerOff: endpoint timeout";
                     return false;
@@ -163,7 +163,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 2000))
                 {
                     LastError = "CMD_F6_DataLoggerOn: endpoint timeout";
                     return false;
@@ -194,7 +194,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 2000))
                 {
                     LastError = "CMD_F1_SendDummyPacket: endpoint timeout";
                     return false;
@@ -235,7 +235,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 120000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 120000))
                 {
                     LastError = "CMD_F1_PerformQRlernrun: endpoint timeout";
                     return false;
@@ -275,7 +275,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 2000))
                 {
                     LastError = "CMD_F1_SendConfigParameter: endpoint timeout";
                     return false;
@@ -318,7 +318,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 2000))
                 {
                     LastError = "CMD_F1_SendOrderNumber: endpoint timeout";
                     return false;
@@ -361,7 +361,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 2000))
                 {
                     LastError = "CMD_F1_SendQRcode: endpoint timeout";
                     return false;
@@ -404,7 +404,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 2000))
                 {
                     LastError = "CMD_F4_GetSerialNumber: endpoint timeout";
                     return false;
@@ -445,7 +445,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 2000))
                 {
                     LastError = "CMD_F4_GetProductionTimeStamp: endpoint timeout";
                     return false;
@@ -487,7 +487,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 2000))
                 {
                     LastError = "CMD_F4_GetMotor1Info: endpoint timeout";
                     return false;
@@ -529,7 +529,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 2000))
                 {
                     LastError = "CMD_F4_GetMotor2Info: endpoint timeout";
                     return false;
@@ -572,7 +572,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 2000))
                 {
                     LastError = "CMD_F1_CommissioningCheck: endpoint timeout";
                     return false;
@@ -624,7 +624,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 2000))
                 {
                     LastError = "CMD_F1_SetLangugage: endpoint timeout";
                     return false;
@@ -810,7 +810,7 @@ namespace DalraVel
 
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 2000))
                 {
                     LastError = "CMD_F1_GetMonitorValues: endpoint timeout";
                     return false;
@@ -849,7 +849,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 2000))
                 {
                     LastError = "CMD_F1_PushMessagesEnable: endpoint timeout";
                     return false;
@@ -888,7 +888,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 2000))
                 {
                     LastError = "CMD_F1_PushMessagesDisable: endpoint timeout";
                     return false;
@@ -926,7 +926,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 2000))
                 {
                     LastError = "CMD_F1_PushMessagesQuery: endpoint timeout";
                     return false;
@@ -968,7 +968,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 2000))
                 {
                     LastError = "CMD_F2_GetHWVer_MAIN: endpoint timeout";
                     return false;

@@ -23,13 +23,13 @@ namespace DalraVel.DalraVel_Proto
         public DateTime Timestamp { get; set; }
 
         //trailler
-        public byte Trailler { get; private set; } = 10;
+        public byte Trailer { get; private set; } = 10;
 
         internal DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader hdr, DalraVel_Cmd command)
         {
             Header = hdr;
             Command = command;
-            Trailler = 10;
+            Trailer = 10;
         }
 
         /// <exception cref="DalraVelException">Packet length wrong
@@ -238,7 +238,7 @@ namespace DalraVel.DalraVel_Proto
                     .Take(packetdata.Length - 4 - 1)
                     .ToArray();
             }
-            Trailler = packetdata[packetdata.Length - 1];
+            Trailer = packetdata[packetdata.Length - 1];
         }
 
         
@@ -333,7 +333,7 @@ namespace DalraVel.DalraVel_Proto
             calcCheckSum(ms.ToArray(), ref cs);
             ms.Write(cs, 0, cs.Length);
 
-            ms.WriteByte(Trailler);
+            ms.WriteByte(Trailer);
 
 
 
