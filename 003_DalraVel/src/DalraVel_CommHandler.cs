@@ -81,7 +81,7 @@ namespace DalraVel
             }
 
 
-            private bool wait_for_response(DalraVel_PACKET send_packet, ref DalraVel_PACKET recv_packet, uint timeout = 2000)
+            private bool wait_for_response(DalraVel_PACKET send_packet, ref DalraVel_PACKET recv_packet, uint timeout = DalraVel_PacketProtoConst.Timeout_RecvPacket)
             {
                 while (true)
                 {
@@ -163,7 +163,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, DalraVel_PacketProtoConst.Timeout_RecvPacket))
                 {
                     LastError = "CMD_F6_DataLoggerOn: endpoint timeout";
                     return false;
@@ -194,7 +194,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, DalraVel_PacketProtoConst.Timeout_RecvPacket))
                 {
                     LastError = "CMD_F1_SendDummyPacket: endpoint timeout";
                     return false;
@@ -275,7 +275,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, DalraVel_PacketProtoConst.Timeout_RecvPacket))
                 {
                     LastError = "CMD_F1_SendConfigParameter: endpoint timeout";
                     return false;
@@ -318,7 +318,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, DalraVel_PacketProtoConst.Timeout_RecvPacket))
                 {
                     LastError = "CMD_F1_SendOrderNumber: endpoint timeout";
                     return false;
@@ -361,7 +361,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, DalraVel_PacketProtoConst.Timeout_RecvPacket))
                 {
                     LastError = "CMD_F1_SendQRcode: endpoint timeout";
                     return false;
@@ -404,7 +404,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, DalraVel_PacketProtoConst.Timeout_RecvPacket))
                 {
                     LastError = "CMD_F4_GetSerialNumber: endpoint timeout";
                     return false;
@@ -445,7 +445,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, DalraVel_PacketProtoConst.Timeout_RecvPacket))
                 {
                     LastError = "CMD_F4_GetProductionTimeStamp: endpoint timeout";
                     return false;
@@ -487,7 +487,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, DalraVel_PacketProtoConst.Timeout_RecvPacket))
                 {
                     LastError = "CMD_F4_GetMotor1Info: endpoint timeout";
                     return false;
@@ -529,7 +529,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, DalraVel_PacketProtoConst.Timeout_RecvPacket))
                 {
                     LastError = "CMD_F4_GetMotor2Info: endpoint timeout";
                     return false;
@@ -572,7 +572,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, DalraVel_PacketProtoConst.Timeout_RecvPacket))
                 {
                     LastError = "CMD_F1_CommissioningCheck: endpoint timeout";
                     return false;
@@ -624,7 +624,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, DalraVel_PacketProtoConst.Timeout_RecvPacket))
                 {
                     LastError = "CMD_F1_SetLangugage: endpoint timeout";
                     return false;
@@ -677,7 +677,7 @@ namespace DalraVel
 
                 while (true)
                 {
-                    if ((DateTime.Now.Subtract(dalravel_cmdpacket.Timestamp).TotalMilliseconds) > 10000) break;
+                    if ((DateTime.Now.Subtract(dalravel_cmdpacket.Timestamp).TotalMilliseconds) > DalraVel_PacketProtoConst.Timeout_RecvPacket_ConfigStruct) break;
 
                     lock (qlock)
                     {
@@ -688,11 +688,11 @@ namespace DalraVel
                         if (dalravel_respacket != null)
                         {
                             double dt = dalravel_respacket.Timestamp.Subtract(dalravel_cmdpacket.Timestamp).TotalMilliseconds;
-                            if (dt > 0 && dt < 10000)
+                            if (dt > 0 && dt < DalraVel_PacketProtoConst.Timeout_RecvPacket_ConfigStruct)
                             {
                                 // get rawlines observed
                                 var hist = _dalravel_recv_packetqueue.RecvHistory.ToList();
-                                rawlines = hist.Where(x => x[0] == 0xf1).ToList();
+                                rawlines = hist.Where(x => x[0] == (byte)DalraVel_PacketProtoConst.PacketHeader.HEADER_Config).ToList();
 
                                 waitresult = true;
                                 break;
@@ -747,7 +747,7 @@ namespace DalraVel
 
                 while (true)
                 {
-                    if((DateTime.Now.Subtract(dalravel_cmdpacket.Timestamp).TotalMilliseconds) > 2000) break;
+                    if((DateTime.Now.Subtract(dalravel_cmdpacket.Timestamp).TotalMilliseconds) > DalraVel_PacketProtoConst.Timeout_RecvPacket) break;
 
                     lock (qlock)
                     {
@@ -758,7 +758,7 @@ namespace DalraVel
                         if (dalravel_respacket != null)
                         {
                             double dt = dalravel_respacket.Timestamp.Subtract(dalravel_cmdpacket.Timestamp).TotalMilliseconds;
-                            if (dt > 0 && dt < 2000)
+                            if (dt > 0 && dt < DalraVel_PacketProtoConst.Timeout_RecvPacket)
                             {
                                 rawlines = _dalravel_recv_packetqueue.RecvHistory.ToList();
 
@@ -810,7 +810,7 @@ namespace DalraVel
 
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, DalraVel_PacketProtoConst.Timeout_RecvPacket))
                 {
                     LastError = "CMD_F1_GetMonitorValues: endpoint timeout";
                     return false;
@@ -849,7 +849,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, DalraVel_PacketProtoConst.Timeout_RecvPacket))
                 {
                     LastError = "CMD_F1_PushMessagesEnable: endpoint timeout";
                     return false;
@@ -888,7 +888,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, DalraVel_PacketProtoConst.Timeout_RecvPacket))
                 {
                     LastError = "CMD_F1_PushMessagesDisable: endpoint timeout";
                     return false;
@@ -926,7 +926,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, DalraVel_PacketProtoConst.Timeout_RecvPacket))
                 {
                     LastError = "CMD_F1_PushMessagesQuery: endpoint timeout";
                     return false;
@@ -968,7 +968,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, DalraVel_PacketProtoConst.Timeout_RecvPacket))
                 {
                     LastError = "CMD_F2_GetHWVer_MAIN: endpoint timeout";
                     return false;
@@ -1027,7 +1027,7 @@ namespace DalraVel
             {
                 
 
-                int nlpos = rxfifo.IndexOf((byte)10);
+                int nlpos = rxfifo.IndexOf(DalraVel_PacketProtoConst.TRAILER);
                 while(nlpos != -1)
                 {
                     int ll = nlpos + 1;
@@ -1038,7 +1038,7 @@ namespace DalraVel
 
                     // process packet
 
-                    nlpos = rxfifo.IndexOf((byte)10);
+                    nlpos = rxfifo.IndexOf(DalraVel_PacketProtoConst.TRAILER);
                     
                     addlinetohistory(databuf);
                     processRXline(databuf);

@@ -23,13 +23,13 @@ namespace DalraVel.DalraVel_Proto
         public DateTime Timestamp { get; set; }
 
         //trailler
-        public byte Trailer { get; private set; } = 10;
+        public byte Trailer { get; private set; } = DalraVel_PacketProtoConst.TRAILER;
 
         internal DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader hdr, DalraVel_Cmd command)
         {
             Header = hdr;
             Command = command;
-            Trailer = 10;
+            Trailer = DalraVel_PacketProtoConst.TRAILER;
         }
 
         /// <exception cref="DalraVelException">Packet length wrong
