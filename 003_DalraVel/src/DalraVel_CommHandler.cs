@@ -605,10 +605,8 @@ namespace DalraVel
 
                 byte[] databytes = System.Text.Encoding.ASCII.GetBytes(ContentLanguages.GetLanguageStr(lang));
 
-                SEND_PAYLOAD.RawDataPayload p = new SEND_PAYLOAD.RawDataPayload() { Data = databytes, Length = databytes.Length };
-
                 DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.HEADER_Config, DalraVel_Cmd.CMD_F1_SetLanguage);
-                dalravel_cmdpacket.Payload = p;
+                dalravel_cmdpacket.Payload = new SEND_PAYLOAD.RawDataPayload() { Data = databytes, Length = databytes.Length };
 
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();

@@ -78,8 +78,7 @@ namespace DalraVel
         private bool stopDatalogger()
         {
             
-            bool con = _ftdiHandler.IsTargetConnected;
-            if (!con)
+            if (!_ftdiHandler.IsTargetConnected)
             {
                 OnConnectionStatusChanged(new ConnectionStatusEventArgs() {  ConnectionState = FTDIHandler_ConnectionState.FTDIHandler_CONNSTATE_DISCONNECTED, Message = _ftdiHandler.LastError.ErrMessage });
                 return false;

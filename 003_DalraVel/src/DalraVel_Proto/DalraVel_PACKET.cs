@@ -82,7 +82,7 @@ namespace DalraVel.DalraVel_Proto
 
             try
             {
-                char[] pl_statuscode_ch = cmdch = packetdata
+                char[] pl_statuscode_ch = packetdata
                 .Skip(3)
                 .Take(2)
                 .Select(x => (char)x)
