@@ -25,7 +25,7 @@ namespace DalraVel
 
             public string LastError { get; set; }
 
-            internal SerialTranceiver SerialTranceiver { get; set; }
+            internal SerialTransceiver SerialTransceiver { get; set; }
 
 
             private DalraVel_PacketQueue _dalravel_recv_packetqueue;
@@ -55,7 +55,7 @@ namespace DalraVel
 
                 _tSerialRead?.Join(); // the reader of a previous Start ends once it sees Started cleared
                 rxfifo.Clear();
-                SerialTranceiver.Flush();
+                SerialTransceiver.Flush();
 
 
                 _tSerialRead = new System.Threading.Thread(() => serialReadThread());
@@ -81,7 +81,7 @@ namespace DalraVel
             }
 
 
-            private bool wait_for_responce(DalraVel_PACKET send_packet, ref DalraVel_PACKET recv_packet, uint timeout = 2000)
+            private bool wait_for_response(DalraVel_PACKET send_packet, ref DalraVel_PACKET recv_packet, uint timeout = DalraVel_PacketProtoConst.Timeout_RecvPacket)
             {
                 while (true)
                 {
@@ -119,8 +119,8 @@ namespace DalraVel
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
-                SerialTranceiver.Flush();
-                var s = SerialTranceiver.Write(senddata);
+                SerialTransceiver.Flush();
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F6_DataloggerOff: endpoint write error";
@@ -131,7 +131,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 100))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 100))
                 {
                     LastError = "CMD_F6_DataloggerOff: endpoint timeout";
                     return false;
@@ -151,8 +151,8 @@ namespace DalraVel
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
-                SerialTranceiver.Flush();
-                var s = SerialTranceiver.Write(senddata);
+                SerialTransceiver.Flush();
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F6_DataLoggerOn: endpoint write error";
@@ -163,7 +163,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, DalraVel_PacketProtoConst.Timeout_RecvPacket))
                 {
                     LastError = "CMD_F6_DataLoggerOn: endpoint timeout";
                     return false;
@@ -183,7 +183,7 @@ namespace DalraVel
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
-                var s = SerialTranceiver.Write(senddata);
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "Endpoint write error: CMD_F1_SendDummyPacket";
@@ -194,7 +194,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, DalraVel_PacketProtoConst.Timeout_RecvPacket))
                 {
                     LastError = "CMD_F1_SendDummyPacket: endpoint timeout";
                     return false;
@@ -223,8 +223,8 @@ namespace DalraVel
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
-                SerialTranceiver.Flush();
-                var s = SerialTranceiver.Write(senddata);
+                SerialTransceiver.Flush();
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F1_PerformQRlernrun: endpoint write error";
@@ -235,7 +235,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 120000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, 120000))
                 {
                     LastError = "CMD_F1_PerformQRlernrun: endpoint timeout";
                     return false;
@@ -263,8 +263,8 @@ namespace DalraVel
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
-                SerialTranceiver.Flush();
-                var s = SerialTranceiver.Write(senddata);
+                SerialTransceiver.Flush();
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F1_SendConfigParameter: endpoint write error";
@@ -275,7 +275,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, DalraVel_PacketProtoConst.Timeout_RecvPacket))
                 {
                     LastError = "CMD_F1_SendConfigParameter: endpoint timeout";
                     return false;
@@ -306,8 +306,8 @@ namespace DalraVel
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
-                SerialTranceiver.Flush();
-                var s = SerialTranceiver.Write(senddata);
+                SerialTransceiver.Flush();
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F1_SendOrderNumber: endpoint write error";
@@ -318,7 +318,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, DalraVel_PacketProtoConst.Timeout_RecvPacket))
                 {
                     LastError = "CMD_F1_SendOrderNumber: endpoint timeout";
                     return false;
@@ -349,8 +349,8 @@ namespace DalraVel
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
-                SerialTranceiver.Flush();
-                var s = SerialTranceiver.Write(senddata);
+                SerialTransceiver.Flush();
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F1_SendQRcode: endpoint write error";
@@ -361,7 +361,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, DalraVel_PacketProtoConst.Timeout_RecvPacket))
                 {
                     LastError = "CMD_F1_SendQRcode: endpoint timeout";
                     return false;
@@ -393,7 +393,7 @@ namespace DalraVel
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
-                var s = SerialTranceiver.Write(senddata);
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F4_GetSerialNumber: endpoint write error";
@@ -404,7 +404,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, DalraVel_PacketProtoConst.Timeout_RecvPacket))
                 {
                     LastError = "CMD_F4_GetSerialNumber: endpoint timeout";
                     return false;
@@ -434,7 +434,7 @@ namespace DalraVel
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
-                var s = SerialTranceiver.Write(senddata);
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F4_GetProductionTimeStamp: endpoint write error";
@@ -445,7 +445,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, DalraVel_PacketProtoConst.Timeout_RecvPacket))
                 {
                     LastError = "CMD_F4_GetProductionTimeStamp: endpoint timeout";
                     return false;
@@ -476,7 +476,7 @@ namespace DalraVel
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
-                var s = SerialTranceiver.Write(senddata);
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F4_GetMotor1Info: endpoint write error";
@@ -487,7 +487,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, DalraVel_PacketProtoConst.Timeout_RecvPacket))
                 {
                     LastError = "CMD_F4_GetMotor1Info: endpoint timeout";
                     return false;
@@ -518,7 +518,7 @@ namespace DalraVel
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
-                var s = SerialTranceiver.Write(senddata);
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F4_GetMotor2Info: endpoint write error";
@@ -529,7 +529,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, DalraVel_PacketProtoConst.Timeout_RecvPacket))
                 {
                     LastError = "CMD_F4_GetMotor2Info: endpoint timeout";
                     return false;
@@ -561,7 +561,7 @@ namespace DalraVel
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
-                var s = SerialTranceiver.Write(senddata);
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F1_CommissioningCheck: endpoint write error";
@@ -572,7 +572,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, DalraVel_PacketProtoConst.Timeout_RecvPacket))
                 {
                     LastError = "CMD_F1_CommissioningCheck: endpoint timeout";
                     return false;
@@ -605,15 +605,13 @@ namespace DalraVel
 
                 byte[] databytes = System.Text.Encoding.ASCII.GetBytes(ContentLanguages.GetLanguageStr(lang));
 
-                SEND_PAYLOAD.RawDataPayload p = new SEND_PAYLOAD.RawDataPayload() { Data = databytes, Length = databytes.Length };
-
                 DalraVel_PACKET dalravel_cmdpacket = new DalraVel_PACKET(DalraVel_PacketProtoConst.PacketHeader.HEADER_Config, DalraVel_Cmd.CMD_F1_SetLanguage);
-                dalravel_cmdpacket.Payload = p;
+                dalravel_cmdpacket.Payload = new SEND_PAYLOAD.RawDataPayload() { Data = databytes, Length = databytes.Length };
 
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
-                var s = SerialTranceiver.Write(senddata);
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F1_SetLangugage: endpoint write error";
@@ -624,7 +622,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, DalraVel_PacketProtoConst.Timeout_RecvPacket))
                 {
                     LastError = "CMD_F1_SetLangugage: endpoint timeout";
                     return false;
@@ -662,7 +660,7 @@ namespace DalraVel
                     _dalravel_recv_packetqueue.RecvHistory.Clear();
                 }
 
-                var s = SerialTranceiver.Write(senddata);
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "Endpoint write error: CMD_F1_GetConfigStruct";
@@ -677,7 +675,7 @@ namespace DalraVel
 
                 while (true)
                 {
-                    if ((DateTime.Now.Subtract(dalravel_cmdpacket.Timestamp).TotalMilliseconds) > 10000) break;
+                    if ((DateTime.Now.Subtract(dalravel_cmdpacket.Timestamp).TotalMilliseconds) > DalraVel_PacketProtoConst.Timeout_RecvPacket_ConfigStruct) break;
 
                     lock (qlock)
                     {
@@ -688,11 +686,11 @@ namespace DalraVel
                         if (dalravel_respacket != null)
                         {
                             double dt = dalravel_respacket.Timestamp.Subtract(dalravel_cmdpacket.Timestamp).TotalMilliseconds;
-                            if (dt > 0 && dt < 10000)
+                            if (dt > 0 && dt < DalraVel_PacketProtoConst.Timeout_RecvPacket_ConfigStruct)
                             {
                                 // get rawlines observed
                                 var hist = _dalravel_recv_packetqueue.RecvHistory.ToList();
-                                rawlines = hist.Where(x => x[0] == 0xf1).ToList();
+                                rawlines = hist.Where(x => x[0] == (byte)DalraVel_PacketProtoConst.PacketHeader.HEADER_Config).ToList();
 
                                 waitresult = true;
                                 break;
@@ -731,7 +729,7 @@ namespace DalraVel
                     _dalravel_recv_packetqueue.RecvHistory.Clear();
                 }
 
-                var s = SerialTranceiver.Write(senddata);
+                var s = SerialTransceiver.Write(senddata);
                if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "Endpoint write error: CMD_F1_GetMonitoringStruct";
@@ -747,7 +745,7 @@ namespace DalraVel
 
                 while (true)
                 {
-                    if((DateTime.Now.Subtract(dalravel_cmdpacket.Timestamp).TotalMilliseconds) > 2000) break;
+                    if((DateTime.Now.Subtract(dalravel_cmdpacket.Timestamp).TotalMilliseconds) > DalraVel_PacketProtoConst.Timeout_RecvPacket) break;
 
                     lock (qlock)
                     {
@@ -758,7 +756,7 @@ namespace DalraVel
                         if (dalravel_respacket != null)
                         {
                             double dt = dalravel_respacket.Timestamp.Subtract(dalravel_cmdpacket.Timestamp).TotalMilliseconds;
-                            if (dt > 0 && dt < 2000)
+                            if (dt > 0 && dt < DalraVel_PacketProtoConst.Timeout_RecvPacket)
                             {
                                 rawlines = _dalravel_recv_packetqueue.RecvHistory.ToList();
 
@@ -799,7 +797,7 @@ namespace DalraVel
                     _dalravel_recv_packetqueue.RecvHistory.Clear();
                 }
 
-                var s = SerialTranceiver.Write(senddata);
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "Endpoint write error: CMD_F1_GetMonitorValues";
@@ -810,7 +808,7 @@ namespace DalraVel
 
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, DalraVel_PacketProtoConst.Timeout_RecvPacket))
                 {
                     LastError = "CMD_F1_GetMonitorValues: endpoint timeout";
                     return false;
@@ -838,7 +836,7 @@ namespace DalraVel
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
-                var s = SerialTranceiver.Write(senddata);
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F1_PushMessagesEnable: endpoint write error";
@@ -849,7 +847,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, DalraVel_PacketProtoConst.Timeout_RecvPacket))
                 {
                     LastError = "CMD_F1_PushMessagesEnable: endpoint timeout";
                     return false;
@@ -877,7 +875,7 @@ namespace DalraVel
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
-                var s = SerialTranceiver.Write(senddata);
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F1_PushMessagesDisable: endpoint write error";
@@ -888,7 +886,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, DalraVel_PacketProtoConst.Timeout_RecvPacket))
                 {
                     LastError = "CMD_F1_PushMessagesDisable: endpoint timeout";
                     return false;
@@ -915,7 +913,7 @@ namespace DalraVel
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
-                var s = SerialTranceiver.Write(senddata);
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "CMD_F1_PushMessagesQuery: endpoint write error";
@@ -926,7 +924,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, DalraVel_PacketProtoConst.Timeout_RecvPacket))
                 {
                     LastError = "CMD_F1_PushMessagesQuery: endpoint timeout";
                     return false;
@@ -957,7 +955,7 @@ namespace DalraVel
                 dalravel_cmdpacket.Timestamp = System.DateTime.Now;
                 byte[] senddata = dalravel_cmdpacket.ToByteArray();
 
-                var s = SerialTranceiver.Write(senddata);
+                var s = SerialTransceiver.Write(senddata);
                 if (s != MI_STATUS.Mi_OK)
                 {
                     LastError = "Endpoint write error: CMD_F2_GetHWVer_MAIN";
@@ -968,7 +966,7 @@ namespace DalraVel
                 //  wait for responce
                 DalraVel_PACKET dalravel_respacket = new DalraVel_PACKET();
 
-                if (!wait_for_responce(dalravel_cmdpacket, ref dalravel_respacket, 2000))
+                if (!wait_for_response(dalravel_cmdpacket, ref dalravel_respacket, DalraVel_PacketProtoConst.Timeout_RecvPacket))
                 {
                     LastError = "CMD_F2_GetHWVer_MAIN: endpoint timeout";
                     return false;
@@ -986,7 +984,7 @@ namespace DalraVel
 
                 while (Started)
                 {
-                    if (SerialTranceiver.ReadAvailable(ref rawdata) != MI_STATUS.Mi_OK)
+                    if (SerialTransceiver.ReadAvailable(ref rawdata) != MI_STATUS.Mi_OK)
                     {
                         Started = false; // so that Start() after a reconnect starts a reader again
                         return;
@@ -1027,7 +1025,7 @@ namespace DalraVel
             {
                 
 
-                int nlpos = rxfifo.IndexOf((byte)10);
+                int nlpos = rxfifo.IndexOf(DalraVel_PacketProtoConst.TRAILER);
                 while(nlpos != -1)
                 {
                     int ll = nlpos + 1;
@@ -1038,7 +1036,7 @@ namespace DalraVel
 
                     // process packet
 
-                    nlpos = rxfifo.IndexOf((byte)10);
+                    nlpos = rxfifo.IndexOf(DalraVel_PacketProtoConst.TRAILER);
                     
                     addlinetohistory(databuf);
                     processRXline(databuf);

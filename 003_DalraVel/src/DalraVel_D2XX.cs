@@ -33,7 +33,7 @@ namespace DalraVel
             _ftdiHandler.FTDIHandler_ConnectionStatusChanged += _ftdiHandler_ConnectionStateChanged;
             _connectionString = connection_string;
 
-            this.SerialTranceiver = new SerialTranceiver
+            this.SerialTransceiver = new SerialTransceiver
             {
                 Write = writeD2XX,
                 ReadAvailable = readD2XX,
@@ -78,8 +78,7 @@ namespace DalraVel
         private bool stopDatalogger()
         {
             
-            bool con = _ftdiHandler.IsTargetConnected;
-            if (!con)
+            if (!_ftdiHandler.IsTargetConnected)
             {
                 OnConnectionStatusChanged(new ConnectionStatusEventArgs() {  ConnectionState = FTDIHandler_ConnectionState.FTDIHandler_CONNSTATE_DISCONNECTED, Message = _ftdiHandler.LastError.ErrMessage });
                 return false;
