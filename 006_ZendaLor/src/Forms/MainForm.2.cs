@@ -8,7 +8,7 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Collections.Generic;
-using ZendaLor.Helfers;
+using ZendaLor.Helpers;
 using ZendaLor.DataEntities;
 
 namespace ZendaLor.Forms

@@ -3,7 +3,7 @@ using System;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using ZendaLor.Helfers;
+using ZendaLor.Helpers;
 using System.IO;
 
 namespace ZendaLor.Forms

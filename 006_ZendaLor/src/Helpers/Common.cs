@@ -5,7 +5,7 @@ using System;
 using System.Globalization;
 using System.IO;
 
-namespace ZendaLor.Helfers
+namespace ZendaLor.Helpers
 {
     public static class Common
     {

@@ -4,7 +4,7 @@
 using System.IO;
 using System.Xml.Serialization;
 
-namespace ZendaLor.Helfers
+namespace ZendaLor.Helpers
 {
     public class XmlSerializerHelper<T>
     {

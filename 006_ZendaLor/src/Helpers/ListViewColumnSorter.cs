@@ -4,7 +4,7 @@
 using System.Collections;
 using System.Windows.Forms;
 
-namespace ZendaLor.Helfers
+namespace ZendaLor.Helpers
 {
     public class ListViewColumnSorter : IComparer
     {
