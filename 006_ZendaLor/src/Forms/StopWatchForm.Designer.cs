@@ -121,13 +121,13 @@ namespace ZendaLor.Forms
             this.Controls.Add(this.lblS);
             this.Controls.Add(this.lblMeasurementMode);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
-            this.Name = "Form3";
+            this.Name = "StopWatchForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "TimerClock";
             this.TopMost = true;
             this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
-            this.VisibleChanged += new System.EventHandler(this.Form2_VisibleChanged);
-            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.Form2_KeyDown);
+            this.VisibleChanged += new System.EventHandler(this.StopWatchForm_VisibleChanged);
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.StopWatchForm_KeyDown);
             this.ResumeLayout(false);
             this.PerformLayout();
         }

@@ -90,13 +90,13 @@ namespace ZendaLor.Forms
             }
         }
 
-        private void Form2_KeyDown(object sender, KeyEventArgs e)
+        private void StopWatchForm_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.F11)
                 this.DialogResult = DialogResult.Cancel;
         }
 
-        private void Form2_VisibleChanged(object sender, EventArgs e)
+        private void StopWatchForm_VisibleChanged(object sender, EventArgs e)
         {
             // Hiding the form, as F11 does, freezes Elapsed; showing it again resumes counting
             // from that value.

@@ -11,7 +11,7 @@ using System.Windows.Forms;
 
 namespace ZendaLor
 {
-    public partial class Form2 : Form
+    public partial class TimerClockForm : Form
     {
         /// <summary>
         /// Measures the time since the last redraw. It is not started at construction, so
@@ -19,7 +19,7 @@ namespace ZendaLor
         /// </summary>
         Stopwatch _sw_upd = new Stopwatch();
 
-        public Form2()
+        public TimerClockForm()
         {
             InitializeComponent();
         }
@@ -69,7 +69,7 @@ namespace ZendaLor
 
      
                
-        private void Form2_KeyDown(object sender, KeyEventArgs e)
+        private void TimerClockForm_KeyDown(object sender, KeyEventArgs e)
         {
             if ( e.KeyCode == Keys.F11 )
             {
@@ -77,7 +77,7 @@ namespace ZendaLor
             }
         }
 
-        private void Form2_VisibleChanged(object sender, EventArgs e)
+        private void TimerClockForm_VisibleChanged(object sender, EventArgs e)
         {
             // Stop freezes the elapsed time while the form is hidden. Start resumes without
             // resetting it, so the first update after the form is shown again usually redraws at

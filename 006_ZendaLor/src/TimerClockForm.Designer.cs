@@ -1,6 +1,6 @@
 namespace ZendaLor
 {
-    partial class Form2
+    partial class TimerClockForm
     {
         /// <summary>
         /// Required designer variable.
@@ -185,7 +185,7 @@ namespace ZendaLor
             this.panel6.Size = new System.Drawing.Size(1134, 389);
             this.panel6.TabIndex = 7;
             // 
-            // Form2
+            // TimerClockForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -194,12 +194,12 @@ namespace ZendaLor
             this.Controls.Add(this.panel6);
             this.Controls.Add(this.lblMeasurementMode);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
-            this.Name = "Form2";
+            this.Name = "TimerClockForm";
             this.Text = "TimerClock";
             this.TopMost = true;
             this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
-            this.VisibleChanged += new System.EventHandler(this.Form2_VisibleChanged);
-            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.Form2_KeyDown);
+            this.VisibleChanged += new System.EventHandler(this.TimerClockForm_VisibleChanged);
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.TimerClockForm_KeyDown);
             this.panel1.ResumeLayout(false);
             this.panel2.ResumeLayout(false);
             this.panel3.ResumeLayout(false);
