@@ -315,13 +315,13 @@ namespace ZendaLor.Managers
 
             // configure FTDI
             // speed -> baudrate
-            _ftdie.SetBaudRate(1152000u);
+            _ftdie.SetBaudRate((uint)Constants.BAUDRATE.BaudHyper);
 
             // flow control -> none
             _ftdie.SetFlowControl(0, 0x00, 0x00);
 
             // data characteristic -> 8-bit, no parity, one stop bit
-            _ftdie.SetDataCharacteristics(8, 0, 0);
+            _ftdie.SetDataCharacteristics(FTDI.FT_DATA_BITS.FT_BITS_8, FTDI.FT_STOP_BITS.FT_STOP_BITS_1, FTDI.FT_PARITY.FT_PARITY_NONE);
 
             btnLoggerStartStop.Enabled = true;
             OnStatusUpdated(_translation.mD2xxDalraVelconnected);
@@ -499,7 +499,7 @@ namespace ZendaLor.Managers
             string tmpBuffer = string.Empty; 
 
             // clear buffers
-            _ftdie.Purge(3u);
+            _ftdie.Purge((uint)(FTDI.FT_PURGE.FT_PURGE_RX | FTDI.FT_PURGE.FT_PURGE_TX));
             do
             {
                 try

@@ -74,7 +74,7 @@ namespace ZendaLor.Managers
         public void Connect()
         {
 
-            _ftdiHandler.Ftdi.SetBaudRate(1152000);
+            _ftdiHandler.Ftdi.SetBaudRate((uint)Constants.BAUDRATE.BaudHyper);
             _ftdiHandler.Ftdi.SetFlowControl(0, 0, 0);
             _ftdiHandler.Ftdi.SetDataCharacteristics(FTD2XX_NET.FTDI.FT_DATA_BITS.FT_BITS_8, FTD2XX_NET.FTDI.FT_STOP_BITS.FT_STOP_BITS_1, FTD2XX_NET.FTDI.FT_PARITY.FT_PARITY_NONE);
 

@@ -218,7 +218,7 @@ namespace ZendaLor.Managers
                 OnDataLoggerStarting();
 
                _serialPortEx.PortName = cbCOMPorts.Text;
-               _serialPortEx.BaudRate = 1152000;
+               _serialPortEx.BaudRate = (int)Constants.BAUDRATE.BaudHyper;
                _serialPortEx.Handshake = Handshake.None;
                _serialPortEx.DataBits = 8;
                _serialPortEx.Parity = Parity.None;
@@ -358,15 +358,15 @@ namespace ZendaLor.Managers
         {
             try
             {
-                _serialPortEx.BaudRate = 115200;
+                _serialPortEx.BaudRate = (int)Constants.BAUDRATE.Baud115200;
 
                 if (_serialPortEx.DataLoggerOn())
                {
-                    _serialPortEx.BaudRate = 1152000;
+                    _serialPortEx.BaudRate = (int)Constants.BAUDRATE.BaudHyper;
                }
                else
                 {
-                    _serialPortEx.BaudRate = 1152000;  
+                    _serialPortEx.BaudRate = (int)Constants.BAUDRATE.BaudHyper;  
                     if (!_serialPortEx.DataLoggerOn())
                     {
                          return false;
