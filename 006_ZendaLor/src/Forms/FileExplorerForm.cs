@@ -321,11 +321,11 @@ namespace ZendaLor.Forms
                 filesz = String.Empty;
                 if (fi.Length > (1024 * 1024))
                 {
-                    filesz = ((float)((float)fi.Length / 1024.0 / 1024.0)).ToString("#.0") + " MB";
+                    filesz = ((float)(fi.Length / 1024.0 / 1024.0)).ToString("#.0") + " MB";
                 }
                 else if (fi.Length > 1024)
                 {
-                    filesz = ((float)((float)fi.Length / 1024.0)).ToString("#.0") + " KB";
+                    filesz = ((float)(fi.Length / 1024.0)).ToString("#.0") + " KB";
                 }
                 else
                 {
@@ -456,7 +456,7 @@ namespace ZendaLor.Forms
             {
                 if (item.Tag != null)
                 {
-                    paths.Add((item.Tag as LogfileInfo).FullName.ToString());
+                    paths.Add((item.Tag as LogfileInfo).FullName);
                 }
             }
 
@@ -546,8 +546,7 @@ namespace ZendaLor.Forms
                 }
                 else
                 {
-                    ListViewItem item_h = lvFilebrowser.Items[i];
-                    if ((item_h.Tag as LogfileInfo).HourGroup.Equals(group_key))
+                    if ((item.Tag as LogfileInfo).HourGroup.Equals(group_key))
                     {
                         lvFilebrowser.Items[i].Selected = true;
                     }
@@ -643,7 +642,7 @@ namespace ZendaLor.Forms
                 {
                     if (item.Tag != null)
                     {
-                        string filename = (item.Tag as LogfileInfo).FullName.ToString(); // fullpath to str
+                        string filename = (item.Tag as LogfileInfo).FullName;
                         string dirstr = Path.GetDirectoryName(filename).Replace(_sourceFolder, string.Empty);
                         zip.AddFile(filename, dirstr);
                     }
@@ -662,7 +661,7 @@ namespace ZendaLor.Forms
         {
             if (e.EntriesTotal != 0)
             {
-                progressBar1.Value = (int)(((float)e.EntriesSaved / (float)e.EntriesTotal) * 100.0f);
+                progressBar1.Value = (int)(((float)e.EntriesSaved / e.EntriesTotal) * 100.0f);
                 lblStatus.Text = string.Format("Zip {0}/{1}", e.EntriesSaved, e.EntriesTotal);
                 lblStatus.Refresh();
                 if (progressBar1.Value == 100)
@@ -681,7 +680,7 @@ namespace ZendaLor.Forms
                 {
                     Invoke((MethodInvoker)delegate
                     {
-                        progressBar1.Value = (int)(((float)e.EntriesExtracted / (float)e.EntriesTotal) * 100.0f);
+                        progressBar1.Value = (int)(((float)e.EntriesExtracted / e.EntriesTotal) * 100.0f);
                         lblStatus.Text = string.Format("Unzip {0}/{1}", e.EntriesExtracted, e.EntriesTotal);
                         lblStatus.Refresh();
                         if (progressBar1.Value == 100)
@@ -694,7 +693,7 @@ namespace ZendaLor.Forms
                 }
                 else
                 {
-                    progressBar1.Value = (int)(((float)e.EntriesExtracted / (float)e.EntriesTotal) * 100.0f);
+                    progressBar1.Value = (int)(((float)e.EntriesExtracted / e.EntriesTotal) * 100.0f);
                     lblStatus.Text = string.Format("Unzip {0}/{1}", e.EntriesExtracted, e.EntriesTotal);
                     lblStatus.Refresh();
                     if (progressBar1.Value == 100)
@@ -764,7 +763,7 @@ namespace ZendaLor.Forms
             if (filename == null) { return; }
 
             ProcessStartInfo psi = new ProcessStartInfo("explorer.exe");
-            psi.Arguments = String.Format("/select, \"{0}\"", (filename as LogfileInfo).FullName.ToString());
+            psi.Arguments = String.Format("/select, \"{0}\"", (filename as LogfileInfo).FullName);
             Process.Start(psi);
         }
 
@@ -776,7 +775,7 @@ namespace ZendaLor.Forms
 
             if (logfile == null) { return; }
 
-            Process.Start(logfile.FullName.ToString());
+            Process.Start(logfile.FullName);
         }
         #endregion
 

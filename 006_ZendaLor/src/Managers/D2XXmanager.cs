@@ -16,7 +16,7 @@ namespace ZendaLor.Managers
         private FTDIE _ftdie;
         private double _dataTimeout = 600000;
         private Translation _translation;
-        private readonly object _serialPortAccess = 0;
+        private readonly object _serialPortAccess = new object();
         private readonly object _stateAccess = new object();
         private System.Timers.Timer _tmrDataTimeout;
         private Thread _t1;

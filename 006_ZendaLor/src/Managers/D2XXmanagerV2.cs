@@ -441,7 +441,6 @@ namespace ZendaLor.Managers
 
         private void btnFTDIrefresh_Click(object sender, EventArgs e)
         {
-            string tmp = _ftdiHandler.ConnectedSN;
             _ftdiHandler.Disconnect();
             _ftdiHandler.Connect();
         }

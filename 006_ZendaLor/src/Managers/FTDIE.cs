@@ -106,11 +106,11 @@ namespace ZendaLor.Managers
                 //Is stop pattern contained?
                 if (startindex == -1)
                 {
-                    startindex = Array.IndexOf(rx, (byte)startpattern[0], (int)readBytesTotal);
+                    startindex = Array.IndexOf(rx, startpattern[0], (int)readBytesTotal);
                 }
                 else
                 {
-                    if (Array.IndexOf(rx, (byte)endpattern[0], startindex) != -1)
+                    if (Array.IndexOf(rx, endpattern[0], startindex) != -1)
                     {
                         break;
                     }

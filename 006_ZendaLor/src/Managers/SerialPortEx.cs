@@ -35,7 +35,7 @@ namespace ZendaLor.Managers
             }
             catch (Exception e)
             {
-                throw new Exception("Failed to flush buffers (SP_STATUS " + e.Message.ToString() + ")");
+                throw new Exception("Failed to flush buffers (SP_STATUS " + e.Message + ")");
             }
 
             try
@@ -45,7 +45,7 @@ namespace ZendaLor.Managers
             }
             catch (Exception e)
             {
-                throw new Exception("SP_STATUS " + e.Message.ToString() + ")");
+                throw new Exception("SP_STATUS " + e.Message + ")");
             }
 
             nRead = 0;
@@ -66,7 +66,7 @@ namespace ZendaLor.Managers
                 }
                 catch (Exception e1)
                 {
-                    throw new Exception("Failed to get bytes available (SP_STATUS " + e1.Message.ToString() + ")");
+                    throw new Exception("Failed to get bytes available (SP_STATUS " + e1.Message + ")");
                 }
 
                 // dont read past end of buffer
@@ -83,7 +83,7 @@ namespace ZendaLor.Managers
                 }
                 catch (Exception e)
                 {
-                    throw new Exception("Failed to read data (SP_STATUS " + e.Message.ToString() + ")");
+                    throw new Exception("Failed to read data (SP_STATUS " + e.Message + ")");
                 }
 
                 if (iStartPattern == -1)
@@ -131,7 +131,7 @@ namespace ZendaLor.Managers
             }
             catch (Exception e)
             {
-                throw new Exception("Failed to flush buffers (SP_STATUS " + e.Message.ToString() + ")");
+                throw new Exception("Failed to flush buffers (SP_STATUS " + e.Message + ")");
             }
 
             try
@@ -141,7 +141,7 @@ namespace ZendaLor.Managers
             }
             catch (Exception e)
             {
-                throw new Exception("SP_STATUS " + e.Message.ToString() + ")");
+                throw new Exception("SP_STATUS " + e.Message + ")");
             }
 
             nRead = 0;
@@ -164,7 +164,7 @@ namespace ZendaLor.Managers
                 }
                 catch (Exception e1)
                 {
-                    throw new Exception("Failed to get bytes available (SP_STATUS " + e1.Message.ToString() + ")");
+                    throw new Exception("Failed to get bytes available (SP_STATUS " + e1.Message + ")");
                 }
 
                 // dont read past end of buffer
@@ -181,7 +181,7 @@ namespace ZendaLor.Managers
                 }
                 catch (Exception e)
                 {
-                    throw new Exception("Failed to read data (SP_STATUS " + e.Message.ToString() + ")");
+                    throw new Exception("Failed to read data (SP_STATUS " + e.Message + ")");
                 }
 
                 // copy data to main buffer
