@@ -1,11 +1,11 @@
 /*
- * Two display languages; Enlglish, value zero, is the default.
+ * Two display languages; English, value zero, is the default.
  */
 namespace ZendaLor
 {
     public enum Language
     {
-        Enlglish,
+        English,
         German
     }
 }

@@ -54,7 +54,7 @@ namespace ZendaLor
                     COM_Mode = ComMode.DirectD2XX;
 
 
-                bool       _STV        = args.Contains( "/temperature" );
+                bool       temperatureMode = args.Contains( "/temperature" );
                 // Only the first /log: argument counts. "/log:C:\Logs" yields C:\Logs, and a bare
                 // "/log:" yields an empty string rather than null.
                 string     LogDir      = args.FirstOrDefault( x => x.StartsWith( "/log:" ) );
@@ -62,7 +62,7 @@ namespace ZendaLor
                 if( LogDir != null )
                     LogDir_path = LogDir.Split( new string[]{"/log:"}, StringSplitOptions.None )[1];
    
-                Application.Run( new Forms.MainForm( Expertmode, COM_Mode, _STV, LogDir_path ) );
+                Application.Run( new Forms.MainForm( Expertmode, COM_Mode, temperatureMode, LogDir_path ) );
             }
             else
             {

@@ -115,7 +115,7 @@ namespace ZendaLor
         #region translation get functions
 
         public string sCaption => _caption[(int)_langidx];
-        public string sLangua => _lang[(int)_langidx];
+        public string sLanguage => _lang[(int)_langidx];
         public string sGerman => _german[(int)_langidx];
         public string sEnglish => _english[(int)_langidx];
         public string sEnableLogfiles => _enableLogfiles[(int)_langidx];

@@ -93,16 +93,16 @@ namespace ZendaLor.Forms
                 _sourceFolder = extract_dir;
                 Load += (sender, e) => Task.Run(() =>
                 {
-                    using (ZipFile hsp = new ZipFile(zipfile))
+                    using (ZipFile zip = new ZipFile(zipfile))
                     {
-                        hsp.Password = DataLogsZIPpassword;
-                        hsp.ExtractProgress += Zip_ExtractProgress;
-                        var outside = hsp.Entries.Where(x => !isInsideFolder(extract_dir, x.FileName)).ToList();
+                        zip.Password = DataLogsZIPpassword;
+                        zip.ExtractProgress += Zip_ExtractProgress;
+                        var outside = zip.Entries.Where(x => !isInsideFolder(extract_dir, x.FileName)).ToList();
                         foreach (ZipEntry entry in outside)
                         {
-                            hsp.RemoveEntry(entry);
+                            zip.RemoveEntry(entry);
                         }
-                        hsp.ExtractAll(extract_dir);
+                        zip.ExtractAll(extract_dir);
                     }
                 }).ContinueWith(t => BeginInvoke((MethodInvoker)delegate
                 {

@@ -534,8 +534,8 @@ namespace ZendaLor.Forms
         {
             menuGerman.Checked = false;
             menuEnglish.Checked = true;
-            _translation.ActiveLanguage = Language.Enlglish;
-            _dataLogger.DisplayLanguage = Language.Enlglish;
+            _translation.ActiveLanguage = Language.English;
+            _dataLogger.DisplayLanguage = Language.English;
             updateLangLayout();
         }
 

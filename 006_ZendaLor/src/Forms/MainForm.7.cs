@@ -449,7 +449,7 @@ namespace ZendaLor.Forms
 		private void updateLangLayout()
 		{
 			Text = _translation.sCaption + " " + Constants.Version;
-			tsmiLanguages.Text = _translation.sLangua;
+			tsmiLanguages.Text = _translation.sLanguage;
 			menuEnglish.Text = _translation.sEnglish;
 			menuGerman.Text = _translation.sGerman;
 

@@ -19,7 +19,7 @@ namespace ZendaLor.Managers
         private readonly object _serialPortAccess = new object();
         private readonly object _stateAccess = new object();
         private System.Timers.Timer _tmrDataTimeout;
-        private Thread _t1;
+        private Thread _readerThread;
         private bool _processData;
 
         private System.ComponentModel.IContainer components = null;
@@ -115,7 +115,7 @@ namespace ZendaLor.Managers
             if (((DataLoggerCtrl) this.btnLoggerStartStop.Tag).State == DataLoggerState.Started)
             {
                 // wait for background thread to end with its next line: a silent drive, or a thread waiting for the UI thread, must not hold the UI thread for ever
-                _t1.Join(Constants.USBReceiveTimeout);
+                _readerThread.Join(Constants.USBReceiveTimeout);
                 dataLoggerSTMOff();
             }
             if(_ftdie != null)
@@ -376,13 +376,13 @@ namespace ZendaLor.Managers
             if (filteredFtdiDescriptions.Count == 0)
             {
                 OnStatusUpdated(_translation.mD2xxDalraVelNotAttached);
-                printFDTIDevices(ftdiDeviceList, numFtDevices);
+                printFTDIDevices(ftdiDeviceList, numFtDevices);
                 return false;
             }
             else if(filteredFtdiDescriptions.Count > 1)
             {
                 OnStatusUpdated(_translation.mD2xxToManyDalraVelAttached);
-                printFDTIDevices(ftdiDeviceList, numFtDevices);
+                printFTDIDevices(ftdiDeviceList, numFtDevices);
                 return false;
             }
 
@@ -390,7 +390,7 @@ namespace ZendaLor.Managers
             if (_ftdie.OpenByDescription(filteredFtdiDescriptions[0].ToString()) != FTDI.FT_STATUS.FT_OK)
             {
                 OnStatusUpdated(_translation.mErrCannotOpenDevice);
-                printFDTIDevices(ftdiDeviceList, numFtDevices);
+                printFTDIDevices(ftdiDeviceList, numFtDevices);
                 return false;
             }
 
@@ -485,9 +485,9 @@ namespace ZendaLor.Managers
         private void startLogging()
         {
             _processData = true;
-            _t1 = new Thread(new ThreadStart(processSerialData));
-            _t1.IsBackground = true;
-            _t1.Start();
+            _readerThread = new Thread(new ThreadStart(processSerialData));
+            _readerThread.IsBackground = true;
+            _readerThread.Start();
         }
 
         private void processSerialData()
@@ -585,7 +585,7 @@ namespace ZendaLor.Managers
             return _ftdie.DataLoggerOff();
         }
 
-        private void printFDTIDevices(FTDI.FT_DEVICE_INFO_NODE[] ftdiDeviceList, uint ftdicount)
+        private void printFTDIDevices(FTDI.FT_DEVICE_INFO_NODE[] ftdiDeviceList, uint ftdicount)
         {
             StringBuilder msg = new StringBuilder();
             for (uint i = 0; i < ftdicount; i++)

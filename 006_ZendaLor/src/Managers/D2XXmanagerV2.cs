@@ -49,7 +49,7 @@ namespace ZendaLor.Managers
         private double    _dataTimeout  = 600000;
         private Timer     _tmrDataTimeout = null;
 
-        private Thread     _t1 = null;
+        private Thread     _readerThread = null;
         private bool       _processData = false;
         private object     _serialPortAccess = new object();
         private object     _stateAccess = new object();
@@ -125,7 +125,7 @@ namespace ZendaLor.Managers
 
             if (((DataLoggerCtrl)btnLoggerStartStop.Tag).State == DataLoggerState.Started)
             {
-                _t1.Join(Constants.USBReceiveTimeout); // the reader ends with its next line: a silent drive, or a reader waiting for the UI thread, must not hold the UI thread for ever
+                _readerThread.Join(Constants.USBReceiveTimeout); // the reader ends with its next line: a silent drive, or a reader waiting for the UI thread, must not hold the UI thread for ever
                 dataLoggerSTMOff();
             }
         }
@@ -320,9 +320,9 @@ namespace ZendaLor.Managers
         {
             _processData = true;
 
-            _t1 = new Thread(new ThreadStart(processSerialData));
-            _t1.IsBackground = true;
-            _t1.Start();
+            _readerThread = new Thread(new ThreadStart(processSerialData));
+            _readerThread.IsBackground = true;
+            _readerThread.Start();
         }
 
         /// <summary>

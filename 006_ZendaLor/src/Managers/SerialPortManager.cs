@@ -46,7 +46,7 @@ namespace ZendaLor.Managers
         private SerialPortEx       _serialPortEx       ;
         private Translation        _translation        ;
         private Timer              _tmrDataTimeout     ;
-        private Thread             _t1                 ;
+        private Thread             _readerThread       ;
         private volatile bool      _processData        ;
 
         private object             serialPortAccess    = new object();
@@ -304,9 +304,9 @@ namespace ZendaLor.Managers
         {
             _processData = true;
 
-            _t1 = new Thread(new ThreadStart (processSerialData));
-            _t1.IsBackground = true;
-            _t1.Start();
+            _readerThread = new Thread(new ThreadStart (processSerialData));
+            _readerThread.IsBackground = true;
+            _readerThread.Start();
         }
         private void processSerialData()
         {

@@ -26,7 +26,7 @@ namespace ZendaLor.Managers
         private SerialPort _serialPort;
         private Translation _translation;
         private Timer _tmrDataTimeout;
-        private Thread _t1;
+        private Thread _readerThread;
         private volatile bool _processData;
 
         private Button btnLoggerStartStop;
@@ -94,8 +94,8 @@ namespace ZendaLor.Managers
             }
             StatusUpdated?.Invoke(this, _translation.mSerialPortOpenDone);
             _processData = true;
-            _t1 = new Thread(processSerialData) { IsBackground = true };
-            _t1.Start();
+            _readerThread = new Thread(processSerialData) { IsBackground = true };
+            _readerThread.Start();
             cbCOMPorts.Enabled = false;
             pbLoggerStatus.Image = Resources.port_on;
             btnLoggerStartStop.Text = _translation.sStopDatalogger;
