@@ -8,7 +8,7 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Collections.Generic;
-using ZendaLor.Helfers;
+using ZendaLor.Helpers;
 using ZendaLor.DataEntities;
 
 namespace ZendaLor.Forms
@@ -534,8 +534,8 @@ namespace ZendaLor.Forms
         {
             menuGerman.Checked = false;
             menuEnglish.Checked = true;
-            _translation.ActiveLanguage = Language.Enlglish;
-            _dataLogger.DisplayLanguage = Language.Enlglish;
+            _translation.ActiveLanguage = Language.English;
+            _dataLogger.DisplayLanguage = Language.English;
             updateLangLayout();
         }
 

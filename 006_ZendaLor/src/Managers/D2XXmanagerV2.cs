@@ -49,7 +49,7 @@ namespace ZendaLor.Managers
         private double    _dataTimeout  = 600000;
         private Timer     _tmrDataTimeout = null;
 
-        private Thread     _t1 = null;
+        private Thread     _readerThread = null;
         private bool       _processData = false;
         private object     _serialPortAccess = new object();
         private object     _stateAccess = new object();
@@ -74,7 +74,7 @@ namespace ZendaLor.Managers
         public void Connect()
         {
 
-            _ftdiHandler.Ftdi.SetBaudRate(1152000);
+            _ftdiHandler.Ftdi.SetBaudRate((uint)Constants.BAUDRATE.BaudHyper);
             _ftdiHandler.Ftdi.SetFlowControl(0, 0, 0);
             _ftdiHandler.Ftdi.SetDataCharacteristics(FTD2XX_NET.FTDI.FT_DATA_BITS.FT_BITS_8, FTD2XX_NET.FTDI.FT_STOP_BITS.FT_STOP_BITS_1, FTD2XX_NET.FTDI.FT_PARITY.FT_PARITY_NONE);
 
@@ -125,7 +125,7 @@ namespace ZendaLor.Managers
 
             if (((DataLoggerCtrl)btnLoggerStartStop.Tag).State == DataLoggerState.Started)
             {
-                _t1.Join(Constants.USBReceiveTimeout); // the reader ends with its next line: a silent drive, or a reader waiting for the UI thread, must not hold the UI thread for ever
+                _readerThread.Join(Constants.USBReceiveTimeout); // the reader ends with its next line: a silent drive, or a reader waiting for the UI thread, must not hold the UI thread for ever
                 dataLoggerSTMOff();
             }
         }
@@ -320,9 +320,9 @@ namespace ZendaLor.Managers
         {
             _processData = true;
 
-            _t1 = new Thread(new ThreadStart(processSerialData));
-            _t1.IsBackground = true;
-            _t1.Start();
+            _readerThread = new Thread(new ThreadStart(processSerialData));
+            _readerThread.IsBackground = true;
+            _readerThread.Start();
         }
 
         /// <summary>
@@ -441,7 +441,6 @@ namespace ZendaLor.Managers
 
         private void btnFTDIrefresh_Click(object sender, EventArgs e)
         {
-            string tmp = _ftdiHandler.ConnectedSN;
             _ftdiHandler.Disconnect();
             _ftdiHandler.Connect();
         }

@@ -46,7 +46,7 @@ namespace ZendaLor.Managers
         private SerialPortEx       _serialPortEx       ;
         private Translation        _translation        ;
         private Timer              _tmrDataTimeout     ;
-        private Thread             _t1                 ;
+        private Thread             _readerThread       ;
         private volatile bool      _processData        ;
 
         private object             serialPortAccess    = new object();
@@ -218,7 +218,7 @@ namespace ZendaLor.Managers
                 OnDataLoggerStarting();
 
                _serialPortEx.PortName = cbCOMPorts.Text;
-               _serialPortEx.BaudRate = 1152000;
+               _serialPortEx.BaudRate = (int)Constants.BAUDRATE.BaudHyper;
                _serialPortEx.Handshake = Handshake.None;
                _serialPortEx.DataBits = 8;
                _serialPortEx.Parity = Parity.None;
@@ -304,9 +304,9 @@ namespace ZendaLor.Managers
         {
             _processData = true;
 
-            _t1 = new Thread(new ThreadStart (processSerialData));
-            _t1.IsBackground = true;
-            _t1.Start();
+            _readerThread = new Thread(new ThreadStart (processSerialData));
+            _readerThread.IsBackground = true;
+            _readerThread.Start();
         }
         private void processSerialData()
         {
@@ -358,15 +358,15 @@ namespace ZendaLor.Managers
         {
             try
             {
-                _serialPortEx.BaudRate = 115200;
+                _serialPortEx.BaudRate = (int)Constants.BAUDRATE.Baud115200;
 
                 if (_serialPortEx.DataLoggerOn())
                {
-                    _serialPortEx.BaudRate = 1152000;
+                    _serialPortEx.BaudRate = (int)Constants.BAUDRATE.BaudHyper;
                }
                else
                 {
-                    _serialPortEx.BaudRate = 1152000;  
+                    _serialPortEx.BaudRate = (int)Constants.BAUDRATE.BaudHyper;  
                     if (!_serialPortEx.DataLoggerOn())
                     {
                          return false;
