@@ -176,7 +176,7 @@ namespace Tests.ConfigurationTool
         [Theory]
         [InlineData("OK", "Commissioning was carried out successfully.", 0)]
         [InlineData("F3", "Commissioning failed. Please try again.", 1)]
-        public void Start_WithOrder_CommissionsInForm5(string learnRunStatus, string result, int exitCode)
+        public void Start_WithOrder_CommissionsInCommissioningForm(string learnRunStatus, string result, int exitCode)
         {
             using (var drive = Drive(learnRunStatus))
             {
@@ -185,15 +185,15 @@ namespace Tests.ConfigurationTool
                 var start = new Thread(() => rc = Program.Main(new[] { "/order:4711" }));
                 start.Start();
 
-                Form5 form = null;
+                CommissioningForm form = null;
                 Button close = null;
                 for (int i = 0; i < 300 && (close == null || !close.Visible); i++)
                 {
                     Thread.Sleep(50);
-                    form = Application.OpenForms.OfType<Form5>().FirstOrDefault();
+                    form = Application.OpenForms.OfType<CommissioningForm>().FirstOrDefault();
                     close = form?.Controls["btnClose"] as Button;
                 }
-                Assert.True(close?.Visible, "Form5 shows no result: " + output);
+                Assert.True(close?.Visible, "CommissioningForm shows no result: " + output);
                 Assert.Equal(result, form.Controls["lblStatusResult"].Text);
                 form.Invoke((Action)close.PerformClick);
 

@@ -158,7 +158,7 @@ namespace DalraVel_ConfigurationTool
         /// Pairs a language id with a two-letter culture code. The ids 100 and 101 are also the ids
         /// of the english and german rows in XMLMainFormTexts, and the order en then de matches the
         /// text tables' columns, where index 2 holds English and index 3 German after the key at 0
-        /// and the numeric id at 1. Form5 passes the strings CommissioningSuccessfull and
+        /// and the numeric id at 1. CommissioningForm passes the strings CommissioningSuccessfull and
         /// CommissioningFailed, which equal the keys of message ids 1126 and 1127, so those
         /// spellings must stay in step.
         /// </summary>

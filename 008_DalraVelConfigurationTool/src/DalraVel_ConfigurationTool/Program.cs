@@ -243,12 +243,12 @@ namespace DalraVel_ConfigurationTool
         }
 
         /// <summary>
-        /// Shows Form5 while the order number is sent and the learn run performed; ends when Form5 is closed
+        /// Shows CommissioningForm while the order number is sent and the learn run performed; ends when CommissioningForm is closed
         /// </summary>
         static bool Commission(IDalraVel dalravel, string number)
         {
             bool ok = false;
-            using (var form = new Form5(_ml))
+            using (var form = new CommissioningForm(_ml))
             {
                 form.Shown += (s, e) => Task.Run(() =>
                 {

@@ -16,7 +16,7 @@ using DalraVel_ConfigurationTool.Properties;
 
 namespace DalraVel_ConfigurationTool
 {
-    public partial class Form5 : Form
+    public partial class CommissioningForm : Form
     {
 
         private MultiLang _ml;
@@ -29,7 +29,7 @@ namespace DalraVel_ConfigurationTool
         private Label lblStatusResult;
         private IContainer components = null;
         
-        public Form5(MultiLang ml)
+        public CommissioningForm(MultiLang ml)
         {
             InitializeComponent();
 
@@ -137,7 +137,7 @@ namespace DalraVel_ConfigurationTool
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Form5));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(CommissioningForm));
             this.picProgress = new System.Windows.Forms.PictureBox();
             this.pictureBox1 = new System.Windows.Forms.PictureBox();
             this.lblCommissioningLabel = new System.Windows.Forms.Label();
@@ -214,7 +214,7 @@ namespace DalraVel_ConfigurationTool
             this.lblStatusResult.Text = "Success!";
             this.lblStatusResult.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             // 
-            // Form5
+            // CommissioningForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -228,10 +228,10 @@ namespace DalraVel_ConfigurationTool
             this.Controls.Add(this.pictureBox1);
             this.Controls.Add(this.picProgress);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
-            this.Name = "Form5";
+            this.Name = "CommissioningForm";
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
-            this.Text = "Form5";
+            this.Text = "CommissioningForm";
             ((System.ComponentModel.ISupportInitialize)(this.picProgress)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
             this.ResumeLayout(false);
