@@ -86,10 +86,10 @@ namespace Tests.ConfigurationTool
         }
 
         [Fact]
-        public void UnstuffMonValReposnse_ExpandsTheTokensIntoJsonThatMerges()
+        public void UnstuffMonValResponse_ExpandsTheTokensIntoJsonThatMerges()
         {
             // {"3":{"Color":"Red","Value":"-2","Unit":"°C"},"4":{"Color":"Yellow","Value":"7","Unit":"mm/s²"}}
-            DalraVelConfigHelper.UnstuffMonValReposnse(DrivePeer.Bytes.GetBytes(
+            DalraVelConfigHelper.UnstuffMonValResponse(DrivePeer.Bytes.GetBytes(
                 "\u0085\u00873\u0087\u0084\u0085\u0087\u008A\u0087\u0084\u00D3\u0083\u0087\u008B\u0087\u0084\u0087-2\u0087\u0083\u0087\u008C\u0087\u0084\u00C9\u0086\u0083" +
                 "\u00874\u0087\u0084\u0085\u0087\u008A\u0087\u0084\u00D1\u0083\u0087\u008B\u0087\u0084\u00877\u0087\u0083\u0087\u008C\u0087\u0084\u00C2\u0086\u0086"), out var json);
             Assert.Equal("{\"3\":{\"Color\":\"Red\",\"Value\":\"-2\",\"Unit\":\"°C\"},\"4\":{\"Color\":\"Yellow\",\"Value\":\"7\",\"Unit\":\"mm/s²\"}}", json);

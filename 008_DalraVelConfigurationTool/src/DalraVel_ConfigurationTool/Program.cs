@@ -227,7 +227,7 @@ namespace DalraVel_ConfigurationTool
                 return Print("ErrSendDataToDalraVel", dalravel.LastError);
 
             DalraVelConfigHelper.ParseMonitoringStructure(rawlines, out List<MonitoringItem> items);
-            DalraVelConfigHelper.UnstuffMonValReposnse(rawdata, out string json);
+            DalraVelConfigHelper.UnstuffMonValResponse(rawdata, out string json);
             try
             {
                 DalraVelConfigHelper.MergeMonitoringValuesIntoStruct(json, ref items);

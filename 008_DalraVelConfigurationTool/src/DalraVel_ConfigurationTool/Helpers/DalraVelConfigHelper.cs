@@ -205,13 +205,13 @@ namespace DalraVel_ConfigurationTool.Helpers
             monitoringItems = monitoringListItems.ToList();
         }
 
-        public  static  void UnstuffMonValReposnse(byte[] responce, out string json)
+        public  static  void UnstuffMonValResponse(byte[] response, out string json)
         {
             json = ""; 
             StringBuilder sb = new StringBuilder();
-            for (int i = 0; i < responce.Length; i++)
+            for (int i = 0; i < response.Length; i++)
             {
-                var b = responce[i];
+                var b = response[i];
                 string str = string.Empty;
                 switch (b)
                 {
