@@ -1,3 +1,4 @@
+using DalraVel_ConfigurationTool.AZT2020;
 using DalraVel_ConfigurationTool.DataEntities;
 using System;
 using System.Collections.Generic;
@@ -18,8 +19,8 @@ namespace DalraVel_ConfigurationTool.Helpers
             {
                 byte chkSum = 0; 
 
-                int endLineIndex = Array.IndexOf(buffer, (byte)0xF1, beginIndex);
-                int endMsgIndex = Array.IndexOf(buffer, (byte)0x0A, beginIndex); //Line Feed
+                int lineHeaderIndex = Array.IndexOf(buffer, PacketFrames.LineHeader, beginIndex);
+                int endMsgIndex = Array.IndexOf(buffer, PacketFrames.LineTrailer, beginIndex); //Line Feed
                 if (endMsgIndex < 0) throw new Exception("Start/end cfg buffer patern is invalid");
                 string checkSumString = Encoding.Default.GetString(buffer, endMsgIndex - 2, 2);
                 byte bytesCheck = Convert.ToByte(checkSumString, 16);
@@ -34,22 +35,22 @@ namespace DalraVel_ConfigurationTool.Helpers
                     throw new Exception("Invalid checksum");
                 }
 
-                byte[] data = new byte[(endMsgIndex - endLineIndex) - 3];
+                byte[] data = new byte[(endMsgIndex - lineHeaderIndex) - 3];
 
-                Array.Copy(buffer, endLineIndex + 1, data, 0, (endMsgIndex - endLineIndex) - 3);
+                Array.Copy(buffer, lineHeaderIndex + 1, data, 0, (endMsgIndex - lineHeaderIndex) - 3);
 
                 rawlines.Add(data);
                 beginIndex = endMsgIndex + 1; //set begin of index to new line 
             }
 
             lastConfigAddress = 0;
-            string KEOK = Encoding.Default.GetString(rawlines.First(), 0, 2);
-            string FB = Encoding.Default.GetString(rawlines.Last(), 0, 2);
-            if (KEOK.Equals("ZK") && FB.Equals("KE"))
+            string startTag = Encoding.Default.GetString(rawlines.First(), 0, 2);
+            string endTag = Encoding.Default.GetString(rawlines.Last(), 0, 2);
+            if (startTag.Equals("ZK") && endTag.Equals("KE"))
             {
 
-                string OK = Encoding.Default.GetString(rawlines.First(), 2, 2);
-                if (OK.Equals("OK"))
+                string startStatus = Encoding.Default.GetString(rawlines.First(), 2, 2);
+                if (startStatus.Equals("OK"))
                 {
                     string configAddr = Encoding.Default.GetString(rawlines.First(), 4, rawlines.First().Length - 4);
                     lastConfigAddress = int.Parse(configAddr);
