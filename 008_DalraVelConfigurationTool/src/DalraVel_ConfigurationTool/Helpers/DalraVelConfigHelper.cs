@@ -73,10 +73,8 @@ namespace DalraVel_ConfigurationTool.Helpers
         {
             last_error = string.Empty;
             menuItems = new List<MiConfigItem>();
-            byte[] currentLine = null;
             foreach (byte[] line in rawlines)
             {
-                currentLine = line;
                 try
                 {
                     string item_start = Encoding.Default.GetString(line, 1, 2);
@@ -166,7 +164,7 @@ namespace DalraVel_ConfigurationTool.Helpers
                 }
                 catch (Exception ex)
                 {
-                    last_error = ex.Message + Environment.NewLine + ex.StackTrace + Environment.NewLine + byteArrayToString(currentLine);
+                    last_error = ex.Message + Environment.NewLine + ex.StackTrace + Environment.NewLine + byteArrayToString(line);
                     return false;
                 }
             }
@@ -176,7 +174,6 @@ namespace DalraVel_ConfigurationTool.Helpers
 
         public static void ParseMonitoringStructure(List<byte[]> rawlines, out List<MonitoringItem> monitoringItems)
         {
-            var monitoringListItems = new List<MonitoringItem>();
             monitoringItems = new List<MonitoringItem>();
 
             foreach (byte[] line in rawlines)
@@ -193,7 +190,7 @@ namespace DalraVel_ConfigurationTool.Helpers
                         menuItem.Visible = item_visible.Equals(ElementVisibility.Visible);
                         menuItem.Index = Int32.Parse(item_data[0]);
                         menuItem.Text = item_data[1];
-                        monitoringListItems.Add(menuItem);
+                        monitoringItems.Add(menuItem);
                     }
 
                 }
@@ -202,8 +199,6 @@ namespace DalraVel_ConfigurationTool.Helpers
                    
                 }
             }
-
-            monitoringItems = monitoringListItems.ToList();
         }
 
         public  static  void UnstuffMonValResponse(byte[] response, out string json)
