@@ -7,7 +7,7 @@ namespace DalraVel_ConfigurationTool
     /// <summary>
     /// Usage language enumerator
     /// </summary>
-    public enum UageLang { Enlglish, German }
+    public enum UsageLang { English, German }
 
     public enum StatusMsgType { INFO, WARNING, ERROR }
 }

@@ -50,7 +50,7 @@ namespace DalraVel_ConfigurationTool
         /// Being a public static field without const or readonly, it is read at run time and can be
         /// reassigned by any code, which then affects every later reader.
         /// </summary>
-        public static string FTDI_PROGRAMMER_USBDESCTIPTION_FLTR = "DalraVel";
+        public static string FTDI_PROGRAMMER_USBDESCRIPTION_FLTR = "DalraVel";
 
         //BLE
         #region Bluetooth LE
@@ -144,7 +144,7 @@ namespace DalraVel_ConfigurationTool
         /// string.Format with the value 1234 yields *10.01;1234*. Braces added to the pattern
         /// itself would have to be doubled to stay literal.
         /// </summary>
-        internal static string DalraVelOrderPatern = "*10.01;{0}*";
+        internal static string DalraVelOrderPattern = "*10.01;{0}*";
         #endregion
 
         /// <summary>

@@ -37,7 +37,7 @@ namespace DalraVel_ConfigurationTool
 
             bool ble = args.Contains("/ble");
             IDalraVel dalravel = ble ? new DalraVel_BLE(Constants.BLE_ENDPOINT_INFO)
-                                     : (IDalraVel)new DalraVel_D2XX(Constants.FTDI_PROGRAMMER_USBDESCTIPTION_FLTR);
+                                     : (IDalraVel)new DalraVel_D2XX(Constants.FTDI_PROGRAMMER_USBDESCRIPTION_FLTR);
             dalravel.PushMessageReceived += (s, packet) =>
             {
                 if (packet.Payload is PushStatusMessagePayload psmp)
@@ -253,7 +253,7 @@ namespace DalraVel_ConfigurationTool
                 form.Shown += (s, e) => Task.Run(() =>
                 {
                     Print("CommissioningPerform");
-                    ok = dalravel.CMD_F1_SendOrderNumber(string.Format(Constants.DalraVelOrderPatern, number))
+                    ok = dalravel.CMD_F1_SendOrderNumber(string.Format(Constants.DalraVelOrderPattern, number))
                          && dalravel.CMD_F1_PerformQRlernrun();
                     Print(ok ? "CommissioningSuccessfull" : "CommissioningFailed", ok ? null : dalravel.LastError);
                     form.BeginInvoke(ok ? (Action)form.StopSuccess : form.StopFailed);
