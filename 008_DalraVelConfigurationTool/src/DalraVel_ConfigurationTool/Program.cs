@@ -37,7 +37,7 @@ namespace DalraVel_ConfigurationTool
 
             bool ble = args.Contains("/ble");
             IDalraVel dalravel = ble ? new DalraVel_BLE(Constants.BLE_ENDPOINT_INFO)
-                                     : (IDalraVel)new DalraVel_D2XX(Constants.FTDI_PROGRAMMER_USBDESCRIPTION_FLTR);
+                                     : new DalraVel_D2XX(Constants.FTDI_PROGRAMMER_USBDESCRIPTION_FLTR);
             dalravel.PushMessageReceived += (s, packet) =>
             {
                 if (packet.Payload is PushStatusMessagePayload psmp)
