@@ -9,7 +9,7 @@ using static Tests.ConfigurationTool.ProgramTests;
 
 namespace Tests.ConfigurationTool
 {
-    /// <summary>The parsing rules of the drive's configuration and monitoring data that T3 and T4 rest on.</summary>
+    /// <summary>The parsing rules of the drive's configuration and monitoring data that the tool's start rests on.</summary>
     public class DalraVelConfigHelperTests
     {
         [Fact]

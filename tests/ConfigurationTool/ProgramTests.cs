@@ -10,7 +10,7 @@ using static Tests.Helpers.DrivePeer;
 
 namespace Tests.ConfigurationTool
 {
-    /// <summary>The tool's start: settings (T1), connect (T2), configuration (T3), monitoring (T4), commissioning (T5).</summary>
+    /// <summary>The tool's start: settings, connect, configuration, monitoring, commissioning.</summary>
     public class ProgramTests : IDisposable
     {
         readonly string dir = Path.Combine(Path.GetTempPath(), "cfgtool-" + Guid.NewGuid().ToString("N"));
