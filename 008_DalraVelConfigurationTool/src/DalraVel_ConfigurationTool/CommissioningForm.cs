@@ -86,7 +86,7 @@ namespace DalraVel_ConfigurationTool
         #endregion
         
 
-        #region GUE Events
+        #region GUI Events
 
         private void btnClose_Click(object sender, EventArgs e)
         {
