@@ -50,7 +50,7 @@ namespace DalraVel_ConfigurationTool
         /// Being a public static field without const or readonly, it is read at run time and can be
         /// reassigned by any code, which then affects every later reader.
         /// </summary>
-        public static string FTDI_PROGRAMMER_USBDESCTIPTION_FLTR = "DalraVel";
+        public static string FTDI_PROGRAMMER_USBDESCRIPTION_FLTR = "DalraVel";
 
         //BLE
         #region Bluetooth LE
@@ -144,7 +144,7 @@ namespace DalraVel_ConfigurationTool
         /// string.Format with the value 1234 yields *10.01;1234*. Braces added to the pattern
         /// itself would have to be doubled to stay literal.
         /// </summary>
-        internal static string DalraVelOrderPatern = "*10.01;{0}*";
+        internal static string DalraVelOrderPattern = "*10.01;{0}*";
         #endregion
 
         /// <summary>
@@ -158,7 +158,7 @@ namespace DalraVel_ConfigurationTool
         /// Pairs a language id with a two-letter culture code. The ids 100 and 101 are also the ids
         /// of the english and german rows in XMLMainFormTexts, and the order en then de matches the
         /// text tables' columns, where index 2 holds English and index 3 German after the key at 0
-        /// and the numeric id at 1. Form5 passes the strings CommissioningSuccessfull and
+        /// and the numeric id at 1. CommissioningForm passes the strings CommissioningSuccessfull and
         /// CommissioningFailed, which equal the keys of message ids 1126 and 1127, so those
         /// spellings must stay in step.
         /// </summary>

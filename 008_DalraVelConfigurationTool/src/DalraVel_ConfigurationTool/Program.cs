@@ -37,7 +37,7 @@ namespace DalraVel_ConfigurationTool
 
             bool ble = args.Contains("/ble");
             IDalraVel dalravel = ble ? new DalraVel_BLE(Constants.BLE_ENDPOINT_INFO)
-                                     : (IDalraVel)new DalraVel_D2XX(Constants.FTDI_PROGRAMMER_USBDESCTIPTION_FLTR);
+                                     : new DalraVel_D2XX(Constants.FTDI_PROGRAMMER_USBDESCRIPTION_FLTR);
             dalravel.PushMessageReceived += (s, packet) =>
             {
                 if (packet.Payload is PushStatusMessagePayload psmp)
@@ -227,7 +227,7 @@ namespace DalraVel_ConfigurationTool
                 return Print("ErrSendDataToDalraVel", dalravel.LastError);
 
             DalraVelConfigHelper.ParseMonitoringStructure(rawlines, out List<MonitoringItem> items);
-            DalraVelConfigHelper.UnstuffMonValReposnse(rawdata, out string json);
+            DalraVelConfigHelper.UnstuffMonValResponse(rawdata, out string json);
             try
             {
                 DalraVelConfigHelper.MergeMonitoringValuesIntoStruct(json, ref items);
@@ -243,17 +243,17 @@ namespace DalraVel_ConfigurationTool
         }
 
         /// <summary>
-        /// Shows Form5 while the order number is sent and the learn run performed; ends when Form5 is closed
+        /// Shows CommissioningForm while the order number is sent and the learn run performed; ends when CommissioningForm is closed
         /// </summary>
         static bool Commission(IDalraVel dalravel, string number)
         {
             bool ok = false;
-            using (var form = new Form5(_ml))
+            using (var form = new CommissioningForm(_ml))
             {
                 form.Shown += (s, e) => Task.Run(() =>
                 {
                     Print("CommissioningPerform");
-                    ok = dalravel.CMD_F1_SendOrderNumber(string.Format(Constants.DalraVelOrderPatern, number))
+                    ok = dalravel.CMD_F1_SendOrderNumber(string.Format(Constants.DalraVelOrderPattern, number))
                          && dalravel.CMD_F1_PerformQRlernrun();
                     Print(ok ? "CommissioningSuccessfull" : "CommissioningFailed", ok ? null : dalravel.LastError);
                     form.BeginInvoke(ok ? (Action)form.StopSuccess : form.StopFailed);

@@ -1,3 +1,4 @@
+using DalraVel_ConfigurationTool.AZT2020;
 using DalraVel_ConfigurationTool.DataEntities;
 using System;
 using System.Collections.Generic;
@@ -18,8 +19,8 @@ namespace DalraVel_ConfigurationTool.Helpers
             {
                 byte chkSum = 0; 
 
-                int endLineIndex = Array.IndexOf(buffer, (byte)0xF1, beginIndex);
-                int endMsgIndex = Array.IndexOf(buffer, (byte)0x0A, beginIndex); //Line Feed
+                int lineHeaderIndex = Array.IndexOf(buffer, PacketFrames.LineHeader, beginIndex);
+                int endMsgIndex = Array.IndexOf(buffer, PacketFrames.LineTrailer, beginIndex); //Line Feed
                 if (endMsgIndex < 0) throw new Exception("Start/end cfg buffer patern is invalid");
                 string checkSumString = Encoding.Default.GetString(buffer, endMsgIndex - 2, 2);
                 byte bytesCheck = Convert.ToByte(checkSumString, 16);
@@ -34,22 +35,22 @@ namespace DalraVel_ConfigurationTool.Helpers
                     throw new Exception("Invalid checksum");
                 }
 
-                byte[] data = new byte[(endMsgIndex - endLineIndex) - 3];
+                byte[] data = new byte[(endMsgIndex - lineHeaderIndex) - 3];
 
-                Array.Copy(buffer, endLineIndex + 1, data, 0, (endMsgIndex - endLineIndex) - 3);
+                Array.Copy(buffer, lineHeaderIndex + 1, data, 0, (endMsgIndex - lineHeaderIndex) - 3);
 
                 rawlines.Add(data);
                 beginIndex = endMsgIndex + 1; //set begin of index to new line 
             }
 
             lastConfigAddress = 0;
-            string KEOK = Encoding.Default.GetString(rawlines.First(), 0, 2);
-            string FB = Encoding.Default.GetString(rawlines.Last(), 0, 2);
-            if (KEOK.Equals("ZK") && FB.Equals("KE"))
+            string startTag = Encoding.Default.GetString(rawlines.First(), 0, 2);
+            string endTag = Encoding.Default.GetString(rawlines.Last(), 0, 2);
+            if (startTag.Equals("ZK") && endTag.Equals("KE"))
             {
 
-                string OK = Encoding.Default.GetString(rawlines.First(), 2, 2);
-                if (OK.Equals("OK"))
+                string startStatus = Encoding.Default.GetString(rawlines.First(), 2, 2);
+                if (startStatus.Equals("OK"))
                 {
                     string configAddr = Encoding.Default.GetString(rawlines.First(), 4, rawlines.First().Length - 4);
                     lastConfigAddress = int.Parse(configAddr);
@@ -72,10 +73,8 @@ namespace DalraVel_ConfigurationTool.Helpers
         {
             last_error = string.Empty;
             menuItems = new List<MiConfigItem>();
-            byte[] currentLine = null;
             foreach (byte[] line in rawlines)
             {
-                currentLine = line;
                 try
                 {
                     string item_start = Encoding.Default.GetString(line, 1, 2);
@@ -165,7 +164,7 @@ namespace DalraVel_ConfigurationTool.Helpers
                 }
                 catch (Exception ex)
                 {
-                    last_error = ex.Message + Environment.NewLine + ex.StackTrace + Environment.NewLine + byteArrayToString(currentLine);
+                    last_error = ex.Message + Environment.NewLine + ex.StackTrace + Environment.NewLine + byteArrayToString(line);
                     return false;
                 }
             }
@@ -175,7 +174,6 @@ namespace DalraVel_ConfigurationTool.Helpers
 
         public static void ParseMonitoringStructure(List<byte[]> rawlines, out List<MonitoringItem> monitoringItems)
         {
-            var monitoringListItems = new List<MonitoringItem>();
             monitoringItems = new List<MonitoringItem>();
 
             foreach (byte[] line in rawlines)
@@ -192,7 +190,7 @@ namespace DalraVel_ConfigurationTool.Helpers
                         menuItem.Visible = item_visible.Equals(ElementVisibility.Visible);
                         menuItem.Index = Int32.Parse(item_data[0]);
                         menuItem.Text = item_data[1];
-                        monitoringListItems.Add(menuItem);
+                        monitoringItems.Add(menuItem);
                     }
 
                 }
@@ -201,17 +199,15 @@ namespace DalraVel_ConfigurationTool.Helpers
                    
                 }
             }
-
-            monitoringItems = monitoringListItems.ToList();
         }
 
-        public  static  void UnstuffMonValReposnse(byte[] responce, out string json)
+        public  static  void UnstuffMonValResponse(byte[] response, out string json)
         {
             json = ""; 
             StringBuilder sb = new StringBuilder();
-            for (int i = 0; i < responce.Length; i++)
+            for (int i = 0; i < response.Length; i++)
             {
-                var b = responce[i];
+                var b = response[i];
                 string str = string.Empty;
                 switch (b)
                 {
