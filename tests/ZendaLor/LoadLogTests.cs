@@ -9,7 +9,7 @@ namespace Tests.ZendaLor
     public class LoadLogTests
     {
         internal static void Drop(MainWindow w, params string[] files) =>
-            w.Call("Form1_DragDrop", w.Form, new DragEventArgs(new DataObject(DataFormats.FileDrop, files), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+            w.Call("MainForm_DragDrop", w.Form, new DragEventArgs(new DataObject(DataFormats.FileDrop, files), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
 
         [Fact]
         public void Dropped_consecutive_files_are_merged_onto_the_plots_with_their_start_time()

@@ -16,7 +16,7 @@ namespace Tests.ZendaLor
         {
             using (var w = new MainWindow(expert: true))
             {
-                w.Call(w.Form, "Form1_DragDrop", w.Form, new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { Path.GetFullPath(D2xxLoggingTests.LogFile(1)) }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+                w.Call(w.Form, "MainForm_DragDrop", w.Form, new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { Path.GetFullPath(D2xxLoggingTests.LogFile(1)) }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
                 var chart = w.Get<Chart>("chartFreeMode");
                 MainWindow.Wait(() => chart.Series.Count == 2);
                 Func<string, CalloutAnnotation[]> tips = tag => chart.Annotations.Where(a => tag.Equals(a.Tag)).Cast<CalloutAnnotation>().OrderBy(a => a.Text).ToArray();

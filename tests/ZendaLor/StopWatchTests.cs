@@ -43,7 +43,7 @@ namespace Tests.ZendaLor
                 Assert.True((bool)w.Call("get_Enabled")); // the stopwatch's dialog has ended
 
                 w.Ui(() => w.Get<ToolStripMenuItem>("tsmiStartTimeMeasurement").Enabled = true); // as a started logger does
-                var f11 = w.Form.GetType().GetMethod("Form1_KeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                var f11 = w.Form.GetType().GetMethod("MainForm_KeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
                 w.Form.BeginInvoke(new Action(() => f11.Invoke(w.Form, new object[] { null, new KeyEventArgs(Keys.F11) })));
                 MainWindow.Wait(() => watch.Visible);
                 Assert.Equal(WatchDogMode.Disabled, w.Get<IDataLogger>("_dataLogger").WDMode);

@@ -30,7 +30,7 @@ namespace Tests.ZendaLor
                 Assert.StartsWith("T1:20.5:" + DateTime.UtcNow.ToString("yyyy-MM-dd"), File.ReadAllText(log));
 
                 w.Ui(() => chart.Series.Clear());
-                w.Call(w.Form, "Form1_DragDrop", w.Form, new System.Windows.Forms.DragEventArgs(new System.Windows.Forms.DataObject(System.Windows.Forms.DataFormats.FileDrop, new[] { log }), 0, 0, 0, System.Windows.Forms.DragDropEffects.Copy, System.Windows.Forms.DragDropEffects.Copy));
+                w.Call(w.Form, "MainForm_DragDrop", w.Form, new System.Windows.Forms.DragEventArgs(new System.Windows.Forms.DataObject(System.Windows.Forms.DataFormats.FileDrop, new[] { log }), 0, 0, 0, System.Windows.Forms.DragDropEffects.Copy, System.Windows.Forms.DragDropEffects.Copy));
                 MainWindow.Wait(() => chart.Series.Count == 4 && chart.Series[3].Points.Count == 3);
             }
         }

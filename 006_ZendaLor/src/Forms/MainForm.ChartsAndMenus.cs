@@ -522,7 +522,7 @@ namespace ZendaLor.Forms
 				}
 			}
 		}
-		private void Form1_KeyDown(object sender, KeyEventArgs e)
+		private void MainForm_KeyDown(object sender, KeyEventArgs e)
 		{
 			if (tsmiStartTimeMeasurement.Enabled && e.KeyCode == Keys.F11)
 			{

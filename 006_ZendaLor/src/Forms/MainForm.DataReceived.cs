@@ -277,7 +277,7 @@ namespace ZendaLor.Forms
             _t1.Start(false);
         }
 
-        private void Form1_FormClosing(object sender, FormClosingEventArgs e)
+        private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             if (_fileExplorer != null && _fileExplorer.Visible)
             {
@@ -291,7 +291,7 @@ namespace ZendaLor.Forms
             _dataLogger.Close();
         }
 
-        private void chart1_MouseMove(object sender, MouseEventArgs e)
+        private void chartAuf_MouseMove(object sender, MouseEventArgs e)
         {
         }
 
@@ -313,7 +313,7 @@ namespace ZendaLor.Forms
             }
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void MainForm_Load(object sender, EventArgs e)
         {
             if (_cmdlogfile != null)
             {
@@ -510,12 +510,12 @@ namespace ZendaLor.Forms
             draw2DAnnotFree();
         }
 
-        private void Form1_DragDrop(object sender, DragEventArgs e)
+        private void MainForm_DragDrop(object sender, DragEventArgs e)
         {
             loadOfflineDataFilesOntoPlot((string[])e.Data.GetData(DataFormats.FileDrop));
         }
 
-        private void Form1_DragEnter(object sender, DragEventArgs e)
+        private void MainForm_DragEnter(object sender, DragEventArgs e)
         {
             if (e.Data.GetDataPresent(DataFormats.FileDrop))
                 e.Effect = DragDropEffects.Copy;
