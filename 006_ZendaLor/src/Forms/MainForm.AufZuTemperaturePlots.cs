@@ -72,18 +72,18 @@ namespace ZendaLor.Forms
 
             htStateMachineAufZu = new Hashtable();
             int lineCnt = 0;
-            foreach (String extractedSolutions in lines)
+            foreach (String line in lines)
             {
 
                 #region "SM"           
-                if (extractedSolutions.Contains("AB_STATE") || extractedSolutions.StartsWith("DI:") || extractedSolutions.StartsWith("IO:") ||
-                    extractedSolutions.StartsWith("APP:") || extractedSolutions.StartsWith("PC:") || extractedSolutions.StartsWith("VT:") ||
-                    extractedSolutions.StartsWith("TF:") || extractedSolutions.StartsWith("CAN:") || extractedSolutions.StartsWith("MV:") || extractedSolutions.StartsWith("IR:"))
+                if (line.Contains("AB_STATE") || line.StartsWith("DI:") || line.StartsWith("IO:") ||
+                    line.StartsWith("APP:") || line.StartsWith("PC:") || line.StartsWith("VT:") ||
+                    line.StartsWith("TF:") || line.StartsWith("CAN:") || line.StartsWith("MV:") || line.StartsWith("IR:"))
                 {
                     if (htStateMachineAufZu.ContainsKey(lineCnt))
-                        htStateMachineAufZu[lineCnt] = htStateMachineAufZu[lineCnt]?.ToString() + Environment.NewLine + extractedSolutions;
+                        htStateMachineAufZu[lineCnt] = htStateMachineAufZu[lineCnt]?.ToString() + Environment.NewLine + line;
                     else
-                        htStateMachineAufZu.Add(lineCnt, extractedSolutions);
+                        htStateMachineAufZu.Add(lineCnt, line);
                 }
                 #endregion
 
@@ -102,54 +102,54 @@ namespace ZendaLor.Forms
                 #endregion
 
                 #region "x,y,v,d Parsing"
-                if (extractedSolutions.Contains(":EndZu,"))
+                if (line.Contains(":EndZu,"))
                 {
-                    String[] datapair_y2span = extractedSolutions.Split(',');
-                    if (datapair_y2span.Length != 2)
-                        throw new Exception("EndPos Zu Daten Format ist falsch: " + extractedSolutions);
-                    _startpos = Double.Parse(datapair_y2span[1], System.Globalization.CultureInfo.InvariantCulture);
+                    String[] split = line.Split(',');
+                    if (split.Length != 2)
+                        throw new Exception("EndPos Zu Daten Format ist falsch: " + line);
+                    _startpos = Double.Parse(split[1], System.Globalization.CultureInfo.InvariantCulture);
                 }
-                else if (extractedSolutions.Contains(":Pos-ist,"))
+                else if (line.Contains(":Pos-ist,"))
                 {
-                    String[] datapair_y2span = extractedSolutions.Split(',');
-                    if (datapair_y2span.Length != 2)
-                        throw new Exception("Pos Daten Format ist falsch: " + extractedSolutions);
+                    String[] split = line.Split(',');
+                    if (split.Length != 2)
+                        throw new Exception("Pos Daten Format ist falsch: " + line);
                     if (_startpos != 0)
                     {
-                        x2 = Double.Parse(datapair_y2span[1], System.Globalization.CultureInfo.InvariantCulture) - _startpos;
+                        x2 = Double.Parse(split[1], System.Globalization.CultureInfo.InvariantCulture) - _startpos;
                         flag_x2 = true;
                     }
                 }
-                else if (extractedSolutions.Contains(":Pos-dem,"))
+                else if (line.Contains(":Pos-dem,"))
                 {
-                    String[] datapair_y2span = extractedSolutions.Split(',');
-                    if (datapair_y2span.Length != 2)
-                        throw new Exception("Pos-D Daten Format ist falsch: " + extractedSolutions);
-                    x3 = Double.Parse(datapair_y2span[1], System.Globalization.CultureInfo.InvariantCulture) - _startpos;
+                    String[] split = line.Split(',');
+                    if (split.Length != 2)
+                        throw new Exception("Pos-D Daten Format ist falsch: " + line);
+                    x3 = Double.Parse(split[1], System.Globalization.CultureInfo.InvariantCulture) - _startpos;
                     flag_x3 = true;
                 }
-                else if (extractedSolutions.Contains(":IEnd-mA,"))
+                else if (line.Contains(":IEnd-mA,"))
                 {
-                    String[] datapair_y2span = extractedSolutions.Split(',');
-                    if (datapair_y2span.Length != 2)
-                        throw new Exception("IEnd-mA Daten Format ist falsch: " + extractedSolutions);
-                    y = Double.Parse(datapair_y2span[1], System.Globalization.CultureInfo.InvariantCulture);
+                    String[] split = line.Split(',');
+                    if (split.Length != 2)
+                        throw new Exception("IEnd-mA Daten Format ist falsch: " + line);
+                    y = Double.Parse(split[1], System.Globalization.CultureInfo.InvariantCulture);
                     flag_y = true;
                 }
-                else if (extractedSolutions.Contains(":V-ist,"))
+                else if (line.Contains(":V-ist,"))
                 {
-                    String[] datapair_y2span = extractedSolutions.Split(',');
-                    if (datapair_y2span.Length != 2)
-                        throw new Exception("V-ist Daten Format ist falsch: " + extractedSolutions);
-                    v = Double.Parse(datapair_y2span[1], System.Globalization.CultureInfo.InvariantCulture);
+                    String[] split = line.Split(',');
+                    if (split.Length != 2)
+                        throw new Exception("V-ist Daten Format ist falsch: " + line);
+                    v = Double.Parse(split[1], System.Globalization.CultureInfo.InvariantCulture);
                     flag_v = true;
                 }
-                else if (extractedSolutions.Contains(":D-ist,"))
+                else if (line.Contains(":D-ist,"))
                 {
-                    String[] datapair_y2span = extractedSolutions.Split(',');
-                    if (datapair_y2span.Length != 2)
-                        throw new Exception("D-ist Daten Format ist falsch: " + extractedSolutions);
-                    d = Double.Parse(datapair_y2span[1], System.Globalization.CultureInfo.InvariantCulture);
+                    String[] split = line.Split(',');
+                    if (split.Length != 2)
+                        throw new Exception("D-ist Daten Format ist falsch: " + line);
+                    d = Double.Parse(split[1], System.Globalization.CultureInfo.InvariantCulture);
                     flag_d = true;
                 }
 
@@ -157,10 +157,10 @@ namespace ZendaLor.Forms
                 #endregion
 
                 #region "Extra Daten aus Datei zeigen"
-                if (extractedSolutions.Contains(":#"))
+                if (line.Contains(":#"))
                 {
-                    String[] datapair_y2span = extractedSolutions.Split('#');
-                    extraDataAufZu += datapair_y2span[1] + Environment.NewLine;
+                    String[] split = line.Split('#');
+                    extraDataAufZu += split[1] + Environment.NewLine;
                 }
                 #endregion
             }
@@ -232,34 +232,34 @@ namespace ZendaLor.Forms
 
                 if (curline.StartsWith("T1:"))
                 {
-                    String[] datapair_y2span = curline.Split(':');
-                    if (datapair_y2span.Length != 5)
+                    String[] split = curline.Split(':');
+                    if (split.Length != 5)
                         throw new Exception("T1 Daten Format ist falsch: " + curline);
-                    t1 = Double.Parse(datapair_y2span[1], System.Globalization.CultureInfo.InvariantCulture);
+                    t1 = Double.Parse(split[1], System.Globalization.CultureInfo.InvariantCulture);
                     flag_t1 = true;
                 }
                 else if (curline.StartsWith("T2:"))
                 {
-                    String[] datapair_y2span = curline.Split(':');
-                    if (datapair_y2span.Length != 5)
+                    String[] split = curline.Split(':');
+                    if (split.Length != 5)
                         throw new Exception("T2 Daten Format ist falsch: " + curline);
-                    t2 = Double.Parse(datapair_y2span[1], System.Globalization.CultureInfo.InvariantCulture);
+                    t2 = Double.Parse(split[1], System.Globalization.CultureInfo.InvariantCulture);
                     flag_t2 = true;
                 }
                 else if (curline.StartsWith("T3:"))
                 {
-                    String[] datapair_y2span = curline.Split(':');
-                    if (datapair_y2span.Length != 5)
+                    String[] split = curline.Split(':');
+                    if (split.Length != 5)
                         throw new Exception("T3 Daten Format ist falsch: " + curline);
-                    t3 = Double.Parse(datapair_y2span[1], System.Globalization.CultureInfo.InvariantCulture);
+                    t3 = Double.Parse(split[1], System.Globalization.CultureInfo.InvariantCulture);
                     flag_t3 = true;
                 }
                 else if (curline.StartsWith("T4:"))
                 {
-                    String[] datapair_y2span = curline.Split(':');
-                    if (datapair_y2span.Length != 5)
+                    String[] split = curline.Split(':');
+                    if (split.Length != 5)
                         throw new Exception("T4 Daten Format ist falsch: " + curline);
-                    t4 = Double.Parse(datapair_y2span[1], System.Globalization.CultureInfo.InvariantCulture);
+                    t4 = Double.Parse(split[1], System.Globalization.CultureInfo.InvariantCulture);
                     flag_t4 = true;
                 }
             }
