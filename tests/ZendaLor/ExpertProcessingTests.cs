@@ -39,7 +39,7 @@ namespace Tests.ZendaLor
 
                 Feed(w, File.ReadAllText(D2xxLoggingTests.LogFile(1)));
                 // AufA,1 handed the (empty) run before it to a thread of its own: it has drawn before the next run comes
-                MainWindow.Wait(() => !w.Get<System.Threading.Thread>("_t1").IsAlive);
+                MainWindow.Wait(() => !w.Get<System.Threading.Thread>("_blockThread").IsAlive);
                 Feed(w, "AufA,2");
                 MainWindow.Wait(() => w.Get<Chart>("chartAufZu").Series.Count == 2 && w.Get<Chart>("chartAufZu").Series[0].Points.Count > 0);
 
@@ -62,7 +62,7 @@ namespace Tests.ZendaLor
                 {
                     w.Ui(() => w.Get<TextBox>("tbCurrAvg").Text = "");
                     Feed(w, File.ReadAllText(D2xxLoggingTests.LogFile(1)));
-                    MainWindow.Wait(() => !w.Get<System.Threading.Thread>("_t1").IsAlive);
+                    MainWindow.Wait(() => !w.Get<System.Threading.Thread>("_blockThread").IsAlive);
                     Feed(w, "AufA,2");
                     var aufzu = w.Get<Chart>("chartAufZu");
                     MainWindow.Wait(() => aufzu.Series.Count == 2);

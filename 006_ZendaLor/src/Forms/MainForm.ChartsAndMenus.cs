@@ -500,9 +500,9 @@ namespace ZendaLor.Forms
 			byte[] chararr = File.ReadAllBytes("freeblock.txt");
 			_block = Encoding.ASCII.GetChars(chararr);
 
-			_t1 = new Thread(Process_Free_Block);
-			_t1.IsBackground = true;
-			_t1.Start(true);
+			_blockThread = new Thread(Process_Free_Block);
+			_blockThread.IsBackground = true;
+			_blockThread.Start(true);
 		}
 		
 		private void button1_Click(object sender, EventArgs e)

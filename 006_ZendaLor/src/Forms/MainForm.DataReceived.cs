@@ -87,11 +87,11 @@ namespace ZendaLor.Forms
                     ProcessAuf_Zu_Block_Syririx(true);
                 else
                 {
-                    _t1 = new Thread(ProcessAuf_Zu_Block_Syririx)
+                    _blockThread = new Thread(ProcessAuf_Zu_Block_Syririx)
                     {
                         IsBackground = true
                     };
-                    _t1.Start(true);
+                    _blockThread.Start(true);
                 }
                 resetFormCaption();
             }
@@ -126,11 +126,11 @@ namespace ZendaLor.Forms
                 _sbread.CopyTo(_sbreadoffset, _block, 0, length);
                 _sbreadoffset = _sbread.Length; // move offset for next buffer access
 
-                _t1 = new Thread(ProcessLF_EP_Block)
+                _blockThread = new Thread(ProcessLF_EP_Block)
                 {
                     IsBackground = true
                 };
-                _t1.Start(true);
+                _blockThread.Start(true);
 
                 this.BeginInvoke(new MethodInvoker(() =>
                 {
@@ -150,11 +150,11 @@ namespace ZendaLor.Forms
                 _sbread.CopyTo(_sbreadoffset, _block, 0, length);
                 _sbreadoffset = _sbread.Length; // move offset for next buffer access
 
-                _t1 = new Thread(ProcessLF_DM_Block)
+                _blockThread = new Thread(ProcessLF_DM_Block)
                 {
                     IsBackground = true
                 };
-                _t1.Start(true);
+                _blockThread.Start(true);
                 this.BeginInvoke(new MethodInvoker(() =>
                 {
                     if (tabControl.SelectedTab != tabStatus && tabControl.SelectedTab != tabGraphLF_DM)
@@ -187,11 +187,11 @@ namespace ZendaLor.Forms
                     Process_AufZu_Block_Expert();
                 else
                 {
-                    _t1 = new Thread(Process_AufZu_Block_Expert)
+                    _blockThread = new Thread(Process_AufZu_Block_Expert)
                     {
                         IsBackground = true
                     };
-                    _t1.Start();
+                    _blockThread.Start();
                 }
 
                 this.BeginInvoke(new MethodInvoker(() =>
@@ -236,9 +236,9 @@ namespace ZendaLor.Forms
                 _sbreadts.Clear(); //reduce ram usage
             }
 
-            _t2 = new Thread(Process_TSensor_Block);
-            _t2.IsBackground = true;
-            _t2.Start(true);
+            _temperatureThread = new Thread(Process_TSensor_Block);
+            _temperatureThread.IsBackground = true;
+            _temperatureThread.Start(true);
         }
 
         private void btnTPDO_Click(object sender, EventArgs e)
@@ -246,11 +246,11 @@ namespace ZendaLor.Forms
             byte[] data = File.ReadAllBytes("tpdo.txt");
             _tpdo = Encoding.ASCII.GetChars(data);
 
-            _t1 = new Thread(this.processTPDO)
+            _blockThread = new Thread(this.processTPDO)
             {
                 IsBackground = true
             };
-            _t1.Start(_tpdo);
+            _blockThread.Start(_tpdo);
         }
 
         private void btnBlock_Click(object sender, EventArgs e)
@@ -258,11 +258,11 @@ namespace ZendaLor.Forms
             byte[] data = File.ReadAllBytes("block.txt");
             _block = Encoding.ASCII.GetChars(data);
 
-            _t1 = new Thread(ProcessAuf_Zu_Block_Syririx)
+            _blockThread = new Thread(ProcessAuf_Zu_Block_Syririx)
             {
                 IsBackground = true
             };
-            _t1.Start(false);
+            _blockThread.Start(false);
         }
 
         private void btnLernfahrt_Click(object sender, EventArgs e)
@@ -270,11 +270,11 @@ namespace ZendaLor.Forms
             byte[] data = File.ReadAllBytes("lf_ep.txt");
             _block = Encoding.ASCII.GetChars(data);
 
-            _t1 = new Thread(ProcessLF_EP_Block)
+            _blockThread = new Thread(ProcessLF_EP_Block)
             {
                 IsBackground = true
             };
-            _t1.Start(false);
+            _blockThread.Start(false);
         }
 
         private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
@@ -346,11 +346,11 @@ namespace ZendaLor.Forms
             byte[] data = File.ReadAllBytes("lf_dm.txt");
             _block = Encoding.ASCII.GetChars(data);
 
-            _t1 = new Thread(ProcessLF_DM_Block)
+            _blockThread = new Thread(ProcessLF_DM_Block)
             {
                 IsBackground = true
             };
-            _t1.Start(false);
+            _blockThread.Start(false);
         }
 
         private void cbLF_DM_Y12_SelectedIndexChanged(object sender, EventArgs e)
@@ -626,11 +626,11 @@ namespace ZendaLor.Forms
 
             if (title.ToUpper().StartsWith("DALRAVEL_TEMPERATURELOG"))
             {
-                _t1 = new Thread(Process_TSensor_Block)
+                _blockThread = new Thread(Process_TSensor_Block)
                 {
                     IsBackground = true
                 };
-                _t1.Start(false);
+                _blockThread.Start(false);
 
                 this.tabControl.SelectedTab = this.tabGraphTemperature;
             }
@@ -643,18 +643,18 @@ namespace ZendaLor.Forms
                 string myLine = new string(this._block, 0, 250);
                 if (myLine.Contains("AufA,"))
                 {
-                    _t1 = new Thread(ProcessAuf_Zu_Block_Syririx)
+                    _blockThread = new Thread(ProcessAuf_Zu_Block_Syririx)
                     {
                         IsBackground = true
                     };
-                    _t1.Start(false);
+                    _blockThread.Start(false);
                 }
 
-                _t1 = new Thread(Process_Free_Block)
+                _blockThread = new Thread(Process_Free_Block)
                 {
                     IsBackground = true
                 };
-                _t1.Start(false);
+                _blockThread.Start(false);
 
                 if (_expertMode)
                 {

@@ -20,8 +20,8 @@ namespace ZendaLor.Forms
     public partial class MainForm : Form
     {
         private SettingsForm _settingsForm;
-        private Thread _t1;
-        private Thread _t2;
+        private Thread _blockThread;
+        private Thread _temperatureThread;
         private StringBuilder _sbreadts = new StringBuilder();
         private StringBuilder _sbread = new StringBuilder();
         private StringBuilder _sbtpdo = new StringBuilder();
@@ -531,9 +531,9 @@ namespace ZendaLor.Forms
                         _sbread.CopyTo(0, _block, 0, f);
                         _sbread.Clear();
                         _sbreadoffset = 0;
-                        _t1 = new Thread(new ParameterizedThreadStart(Process_Free_Block));
-                        _t1.IsBackground = true;
-                        _t1.Start(true);
+                        _blockThread = new Thread(new ParameterizedThreadStart(Process_Free_Block));
+                        _blockThread.IsBackground = true;
+                        _blockThread.Start(true);
                     }
                 }
                 tsmiStartTimeMeasurement.Enabled = true;
