@@ -68,7 +68,7 @@ namespace ZendaLor.Forms
             if (line.Contains("AufA,"))
             {
                 _dataLogger.WDReset();
-                if (!chkEnableLogging.Checked && _sbread.Length > 22176038)
+                if (!chkEnableLogging.Checked && _sbread.Length > Constants.MaxBufferSz)
                 {
                     this.Invoke(new MethodInvoker(() =>
                     {
@@ -166,7 +166,7 @@ namespace ZendaLor.Forms
             else if (line.Contains("AufA,")) // Closing mode
             {
                 _dataLogger.WDReset();
-                if (!chkEnableLogging.Checked && _sbread.Length > 22176038)
+                if (!chkEnableLogging.Checked && _sbread.Length > Constants.MaxBufferSz)
                 {
                     this.Invoke(new MethodInvoker(() =>
                     {

@@ -59,7 +59,7 @@ namespace ZendaLor.Forms
             {
                 if (!_crosshair_pos_ena || _startpos == 0.0)
                     return;
-                double offsetm = (((double)x - _startpos)/1000.0);
+                double offsetm = ((x - _startpos)/1000.0);
                 string text =String.Format("{0}{1}{2}:{3}", string.Format("{0:0.000} m", offsetm),
                     System.Environment.NewLine,
                     ((DataEntities.SeriesTagContainer)results.Series.Tag).AxisName, y);

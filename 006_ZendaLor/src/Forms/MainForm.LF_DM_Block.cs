@@ -21,7 +21,7 @@ namespace ZendaLor.Forms
             string[] lines = block_str.Split(new char[]{'\n'});
 
             string extraDataLF_DM = string.Empty;
-            this._startpos = (double)0;
+            this._startpos = 0.0;
 
             double time = 0;
             double pos = 0, i_end_ma = 0, v_ist = 0, d_ist = 0, d_soll = 0;

@@ -288,8 +288,6 @@ namespace ZendaLor.Forms
             btnAnnottest.Visible = false;
             chkEnableLogging.Checked = true;
             tabControl.SelectedTab = tabStatus;
-            ToolTip t1 = new ToolTip();
-            t1.ShowAlways = true;
             cbLF_DM_Y1.Items.Add("Pos");
             cbLF_DM_Y1.Items.Add("Strom");
             cbLF_DM_Y1.Items.Add("V-ist");
