@@ -160,7 +160,7 @@ namespace ZendaLor.Forms
                         else yAxisValue = yAxisValueBuffer.Average();
 
                         yAxisValueBufferIdx++;
-                        yAxis2En = true;
+                        yAxisEn = true;
                     }
                     else if (elem.Contains(":V-ist,"))
                     {
@@ -174,7 +174,7 @@ namespace ZendaLor.Forms
                         else yAxis2Value = yAxis2ValueBuffer.Average();
 
                         yAxis2ValueBufferIdx++;
-                        yAxisEn = true;
+                        yAxis2En = true;
                     }
                     else if (elem.Contains(":D-ist,"))
                     {
@@ -352,14 +352,14 @@ namespace ZendaLor.Forms
                         string[] str1 = elem.Split(',');
                         if (str1.Length != 2) throw new Exception("IEnd-mA Daten Format ist falsch: " + elem);
                         yAxisValue = (double.Parse(str1[1], System.Globalization.CultureInfo.InvariantCulture));
-                        y2AxisEn = true;
+                        yAxisEn = true;
                     }
                     else if (elem.Contains(":V-ist,"))
                     {
                         string[] str1 = elem.Split(',');
                         if (str1.Length != 2) throw new Exception("V-ist Daten Format ist falsch: " + elem);
                         y2AxisValue = Math.Abs(double.Parse(str1[1], System.Globalization.CultureInfo.InvariantCulture));
-                        yAxisEn = true;
+                        y2AxisEn = true;
                     }
 
                     if (elem.Contains(":#"))
@@ -478,14 +478,14 @@ namespace ZendaLor.Forms
                         string[] str1 = elem.Split(',');
                         if (str1.Length != 2) throw new Exception("IEnd-mA Daten Format ist falsch: " + elem);
                         yAxisValue = (double.Parse(str1[1], System.Globalization.CultureInfo.InvariantCulture));
-                        y2AxisEn = true;
+                        yAxisEn = true;
                     }
                     else if (elem.Contains(":V-ist,"))
                     {
                         string[] str1 = elem.Split(',');
                         if (str1.Length != 2) throw new Exception("V-ist Daten Format ist falsch: " + elem);
                         y2AxisValue = Math.Abs(double.Parse(str1[1], System.Globalization.CultureInfo.InvariantCulture));
-                        yAxisEn = true;
+                        y2AxisEn = true;
                     }
 
                     if (elem.Contains(":#"))
