@@ -29,33 +29,33 @@ namespace ZendaLor.Forms
 
             #region Variables
 
-            double _x = double.NaN;
+            double _firstPos = double.NaN;
 
-            // Seriesaka Pos Free
-            double[] _y = new double[2];
-            double[] _y_avg = new double[2];
-            // Seriesaka Pos-D Free
-            double[] _y_dem_avg = new double[2];
-            // Seriesaka V-ist Free
-            double[] _z_avg = new double[2];
-            // Seriesaka V-soll Free
-            double[] _w_avg = new double[2];
-            // Seriesaka D-ist Free
-            double[] _d_ist_avg = new double[2];
-            // Seriesaka I Free
-            double[] _u_avg = new double[2];
+            // Series Pos Free
+            double[] _time = new double[2];
+            double[] _pos = new double[2];
+            // Series Pos-D Free
+            double[] _posDem = new double[2];
+            // Series V-ist Free
+            double[] _vIst = new double[2];
+            // Series V-soll Free
+            double[] _vSoll = new double[2];
+            // Series D-ist Free
+            double[] _dIst = new double[2];
+            // Series I Free
+            double[] _current = new double[2];
 
             int.TryParse((string)this.Invoke(new Func<string>(() => this.tbCurrAvg.Text)), out int currAvg);
 
-            bool[] _ok_y = new bool[2];
-            bool[] _ok_y_dem = new bool[2];
-            bool[] _ok_u = new bool[2];
-            bool[] _ok_z = new bool[2];
-            bool[] _ok_w = new bool[2];
-            bool[] _ok_d_ist = new bool[2];
+            bool[] _ok_pos = new bool[2];
+            bool[] _ok_posDem = new bool[2];
+            bool[] _ok_current = new bool[2];
+            bool[] _ok_vIst = new bool[2];
+            bool[] _ok_vSoll = new bool[2];
+            bool[] _ok_dIst = new bool[2];
 
-            //Seriesaka 2D Pos Free
-            var _serAka2DPosIst_F = new SortedList<MotorNummer, Series>()
+            //Series 2D Pos Free
+            var _series2DPosIst_F = new SortedList<MotorNummer, Series>()
             {
                 { MotorNummer.Motor1, new Series()
                 {
@@ -72,8 +72,8 @@ namespace ZendaLor.Forms
                     Tag = new SeriesTagContainer() { idx = 0, AxisName = "Pos, [mm]", X_AxisName = "Zeit, x25ms" }
                 } }
             };
-            //Seriesaka 2D Pos-D Free
-            var _serAka2DPosDem_F = new SortedList<MotorNummer, Series>()
+            //Series 2D Pos-D Free
+            var _series2DPosDem_F = new SortedList<MotorNummer, Series>()
             {
                 { MotorNummer.Motor1, new Series()
                 {
@@ -90,8 +90,8 @@ namespace ZendaLor.Forms
                     Tag = new SeriesTagContainer() { idx = 0, AxisName = "Pos-D, [mm]", X_AxisName = "Zeit, x25ms" }
                 } }
             };
-            //Seriesaka 2D I Free
-            var _serAka2DCurrent_F = new SortedList<MotorNummer, Series>()
+            //Series 2D I Free
+            var _series2DCurrent_F = new SortedList<MotorNummer, Series>()
             {
                 { MotorNummer.Motor1, new Series()
                 {
@@ -108,8 +108,8 @@ namespace ZendaLor.Forms
                     Tag = new SeriesTagContainer() { idx = 0, AxisName = "I, [mA]", X_AxisName = "Zeit, x25ms" }
                 } }
             };
-            //Seriesaka 2D V-ist Free
-            var _serAka2DVist_F = new SortedList<MotorNummer, Series>()
+            //Series 2D V-ist Free
+            var _series2DVist_F = new SortedList<MotorNummer, Series>()
             {
                 { MotorNummer.Motor1, new Series()
                 {
@@ -126,8 +126,8 @@ namespace ZendaLor.Forms
                     Tag = new SeriesTagContainer() { idx = 0, AxisName = "V, [mm/s]", X_AxisName = "Zeit, x25ms" }
                 } }
             };
-            //Seriesaka 2D V-soll Free
-            var _serAka2DVsoll_F = new SortedList<MotorNummer, Series>()
+            //Series 2D V-soll Free
+            var _series2DVsoll_F = new SortedList<MotorNummer, Series>()
             {
                 { MotorNummer.Motor1, new Series()
                 {
@@ -144,8 +144,8 @@ namespace ZendaLor.Forms
                     Tag = new SeriesTagContainer() { idx = 0, AxisName = "V, [mm/s]", X_AxisName = "Zeit, x25ms" }
                 } }
             };
-            //Seriesaka 2D D-ist Free
-            var _serAka2DDist_F = new SortedList<MotorNummer, Series>()
+            //Series 2D D-ist Free
+            var _series2DDist_F = new SortedList<MotorNummer, Series>()
             {
                 { MotorNummer.Motor1, new Series()
                 {
@@ -163,8 +163,8 @@ namespace ZendaLor.Forms
                 } }
             };
 
-            //Seriesaka 2D Pos
-            var _serAka2DPosIst = new SortedList<MotorNummer, Series>()
+            //Series 2D Pos
+            var _series2DPosIst = new SortedList<MotorNummer, Series>()
             {
                 { MotorNummer.Motor1, new Series()
                 {
@@ -181,8 +181,8 @@ namespace ZendaLor.Forms
                     Tag = new SeriesTagContainer() { idx = 0, AxisName = "Pos, [mm]", X_AxisName = "Position, [mm]" }
                 } }
             };
-            //Seriesaka 2D Pos-D
-            var _serAka2DPosDem = new SortedList<MotorNummer, Series>()
+            //Series 2D Pos-D
+            var _series2DPosDem = new SortedList<MotorNummer, Series>()
             {
                 { MotorNummer.Motor1, new Series()
                 {
@@ -199,8 +199,8 @@ namespace ZendaLor.Forms
                     Tag = new SeriesTagContainer() { idx = 0, AxisName = "Pos-D, [mm]", X_AxisName = "Position, [mm]" }
                 } }
             };
-            //Seriesaka 2D I Pos
-            var _serAka2DCurrent = new SortedList<MotorNummer, Series>()
+            //Series 2D I Pos
+            var _series2DCurrent = new SortedList<MotorNummer, Series>()
             {
                 { MotorNummer.Motor1, new Series()
                 {
@@ -217,8 +217,8 @@ namespace ZendaLor.Forms
                     Tag = new SeriesTagContainer() { idx = 0, AxisName = "I, [mA]", X_AxisName = "Position, [mm]" }
                 } }
             };
-            //Seriesaka 2D V-ist
-            var _serAka2DVist = new SortedList<MotorNummer, Series>()
+            //Series 2D V-ist
+            var _series2DVist = new SortedList<MotorNummer, Series>()
             {
                 { MotorNummer.Motor1, new Series()
                 {
@@ -235,8 +235,8 @@ namespace ZendaLor.Forms
                     Tag = new SeriesTagContainer() { idx = 0, AxisName = "V-ist, [mm/s]", X_AxisName = "Position, [mm]" }
                 } }
             };
-            //Seriesaka 2D V-soll
-            var _serAka2DVsoll = new SortedList<MotorNummer, Series>()
+            //Series 2D V-soll
+            var _series2DVsoll = new SortedList<MotorNummer, Series>()
             {
                 { MotorNummer.Motor1, new Series()
                 {
@@ -253,8 +253,8 @@ namespace ZendaLor.Forms
                     Tag = new SeriesTagContainer() { idx = 0, AxisName = "V-soll, [mm/s]", X_AxisName = "Position, [mm]" }
                 } }
             };
-            //Seriesaka 2D D-ist
-            var _serAka2DDist = new SortedList<MotorNummer, Series>()
+            //Series 2D D-ist
+            var _series2DDist = new SortedList<MotorNummer, Series>()
             {
                 { MotorNummer.Motor1, new Series()
                 {
@@ -280,7 +280,7 @@ namespace ZendaLor.Forms
                                                        {MotorNummer.Motor1, new Hashtable() },
                                                        {MotorNummer.Motor2, new Hashtable() }
                                                     };
-                int[] _state_file_lineret = new int[2];
+                int[] _sampleIdx = new int[2];
 
                 foreach (string line in lines)
                 {
@@ -309,26 +309,26 @@ namespace ZendaLor.Forms
                     {
                         var act = new AnnotEntry() { Type = AnnotEntryType.SM_Motor, Data = line };
 
-                        if (slistStateMachineFree[MotorNummer.Motor1].ContainsKey(_state_file_lineret[0]))
+                        if (slistStateMachineFree[MotorNummer.Motor1].ContainsKey(_sampleIdx[0]))
                         {
-                            (slistStateMachineFree[MotorNummer.Motor1][_state_file_lineret[0]] as List<AnnotEntry>).Add(act);
+                            (slistStateMachineFree[MotorNummer.Motor1][_sampleIdx[0]] as List<AnnotEntry>).Add(act);
                         }
                         else
                         {
-                            slistStateMachineFree[MotorNummer.Motor1].Add(_state_file_lineret[0], new List<AnnotEntry>() { act });
+                            slistStateMachineFree[MotorNummer.Motor1].Add(_sampleIdx[0], new List<AnnotEntry>() { act });
                         }
                     }
                     if (line.Contains("M2:AB_STATE"))
                     {
                         var act = new AnnotEntry() { Type = AnnotEntryType.SM_Motor, Data = line };
 
-                        if (slistStateMachineFree[MotorNummer.Motor2].ContainsKey(_state_file_lineret[1]))
+                        if (slistStateMachineFree[MotorNummer.Motor2].ContainsKey(_sampleIdx[1]))
                         {
-                            (slistStateMachineFree[MotorNummer.Motor2][_state_file_lineret[1]] as List<AnnotEntry>).Add(act);
+                            (slistStateMachineFree[MotorNummer.Motor2][_sampleIdx[1]] as List<AnnotEntry>).Add(act);
                         }
                         else
                         {
-                            slistStateMachineFree[MotorNummer.Motor2].Add(_state_file_lineret[1], new List<AnnotEntry>() { act });
+                            slistStateMachineFree[MotorNummer.Motor2].Add(_sampleIdx[1], new List<AnnotEntry>() { act });
                         }
                     }
                     // AB State DALRAVEL
@@ -340,22 +340,22 @@ namespace ZendaLor.Forms
                     {
                         var act = new AnnotEntry() { Type = AnnotEntryType.SM_DalraVel, Data = line };
 
-                        if (slistStateMachineFree[MotorNummer.Motor1].ContainsKey(_state_file_lineret[0]))
+                        if (slistStateMachineFree[MotorNummer.Motor1].ContainsKey(_sampleIdx[0]))
                         {
-                            (slistStateMachineFree[MotorNummer.Motor1][_state_file_lineret[0]] as List<AnnotEntry>).Add(act);
+                            (slistStateMachineFree[MotorNummer.Motor1][_sampleIdx[0]] as List<AnnotEntry>).Add(act);
                         }
                         else
                         {
-                            slistStateMachineFree[MotorNummer.Motor1].Add(_state_file_lineret[0], new List<AnnotEntry>() { act });
+                            slistStateMachineFree[MotorNummer.Motor1].Add(_sampleIdx[0], new List<AnnotEntry>() { act });
                         }
 
-                        if (slistStateMachineFree[MotorNummer.Motor2].ContainsKey(_state_file_lineret[1]))
+                        if (slistStateMachineFree[MotorNummer.Motor2].ContainsKey(_sampleIdx[1]))
                         {
-                            (slistStateMachineFree[MotorNummer.Motor2][_state_file_lineret[1]] as List<AnnotEntry>).Add(act);
+                            (slistStateMachineFree[MotorNummer.Motor2][_sampleIdx[1]] as List<AnnotEntry>).Add(act);
                         }
                         else
                         {
-                            slistStateMachineFree[MotorNummer.Motor2].Add(_state_file_lineret[1], new List<AnnotEntry>() { act });
+                            slistStateMachineFree[MotorNummer.Motor2].Add(_sampleIdx[1], new List<AnnotEntry>() { act });
                         }
                     }
 
@@ -365,30 +365,30 @@ namespace ZendaLor.Forms
                     {
                         #region 2D Pos Daten
 
-                        if (_ok_y[j] && _ok_z[j] && _ok_w[j] && _ok_u[j] && _ok_y_dem[j] && _ok_d_ist[j])
+                        if (_ok_pos[j] && _ok_vIst[j] && _ok_vSoll[j] && _ok_current[j] && _ok_posDem[j] && _ok_dIst[j])
                         {
 
                             //X-axis
-                            _serAka2DPosIst_F[(MotorNummer)j].Points.AddXY(_y[j], _y_avg[j]);
-                            _serAka2DPosDem_F[(MotorNummer)j].Points.AddXY(_y[j], _y_dem_avg[j]);
-                            _serAka2DVist_F[(MotorNummer)j].Points.AddXY(_y[j], _z_avg[j]);
-                            _serAka2DVsoll_F[(MotorNummer)j].Points.AddXY(_y[j], _w_avg[j]);
-                            _serAka2DCurrent_F[(MotorNummer)j].Points.AddXY(_y[j], _u_avg[j]);
-                            _serAka2DDist_F[(MotorNummer)j].Points.AddXY(_y[j], _d_ist_avg[j]);
+                            _series2DPosIst_F[(MotorNummer)j].Points.AddXY(_time[j], _pos[j]);
+                            _series2DPosDem_F[(MotorNummer)j].Points.AddXY(_time[j], _posDem[j]);
+                            _series2DVist_F[(MotorNummer)j].Points.AddXY(_time[j], _vIst[j]);
+                            _series2DVsoll_F[(MotorNummer)j].Points.AddXY(_time[j], _vSoll[j]);
+                            _series2DCurrent_F[(MotorNummer)j].Points.AddXY(_time[j], _current[j]);
+                            _series2DDist_F[(MotorNummer)j].Points.AddXY(_time[j], _dIst[j]);
 
-                            _y[j]++;
+                            _time[j]++;
 
                             //X-axis
-                            _serAka2DPosIst[(MotorNummer)j].Points.AddXY(_y_avg[j], _y_avg[j]);
-                            _serAka2DPosDem[(MotorNummer)j].Points.AddXY(_y_avg[j], _y_dem_avg[j]);
-                            _serAka2DVist[(MotorNummer)j].Points.AddXY(_y_avg[j], _z_avg[j]);
-                            _serAka2DVsoll[(MotorNummer)j].Points.AddXY(_y_avg[j], _w_avg[j]);
-                            _serAka2DCurrent[(MotorNummer)j].Points.AddXY(_y_avg[j], _u_avg[j]);
-                            _serAka2DDist[(MotorNummer)j].Points.AddXY(_y_avg[j], _d_ist_avg[j]);
+                            _series2DPosIst[(MotorNummer)j].Points.AddXY(_pos[j], _pos[j]);
+                            _series2DPosDem[(MotorNummer)j].Points.AddXY(_pos[j], _posDem[j]);
+                            _series2DVist[(MotorNummer)j].Points.AddXY(_pos[j], _vIst[j]);
+                            _series2DVsoll[(MotorNummer)j].Points.AddXY(_pos[j], _vSoll[j]);
+                            _series2DCurrent[(MotorNummer)j].Points.AddXY(_pos[j], _current[j]);
+                            _series2DDist[(MotorNummer)j].Points.AddXY(_pos[j], _dIst[j]);
 
-                            _state_file_lineret[j]++;
+                            _sampleIdx[j]++;
 
-                            _ok_y[j] = _ok_z[j] = _ok_w[j] = _ok_u[j] = _ok_y_dem[j] = _ok_d_ist[j] = false;
+                            _ok_pos[j] = _ok_vIst[j] = _ok_vSoll[j] = _ok_current[j] = _ok_posDem[j] = _ok_dIst[j] = false;
                         }
 
                         if (line.Contains("M" + (j + 1) + ":Pos-ist,"))
@@ -397,19 +397,19 @@ namespace ZendaLor.Forms
 
                             if (split.Length == 2)
                             {
-                                if (double.IsNaN(_x))
+                                if (double.IsNaN(_firstPos))
                                 {
-                                    _x = double.Parse(split[1], System.Globalization.CultureInfo.InvariantCulture);
+                                    _firstPos = double.Parse(split[1], System.Globalization.CultureInfo.InvariantCulture);
                                 }
-                                if (!double.IsNaN(_x))
+                                if (!double.IsNaN(_firstPos))
                                 {
-                                    _y_avg[j] = double.Parse(split[1], System.Globalization.CultureInfo.InvariantCulture);
-                                    _ok_y[j] = true;
+                                    _pos[j] = double.Parse(split[1], System.Globalization.CultureInfo.InvariantCulture);
+                                    _ok_pos[j] = true;
                                 }
                             }
                         }
 
-                        if (!double.IsNaN(_x))
+                        if (!double.IsNaN(_firstPos))
                         {
                             if (line.Contains("M" + (j + 1) + ":Pos-dem,"))
                             {
@@ -420,8 +420,8 @@ namespace ZendaLor.Forms
                                     throw new Exception("Pos-D Daten Format ist falsch: " + line);
                                 }
 
-                                _y_dem_avg[j] = double.Parse(split[1], System.Globalization.CultureInfo.InvariantCulture) - _startpos;
-                                _ok_y_dem[j] = true;
+                                _posDem[j] = double.Parse(split[1], System.Globalization.CultureInfo.InvariantCulture) - _startpos;
+                                _ok_posDem[j] = true;
                             }
 
                             else if (line.Contains("M" + (j + 1) + ":IEnd-mA,"))
@@ -433,8 +433,8 @@ namespace ZendaLor.Forms
                                     throw new Exception("IEnd-mA Daten Format ist falsch: " + line);
                                 }
 
-                                _u_avg[j] = double.Parse(split[1], System.Globalization.CultureInfo.InvariantCulture);
-                                _ok_u[j] = true;
+                                _current[j] = double.Parse(split[1], System.Globalization.CultureInfo.InvariantCulture);
+                                _ok_current[j] = true;
                             }
 
                             else if (line.Contains("M" + (j + 1) + ":V-ist,"))
@@ -446,8 +446,8 @@ namespace ZendaLor.Forms
                                     throw new Exception("V-ist Daten Format ist falsch: " + line);
                                 }
 
-                                _z_avg[j] = double.Parse(split[1], System.Globalization.CultureInfo.InvariantCulture);
-                                _ok_z[j] = true;
+                                _vIst[j] = double.Parse(split[1], System.Globalization.CultureInfo.InvariantCulture);
+                                _ok_vIst[j] = true;
                             }
 
                             else if (line.Contains("M" + (j + 1) + ":V-soll,"))
@@ -459,8 +459,8 @@ namespace ZendaLor.Forms
                                     throw new Exception("V-soll Daten Format ist falsch: " + line);
                                 }
 
-                                _w_avg[j] = double.Parse(split[1], System.Globalization.CultureInfo.InvariantCulture);
-                                _ok_w[j] = true;
+                                _vSoll[j] = double.Parse(split[1], System.Globalization.CultureInfo.InvariantCulture);
+                                _ok_vSoll[j] = true;
                             }
                             else if (line.Contains("M" + (j + 1) + ":D-ist,"))
                             {
@@ -471,8 +471,8 @@ namespace ZendaLor.Forms
                                     throw new Exception("D-ist Daten Format ist falsch: " + line);
                                 }
 
-                                _d_ist_avg[j] = double.Parse(split[1], System.Globalization.CultureInfo.InvariantCulture);
-                                _ok_d_ist[j] = true;
+                                _dIst[j] = double.Parse(split[1], System.Globalization.CultureInfo.InvariantCulture);
+                                _ok_dIst[j] = true;
                             }
                         }
 
@@ -495,11 +495,11 @@ namespace ZendaLor.Forms
 
 
             htSeriesFree = new Hashtable();
-            htSeriesFree.Add(new Point(0, 0), _serAka2DPosIst_F); htSeriesFree.Add(new Point(0, 1), _serAka2DPosDem_F); htSeriesFree.Add(new Point(0, 2), _serAka2DCurrent_F);
-            htSeriesFree.Add(new Point(0, 3), _serAka2DVist_F); htSeriesFree.Add(new Point(0, 4), _serAka2DVsoll_F); htSeriesFree.Add(new Point(0, 5), _serAka2DDist_F);
+            htSeriesFree.Add(new Point(0, 0), _series2DPosIst_F); htSeriesFree.Add(new Point(0, 1), _series2DPosDem_F); htSeriesFree.Add(new Point(0, 2), _series2DCurrent_F);
+            htSeriesFree.Add(new Point(0, 3), _series2DVist_F); htSeriesFree.Add(new Point(0, 4), _series2DVsoll_F); htSeriesFree.Add(new Point(0, 5), _series2DDist_F);
 
-            htSeriesFree.Add(new Point(1, 0), _serAka2DPosIst); htSeriesFree.Add(new Point(1, 1), _serAka2DPosDem); htSeriesFree.Add(new Point(1, 2), _serAka2DCurrent);
-            htSeriesFree.Add(new Point(1, 3), _serAka2DVist); htSeriesFree.Add(new Point(1, 4), _serAka2DVsoll); htSeriesFree.Add(new Point(1, 5), _serAka2DDist);
+            htSeriesFree.Add(new Point(1, 0), _series2DPosIst); htSeriesFree.Add(new Point(1, 1), _series2DPosDem); htSeriesFree.Add(new Point(1, 2), _series2DCurrent);
+            htSeriesFree.Add(new Point(1, 3), _series2DVist); htSeriesFree.Add(new Point(1, 4), _series2DVsoll); htSeriesFree.Add(new Point(1, 5), _series2DDist);
 
 
             this.Invoke(new MethodInvoker(delegate
