@@ -497,8 +497,8 @@ namespace ZendaLor.Forms
 		}
 		private void btnFreeBlockTest_Click(object sender, EventArgs e)
 		{
-			byte[] chararr = File.ReadAllBytes("freeblock.txt");
-			_block = Encoding.ASCII.GetChars(chararr);
+			byte[] data = File.ReadAllBytes("freeblock.txt");
+			_block = Encoding.ASCII.GetChars(data);
 
 			_blockThread = new Thread(Process_Free_Block);
 			_blockThread.IsBackground = true;

@@ -414,29 +414,29 @@ namespace ZendaLor.Forms
             if (slistStateMachineFree == null)
                 return;
 
-            AnnotEntryType mode_isinvisible_m1, mode_isinvisible_m2;
+            AnnotEntryType annot_type_m1, annot_type_m2;
 
             if (chkMotor1.Checked == true && chkFree_SM.Checked == true)
-                mode_isinvisible_m1 = AnnotEntryType.Enabled | AnnotEntryType.SM_Motor;
+                annot_type_m1 = AnnotEntryType.Enabled | AnnotEntryType.SM_Motor;
             else
-                mode_isinvisible_m1 = AnnotEntryType.Disabled;
+                annot_type_m1 = AnnotEntryType.Disabled;
 
             if (slistStateMachineFree[MotorNummer.Motor1] != null)
-                draw2DAnnotFree(MotorNummer.Motor1, cbFree_X.SelectedIndex, cbFree_Y1.SelectedIndex, cbFree_Y2.SelectedIndex, mode_isinvisible_m1);
+                draw2DAnnotFree(MotorNummer.Motor1, cbFree_X.SelectedIndex, cbFree_Y1.SelectedIndex, cbFree_Y2.SelectedIndex, annot_type_m1);
 
 
             if (chkMotor2.Checked == true && chkFree_SM.Checked == true)
             {
                 if (chkMotor1.Checked)
-                    mode_isinvisible_m2 = AnnotEntryType.SM_Motor;
+                    annot_type_m2 = AnnotEntryType.SM_Motor;
                 else
-                    mode_isinvisible_m2 = AnnotEntryType.Enabled | AnnotEntryType.SM_Motor;
+                    annot_type_m2 = AnnotEntryType.Enabled | AnnotEntryType.SM_Motor;
             }
             else
-                mode_isinvisible_m2 = AnnotEntryType.Disabled;
+                annot_type_m2 = AnnotEntryType.Disabled;
 
             if (slistStateMachineFree[MotorNummer.Motor2] != null)
-                draw2DAnnotFree(MotorNummer.Motor2, cbFree_X.SelectedIndex, cbFree_Y1.SelectedIndex, cbFree_Y2.SelectedIndex, mode_isinvisible_m2);
+                draw2DAnnotFree(MotorNummer.Motor2, cbFree_X.SelectedIndex, cbFree_Y1.SelectedIndex, cbFree_Y2.SelectedIndex, annot_type_m2);
         }
 
         private void cbAuf_XY12_SelectedIndexChanged(object sender, EventArgs e)

@@ -524,9 +524,9 @@ namespace ZendaLor.Forms
                 {
                     if (_sbread.Length > 0)
                     {
-                        int f = _sbread.Length;
-                        _block = new char[f];
-                        _sbread.CopyTo(0, _block, 0, f);
+                        int length = _sbread.Length;
+                        _block = new char[length];
+                        _sbread.CopyTo(0, _block, 0, length);
                         _sbread.Clear();
                         _sbreadoffset = 0;
                         _blockThread = new Thread(new ParameterizedThreadStart(Process_Free_Block));
