@@ -20,8 +20,8 @@ namespace ZendaLor.Forms
     public partial class MainForm : Form
     {
         private SettingsForm _settingsForm;
-        private Thread _t1;
-        private Thread _t2;
+        private Thread _blockThread;
+        private Thread _temperatureThread;
         private StringBuilder _sbreadts = new StringBuilder();
         private StringBuilder _sbread = new StringBuilder();
         private StringBuilder _sbtpdo = new StringBuilder();
@@ -288,8 +288,6 @@ namespace ZendaLor.Forms
             btnAnnottest.Visible = false;
             chkEnableLogging.Checked = true;
             tabControl.SelectedTab = tabStatus;
-            ToolTip t1 = new ToolTip();
-            t1.ShowAlways = true;
             cbLF_DM_Y1.Items.Add("Pos");
             cbLF_DM_Y1.Items.Add("Strom");
             cbLF_DM_Y1.Items.Add("V-ist");
@@ -526,14 +524,14 @@ namespace ZendaLor.Forms
                 {
                     if (_sbread.Length > 0)
                     {
-                        int f = _sbread.Length;
-                        _block = new char[f];
-                        _sbread.CopyTo(0, _block, 0, f);
+                        int length = _sbread.Length;
+                        _block = new char[length];
+                        _sbread.CopyTo(0, _block, 0, length);
                         _sbread.Clear();
                         _sbreadoffset = 0;
-                        _t1 = new Thread(new ParameterizedThreadStart(Process_Free_Block));
-                        _t1.IsBackground = true;
-                        _t1.Start(true);
+                        _blockThread = new Thread(new ParameterizedThreadStart(Process_Free_Block));
+                        _blockThread.IsBackground = true;
+                        _blockThread.Start(true);
                     }
                 }
                 tsmiStartTimeMeasurement.Enabled = true;

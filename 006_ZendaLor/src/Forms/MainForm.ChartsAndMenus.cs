@@ -497,12 +497,12 @@ namespace ZendaLor.Forms
 		}
 		private void btnFreeBlockTest_Click(object sender, EventArgs e)
 		{
-			byte[] chararr = File.ReadAllBytes("freeblock.txt");
-			_block = Encoding.ASCII.GetChars(chararr);
+			byte[] data = File.ReadAllBytes("freeblock.txt");
+			_block = Encoding.ASCII.GetChars(data);
 
-			_t1 = new Thread(Process_Free_Block);
-			_t1.IsBackground = true;
-			_t1.Start(true);
+			_blockThread = new Thread(Process_Free_Block);
+			_blockThread.IsBackground = true;
+			_blockThread.Start(true);
 		}
 		
 		private void button1_Click(object sender, EventArgs e)
@@ -522,7 +522,7 @@ namespace ZendaLor.Forms
 				}
 			}
 		}
-		private void Form1_KeyDown(object sender, KeyEventArgs e)
+		private void MainForm_KeyDown(object sender, KeyEventArgs e)
 		{
 			if (tsmiStartTimeMeasurement.Enabled && e.KeyCode == Keys.F11)
 			{
