@@ -75,7 +75,7 @@ namespace ZendaLor
             DataloggerLogsDir,
             CrashDumpFilename);
 
-        public static string    FTDI_PROGRAMMER_USBDESCTIPTION_FLTR    = "DalraVel";
+        public static string    FTDI_PROGRAMMER_USBDESCRIPTION_FLTR    = "DalraVel";
         public static int       USBReceiveTimeout       = 250;
 
         internal static string DataLogsZIPpassword = "<ZIP_PASSWORD>";

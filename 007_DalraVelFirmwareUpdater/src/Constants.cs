@@ -19,7 +19,7 @@ namespace DalraVel_FirmwareUpdater
             ft_switch_update = 0x00000008,
         }
 
-        public static string FTDI_PROGRAMMER_USBDESCTIPTION = "DalraVel";
+        public static string FTDI_PROGRAMMER_USBDESCRIPTION = "DalraVel";
         public static uint STM32_FlashSize = 0x00100000;    // 1MByte(STM32F429) 512KByte(STM32I051)
 
         internal static string URLFrimwareInfo = @"https://remote.firmware-server.example/updates/firm";

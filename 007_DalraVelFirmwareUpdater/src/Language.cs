@@ -1,11 +1,11 @@
 /*
- * Two display languages; Enlglish, value zero, is the default.
+ * Two display languages; English, value zero, is the default.
  */
 namespace DalraVel_FirmwareUpdater
 {
     public enum Language
     {
-        Enlglish,
+        English,
         German
     }
 }

@@ -68,7 +68,7 @@ namespace DalraVel_FirmwareUpdater
             FTDI_Handler.FTDIHandler ftdiHandler = new FTDI_Handler.FTDIHandler();
             List<TargetInfo> targets;
             ftdiHandler.GetTargets(out targets);
-            List<TargetInfo> dalraVels = targets.Where(t => t.Description.Contains(Constants.FTDI_PROGRAMMER_USBDESCTIPTION)).ToList();
+            List<TargetInfo> dalraVels = targets.Where(t => t.Description.Contains(Constants.FTDI_PROGRAMMER_USBDESCRIPTION)).ToList();
             if (dalraVels.Count == 0)
             {
                 message = translation.mErrDalraVelnotAttached;

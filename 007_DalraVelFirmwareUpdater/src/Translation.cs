@@ -28,7 +28,7 @@ namespace DalraVel_FirmwareUpdater
         /// Language names are translated like everything else, so the label for German reads
         /// "Deutsch" only while German is active.
         /// </summary>
-        public string sLangua { get { return _lang[(int)_langidx]; } }
+        public string sLanguage { get { return _lang[(int)_langidx]; } }
 
         private string[] _german = { "German", "Deutsch" };
         public string sGerman { get { return _german[(int)_langidx]; } }

@@ -82,7 +82,7 @@ namespace Tests.FirmwareUpdater
         public void PrepareUSBStickFormOpensListingTheRemovableDrives()
         {
             string file = FirmwareFile("Main_3.bin", new byte[16]);
-            using (var form = new PrepareUSBStickForm(Path.GetFileName(file), Path.GetDirectoryName(file), "Main_3", Language.Enlglish))
+            using (var form = new PrepareUSBStickForm(Path.GetFileName(file), Path.GetDirectoryName(file), "Main_3", Language.English))
             {
                 form.Show();
                 var list = (ListView)form.Controls["lvUSBDrives"];

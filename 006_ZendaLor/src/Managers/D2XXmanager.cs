@@ -360,7 +360,7 @@ namespace ZendaLor.Managers
                 for (uint i = 0; i < numFtDevices; i++)
                 {
                     // if ftdi devices is data logger interface then add to list
-                    if (ftdiDeviceList[i].Description.Contains(Constants.FTDI_PROGRAMMER_USBDESCTIPTION_FLTR))
+                    if (ftdiDeviceList[i].Description.Contains(Constants.FTDI_PROGRAMMER_USBDESCRIPTION_FLTR))
                     {
                         filteredFtdiDescriptions.Add(ftdiDeviceList[i].Description);
                     }
