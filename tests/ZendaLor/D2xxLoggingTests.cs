@@ -70,6 +70,21 @@ namespace Tests.ZendaLor
         }
 
         [Fact]
+        public void Runs_that_come_in_one_write_go_each_to_a_log_file_of_its_own()
+        {
+            var runs = Enumerable.Range(1, 4).Select(n => string.Format("AufA,{0}\nM1:EndAuf,700.0\nM1:EndZu,100.0\nM1:T-ist,{1}\nM1:Pos-ist,150.0\nM1:IEnd-mA,12\nAufE,{0}\n", n, 30 + n)).ToArray();
+            var drive = new Drive(string.Concat(runs) + "AufA,5\n") { OneWrite = true };
+            using (var peer = new LoopbackPeer(drive.Serve))
+            using (var w = Connected(peer))
+            {
+                StartStop(w);
+                string[] logs = null;
+                MainWindow.Wait(() => (logs = w.Logs("DalraVel_LOG_*.txt").Select(File.ReadAllText).Where(t => t.StartsWith("AufA,")).ToArray()).Length == 4);
+                Assert.Equal(runs, logs.OrderBy(t => t));
+            }
+        }
+
+        [Fact]
         public void Stop_and_disconnect_come_back_while_the_reader_waits_for_the_busy_ui_thread()
         {
             var drive = new Drive(File.ReadAllText(LogFile(1)) + "AufA,2\n");

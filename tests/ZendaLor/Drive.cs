@@ -9,7 +9,7 @@ namespace Tests.ZendaLor
 {
     /// <summary>
     /// Plays the drive's data logger on a byte stream: answers the logger-on request (0xF5) with the acknowledge
-    /// frame, then sends the given lines, run by run, and after them a live cycle every 20 ms; the logger-off request (0xF6)
+    /// frame, then sends the given lines, run by run (or all in one write), and after them a live cycle every 20 ms; the logger-off request (0xF6)
     /// stops the lines and is acknowledged too.
     /// </summary>
     sealed class Drive
@@ -17,6 +17,7 @@ namespace Tests.ZendaLor
         public byte[] Ack = { 0xF1, (byte)'K', (byte)'E', (byte)'O', (byte)'K', (byte)'F', (byte)'B', 0x0A };
         public const string Cycle = "M1:T-ist,25\nM1:Pos-ist,300.0\nM1:IEnd-mA,250\nM1:V-ist,12.5\nM1:D-ist,4\n";
         readonly string lines;
+        public bool OneWrite;
         public readonly List<byte> Requests = new List<byte>();
         volatile bool streaming;
 
@@ -40,9 +41,8 @@ namespace Tests.ZendaLor
                     {
                         Thread.Sleep(300);
                         byte[] data;
-                        // the runs one after the other, as a drive sends them seconds apart: the program hands each
-                        // finished run to a thread of its own, which must have taken it before the next run comes
-                        foreach (var run in Regex.Split(lines, "(?=AufA,)"))
+                        // the runs one after the other, as a drive sends them seconds apart
+                        foreach (var run in OneWrite ? new[] { lines } : Regex.Split(lines, "(?=AufA,)"))
                         {
                             data = Encoding.ASCII.GetBytes(run);
                             lock (writeLock) s.Write(data, 0, data.Length);

@@ -20,10 +20,10 @@ namespace ZendaLor.Forms
     {
 
 
-        private void Process_AufZu_Block_Expert()
+        private void Process_AufZu_Block_Expert(char[] blockChars)
         {
 
-            string block = new string(_block);
+            string block = new string(blockChars);
             string[] lines = block.Split('\n');          
             String extraDataAufZu = String.Empty;          
             _startpos = 0.0;

@@ -47,9 +47,9 @@ namespace ZendaLor.Forms
             });
         }
 
-        private void ProcessLF_EP_Block(object writeToFile)
+        private void ProcessLF_EP_Block(object writeToFile, char[] blockChars)
         {
-            string s = new String(_block);
+            string s = new String(blockChars);
             string[] elements = s.Split('\n');
             string extraDataLF_EP = string.Empty;
 
@@ -242,11 +242,11 @@ namespace ZendaLor.Forms
             }
         }
 
-        private void ProcessAuf_Zu_Block_Syririx(object writeToFile)
+        private void ProcessAuf_Zu_Block_Syririx(object writeToFile, char[] blockChars)
         {
             _startpos_syririx = 0;
 
-            var str = new string(_block);
+            var str = new string(blockChars);
             bool stateAuf = false;
             bool stateZu = false;
 

@@ -79,19 +79,19 @@ namespace ZendaLor.Forms
                 }
 
                 int length = _sbread.Length;
-                _block = new char[length];
-                _sbread.CopyTo(0, _block, 0, length);
+                var block = new char[length];
+                _sbread.CopyTo(0, block, 0, length);
                 _sbread.Clear();
 
                 if (_comMode == ComMode.Simulation)
-                    ProcessAuf_Zu_Block_Syririx(true);
+                    ProcessAuf_Zu_Block_Syririx(true, block);
                 else
                 {
-                    _blockThread = new Thread(ProcessAuf_Zu_Block_Syririx)
+                    _blockThread = new Thread(() => { lock (blockDataLock) ProcessAuf_Zu_Block_Syririx(true, block); })
                     {
                         IsBackground = true
                     };
-                    _blockThread.Start(true);
+                    _blockThread.Start();
                 }
                 resetFormCaption();
             }
@@ -122,15 +122,15 @@ namespace ZendaLor.Forms
 
                 _sbread.Append(line + "\n");
                 int length = _sbread.Length - _sbreadoffset;
-                _block = new char[length];
-                _sbread.CopyTo(_sbreadoffset, _block, 0, length);
+                var block = new char[length];
+                _sbread.CopyTo(_sbreadoffset, block, 0, length);
                 _sbreadoffset = _sbread.Length; // move offset for next buffer access
 
-                _blockThread = new Thread(ProcessLF_EP_Block)
+                _blockThread = new Thread(() => { lock (blockDataLock) ProcessLF_EP_Block(true, block); })
                 {
                     IsBackground = true
                 };
-                _blockThread.Start(true);
+                _blockThread.Start();
 
                 this.BeginInvoke(new MethodInvoker(() =>
                 {
@@ -146,15 +146,15 @@ namespace ZendaLor.Forms
 
                 _sbread.Append(line + "\n");
                 int length = _sbread.Length - _sbreadoffset;
-                _block = new char[length];
-                _sbread.CopyTo(_sbreadoffset, _block, 0, length);
+                var block = new char[length];
+                _sbread.CopyTo(_sbreadoffset, block, 0, length);
                 _sbreadoffset = _sbread.Length; // move offset for next buffer access
 
-                _blockThread = new Thread(ProcessLF_DM_Block)
+                _blockThread = new Thread(() => { lock (blockDataLock) ProcessLF_DM_Block(true, block); })
                 {
                     IsBackground = true
                 };
-                _blockThread.Start(true);
+                _blockThread.Start();
                 this.BeginInvoke(new MethodInvoker(() =>
                 {
                     if (tabControl.SelectedTab != tabStatus && tabControl.SelectedTab != tabGraphLF_DM)
@@ -179,15 +179,15 @@ namespace ZendaLor.Forms
 
                 //do we have finished block?
                 int length = _sbread.Length - _sbreadoffset;
-                _block = new char[length];
-                _sbread.CopyTo(_sbreadoffset, _block, 0, length);
+                var block = new char[length];
+                _sbread.CopyTo(_sbreadoffset, block, 0, length);
                 _sbreadoffset = _sbread.Length;
 
                 if (_comMode == ComMode.Simulation)
-                    Process_AufZu_Block_Expert();
+                    Process_AufZu_Block_Expert(block);
                 else
                 {
-                    _blockThread = new Thread(Process_AufZu_Block_Expert)
+                    _blockThread = new Thread(() => { lock (blockDataLock) Process_AufZu_Block_Expert(block); })
                     {
                         IsBackground = true
                     };
@@ -258,11 +258,11 @@ namespace ZendaLor.Forms
             byte[] data = File.ReadAllBytes("block.txt");
             _block = Encoding.ASCII.GetChars(data);
 
-            _blockThread = new Thread(ProcessAuf_Zu_Block_Syririx)
+            _blockThread = new Thread(() => ProcessAuf_Zu_Block_Syririx(false, _block))
             {
                 IsBackground = true
             };
-            _blockThread.Start(false);
+            _blockThread.Start();
         }
 
         private void btnLernfahrt_Click(object sender, EventArgs e)
@@ -270,11 +270,11 @@ namespace ZendaLor.Forms
             byte[] data = File.ReadAllBytes("lf_ep.txt");
             _block = Encoding.ASCII.GetChars(data);
 
-            _blockThread = new Thread(ProcessLF_EP_Block)
+            _blockThread = new Thread(() => ProcessLF_EP_Block(false, _block))
             {
                 IsBackground = true
             };
-            _blockThread.Start(false);
+            _blockThread.Start();
         }
 
         private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
@@ -346,11 +346,11 @@ namespace ZendaLor.Forms
             byte[] data = File.ReadAllBytes("lf_dm.txt");
             _block = Encoding.ASCII.GetChars(data);
 
-            _blockThread = new Thread(ProcessLF_DM_Block)
+            _blockThread = new Thread(() => ProcessLF_DM_Block(false, _block))
             {
                 IsBackground = true
             };
-            _blockThread.Start(false);
+            _blockThread.Start();
         }
 
         private void cbLF_DM_Y12_SelectedIndexChanged(object sender, EventArgs e)
@@ -643,11 +643,11 @@ namespace ZendaLor.Forms
                 string myLine = new string(this._block, 0, 250);
                 if (myLine.Contains("AufA,"))
                 {
-                    _blockThread = new Thread(ProcessAuf_Zu_Block_Syririx)
+                    _blockThread = new Thread(() => ProcessAuf_Zu_Block_Syririx(false, _block))
                     {
                         IsBackground = true
                     };
-                    _blockThread.Start(false);
+                    _blockThread.Start();
                 }
 
                 _blockThread = new Thread(Process_Free_Block)

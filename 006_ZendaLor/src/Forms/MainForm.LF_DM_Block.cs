@@ -15,9 +15,9 @@ namespace ZendaLor.Forms
 {
     public partial class MainForm : Form
     {
-        private void ProcessLF_DM_Block(object writeToFile)
+        private void ProcessLF_DM_Block(object writeToFile, char[] blockChars)
 		{
-            string block_str = new string(this._block);
+            string block_str = new string(blockChars);
             string[] lines = block_str.Split(new char[]{'\n'});
 
             string extraDataLF_DM = string.Empty;

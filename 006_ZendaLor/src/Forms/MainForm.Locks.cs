@@ -7,6 +7,7 @@ namespace ZendaLor.Forms
         #region Field
         private static object tpdoDataLock = new object();
         private static object temperatureDataLock = new object();
+        private static object blockDataLock = new object();
         #endregion
     }
 }
